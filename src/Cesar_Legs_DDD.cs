@@ -1,0 +1,153 @@
+using UnityEngine;
+using tk2dDDLNS;
+
+/// <summary>
+/// Builds the leg sprites and animations per skin for Cesar. There are no attach points here,
+/// because the torso carries the Legs point.
+/// </summary>
+public class Cesar_Legs_DDD : tk2dDataDefinition
+{
+	public const string character = "Cesar";
+	public const string part = "Legs";
+	
+	public string[] skins = new string[]
+	{
+		"Default",
+		"Nude",
+	};
+	
+	public override void Define() {
+		for (int i = 0; i < skins.Length; i++) {
+			Reset();
+			
+			CreateSkin(skins[i]);
+		}
+	}
+	
+	
+	
+	
+	
+	private void CreateSkin(string skin) {
+
+		Settings.InputPath = "Custom Assets/sprites/Characters/Cesar/Legs";
+		Settings.OutputPath = "Custom Assets/sprites/Characters/Cesar/Legs";
+		Settings.PixelsPerMeter = 1.0f;
+		Settings.PadAmount = 1;
+		Settings.DisableTrimming = true;
+		Settings.DisableRotation = true;
+		Settings.NormalGenerationMode = tk2dSpriteCollection.NormalGenerationMode.None;
+		Settings.Filter = FilterMode.Point;
+		Settings.RemoveDuplicates = true;
+		
+		
+		
+		SpriteCollection spriteCollection = SpriteCollection.Add("Cesar_Legs"+skin+"_Sprites");
+		spriteCollection.InputPath = part+skin+"/images";
+		spriteCollection.OutputPath = part+skin+"/Resources";
+	
+		
+		Sprite.Add("_legs_*.png")
+			.Anchor("MiddleCenter")
+			.ColliderType(tk2dSpriteCollectionDefinition.ColliderType.ForceNone);
+		
+		
+		
+		
+		
+		
+		AnimationCollection animationCollection = AnimationCollection.Add("Cesar_Legs"+skin+"_Anims");
+		animationCollection.OutputPath = part+skin+"/Resources";
+		
+	
+		
+		Clip.Add("Counter","Once",12);
+		Frame.Add("_legs_counter_*")
+				.Range(0,5);
+		
+		Clip.Add("Dead_left_air","LoopSection",8).LoopStart(2);
+		Frame.Add("_legs_dead_left_air_*")
+				.Range(0,2);
+		
+		Clip.Add("Dead_left_fromground","LoopSection",8).LoopStart(3);
+		// Unlike the other parts, this adds a literal air_0 rather than a wildcard before
+		// Range(0,2). This file's Dead_right_fromground uses the wildcard.
+		Frame.Add("_legs_dead_left_from_ground_0")
+			.Add("_legs_dead_left_air_0")		
+				.Range(0,2);
+		
+		Clip.Add("Dead_left_toground","LoopSection",8).LoopStart(1);
+		Frame.Add("_legs_dead_left_to_ground_*")
+				.Range(0,1);
+		
+		
+		
+		Clip.Add("Dead_right_air","LoopSection",8).LoopStart(2);
+		Frame.Add("_legs_dead_right_air_*")
+				.Range(0,2);
+		
+		Clip.Add("Dead_right_fromground","LoopSection",8).LoopStart(3);
+		Frame.Add("_legs_dead_right_from_ground_0")
+			.Add("_legs_dead_right_air_*")		
+				.Range(0,2);
+		
+		Clip.Add("Dead_right_toground","LoopSection",8).LoopStart(1);
+		Frame.Add("_legs_dead_right_to_ground_*")
+				.Range(0,1);
+		
+	
+		Clip.Add("Idle","Single",8);
+		Frame.Add("_legs_idle_0");
+		
+		Clip.Add("Jetpacking","Loop",8);
+		Frame.Add("_legs_jetpacking_0");
+		
+		Clip.Add("Jumping_asc","LoopSection",16).LoopStart(2);
+		Frame.Add("_legs_jumping_air_asc_*")
+				.Range(0,2);
+		
+		Clip.Add("Jumping_dsc","LoopSection",16).LoopStart(1);
+		// Descending frames are numbered 3 and 4 for legs, unlike other parts that use 0 and 1.
+		// With LoopStart(1), frame 4 repeats.
+		Frame.Add("_legs_jumping_air_dsc_*")
+				.Range(3,4);
+		
+		Clip.Add("Jumping_impulse","Once",16);
+		Frame.Add("_legs_jumping_impulse_*")
+				.Range(0,1);
+		
+		Clip.Add("Running","Loop",8);
+		// Running has eight frames, while the torso Running clip has one. The torso stays still as
+		// the legs cycle at the same 8 fps.
+		Frame.Add("_legs_running_*")
+				.Range(0,7);
+		
+		Clip.Add("Shot_left","Once",8);
+		Frame.Add("_legs_hurt_shot_to_left_0")
+			.Add("_legs_hurt_shot_to_left_1")
+			.Add("_legs_hurt_shot_to_left_2")
+			.Add("_legs_hurt_shot_to_left_2")
+			.Add("_legs_hurt_shot_to_left_2")
+			.Add("_legs_hurt_shot_to_left_3")
+			.Add("_legs_hurt_shot_to_left_4");
+		
+		Clip.Add("Shot_right","Once",8);
+		Frame.Add("_legs_hurt_shot_to_right_0")
+			.Add("_legs_hurt_shot_to_right_1")
+			.Add("_legs_hurt_shot_to_right_2")
+			.Add("_legs_hurt_shot_to_right_2")
+			.Add("_legs_hurt_shot_to_right_2")
+			.Add("_legs_hurt_shot_to_right_3")
+			.Add("_legs_hurt_shot_to_right_4");
+		
+		Clip.Add("Stomped","Once",8);
+		Frame.Add("_legs_stomped_*")
+				.Range(0,1);
+		
+		Clip.Add("Victory","LoopSection",8).LoopStart(8);
+		Frame.Add("_legs_victory_*")
+				.Range(0,8);
+		
+
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; it only marks a GameObject.
+/// </summary>
+public class LootSpawn : MonoBehaviour
+{
+
+}

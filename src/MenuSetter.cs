@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable] 
+public class MenuSetter {
+	public string m_key;
+	public string m_value;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+public class PlayerManagerTest : PlayerManagerGeneric 
+{
+    public PlayerManagerTest()
+    {
+    }
+}
