@@ -43,6 +43,9 @@ public class ConstantDefs
 	public const string ANM_BAT_IDLE = "Bat_Idle";
 	public const string ANM_BAT_FLY = "Bat_Run";
 	public const string ANM_BAT_BITE = "Bat_Bite";
+	public const string ANIM_PLAYER_IDLE = ANM_IDLE;
+	public const string ANIM_PLAYER_SHOT_RIGHT = ANM_SHOT_FROM_RIGHT;
+	public const string ANIM_PLAYER_VICTORY = ANM_VICTORY;
 	
 	public const int BITE = 77;
     
@@ -78,6 +81,7 @@ public class ConstantDefs
     public const int EVENT_CLIMAX_DIALOG_END = 2;
     public const int EVENT_END_DIALOG = 12;
     public const int EVENT_END_DIALOG_END = 3;
+	public static class _EVENTS_ANIM_SPRITE { public const int VICTORY_INT = EVENT_VICTORY; }
 	
     public const int SOUND_SHOTGUN_FIRE = 0;
     public const int SOUND_SHOTGUN_RELOAD = 1;
@@ -145,6 +149,27 @@ public class ConstantDefs
 	public const int SOUND_TYPE = 60;
 	public const int SOUND_BURST = 61;
 	public const int SOUND_PERFECTBLOCK = 62;
+	public const int SOUND_PAUSE_JINGLE = 63;
+	public const int SOUND_STORY_BELLS = 64;
+	public const int SOUND_TIMP_FIGHT = 65;
+	public const int SOUND_ADD_CHARACTER = 66;
+	public const int SOUND_SUPER_HIT = 67;
+	public const int SOUND_WALK_METALISH = 68;
+
+	/// <summary>
+	/// Sound ids under the names PlayerManager casts to int. A class rather than an enum because
+	/// GAME_THEME follows SOUND_GAME_THEME, which is set at runtime.
+	/// </summary>
+	public static class _SOUNDS
+	{
+		public const int COUNTDOWN = SOUND_STARTING;
+		public const int EXPLOSION = SOUND_EXPLOSION;
+		public const int PAUSE_TO = SOUND_PAUSE_JINGLE;
+		public const int PAUSE_SLIDER = SOUND_MENUMOVE;
+		public const int PAUSE_SELECT = SOUND_MENUSELECT;
+		public const int POWERDOWN = SOUND_SUPER;
+		public static int GAME_THEME { get { return SOUND_GAME_THEME; } }
+	}
 	
 	
 	/// <summary>

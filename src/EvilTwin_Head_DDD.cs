@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using tk2dDDLNS;
 
 /// <summary>
 /// Data definition used to recreate this SpriteCollection.

@@ -539,7 +539,7 @@ public class PlayerCPUControlScript : PlayerControlScript {
         m_seeker = GetComponentInChildren<Seeker>();
         GetComponent<ShootablePlayerScript>().onDamageHit += checkForCounter;
 
-        keepTheLoot = PermanentGameProperties.instance.GetValue<string>("mode", false).Equals("KEEP_THE_LOOT");
+        keepTheLoot = PermanentGameProperties.instance.GetValue("mode", false).Equals("KEEP_THE_LOOT");
 
         GameObject dummy = new GameObject();
         m_dummyTarget = dummy.transform;

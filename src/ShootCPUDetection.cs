@@ -2,19 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-[System.Serializable]
-public class CPUKey {
-	/// <summary>
-	/// Per-key state for a CPU's simulated input.
-	/// </summary>
-	[SerializeField]
-	public bool IsPressed;
-	[SerializeField]
-	public bool WasPressed;
-	[SerializeField]
-	public bool WasReleased;
-}
-
 public class ShootCPUDetection : MonoBehaviour {
 	
 	PlayerCPUControlScript m_cpu;

@@ -9,6 +9,19 @@ using UnityEngine.Audio;
 /// </summary>
 public class SoundManager : MonoBehaviour {
 
+    public static class SOUND
+    {
+        public const int ACCEPT = ConstantDefs.SOUND_MENUSELECT;
+        public const int ERROR_ACTION = ConstantDefs.SOUND_CANCEL2;
+    }
+
+    public static class SoundName
+    {
+        public const int Lightning1 = ConstantDefs.SOUND_THUNDER1;
+        public const int Lightning2 = ConstantDefs.SOUND_THUNDER2;
+        public const int LootLaunch = ConstantDefs.SOUND_THROW;
+    }
+
     //Array melody players
 
     private AudioSource[] audioSources;
@@ -181,12 +194,12 @@ public class SoundManager : MonoBehaviour {
 
     //Fading 
 
-    public void fade(int num, float time, bool fadeIn)
+    public void fade(int num, float time, bool fadeIn = false)
     {
         StartCoroutine(fadeRoutine(num, time, fadeIn));
     }
 
-    public void fadeAll(float time, bool fadeIn, int[] exceptions=null)
+    public void fadeAll(float time, bool fadeIn = false, int[] exceptions=null)
     {
         StartCoroutine(fadeAllRoutine(time, fadeIn, exceptions));
     }

@@ -39,7 +39,7 @@ public class SpriteCameraFade : MonoBehaviour
     /// With a duration of zero or less, the colour is set at once and onComplete is stored but not
     /// called; only Fade invokes it.
     /// </summary>
-    public void StartFade(Color newScreenOverlayColor, float fadeDuration, System.Action onComplete)
+    public void StartFade(Color newScreenOverlayColor, float fadeDuration, System.Action onComplete = null)
     {
 		m_Action = onComplete;
 

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AmbientSoundPlayer : MonoBehaviour {
+	public void PlaySound() {
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CharacterCollection : MonoBehaviour {
+	public static CharacterCollection instance;
+	public Character[] characters;
+}

@@ -1,0 +1,12 @@
+public enum ExplosiveSubType
+{
+	COUNTER,
+	ROCKET,
+	GRENADE,
+	DYNAMITE,
+	MINE,
+	STICKY,
+	BARREL,
+	TELEPORT,
+	EVILTWIN_SUPER
+}

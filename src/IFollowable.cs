@@ -1,0 +1,4 @@
+public interface IFollowable
+{
+	bool isFollowable();
+}

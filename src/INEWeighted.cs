@@ -1,0 +1,4 @@
+public interface INEWeighted
+{
+	float GetWeight();
+}

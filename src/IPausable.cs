@@ -1,0 +1,5 @@
+public interface IPausable
+{
+	void onEnterPause();
+	void onExitPause();
+}

@@ -1,0 +1,5 @@
+public interface IPooledObject
+{
+	void OnPoolActivate();
+	void OnPoolDeactivate();
+}

@@ -1,0 +1,7 @@
+public enum NEActionResult
+{
+	SUCCESS,
+	RUNNING,
+	ABORT,
+	REROUTE
+}

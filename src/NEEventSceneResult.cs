@@ -1,0 +1,5 @@
+public enum NEEventSceneResult
+{
+	SUCCESS,
+	FAILURE
+}

@@ -1,0 +1,2 @@
+public class ShootableZombieScript : ShootableScript {
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShotgunFiringScript : MonoBehaviour {
+	public int count;
+	public bool m_superShot;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ZombieAnchor : MonoBehaviour {
+	public ZombieMovementScript m_zombie;
+
+	public bool IsReady() {
+		throw new System.NotImplementedException();
+	}
+}
