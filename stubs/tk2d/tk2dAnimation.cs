@@ -133,8 +133,8 @@ public class tk2dSpriteAnimator : MonoBehaviour
             if (!clip.Loops) Finish(clip);
             return;
         }
-        // Events of the first frame fire on the first update after Play.
-        if (lastFrame >= (int)clipTime) clipTime += Time.deltaTime * ClipFps;
+        // Frame k shows from k/fps after Play; the start frame's event fires on the first update.
+        clipTime += Time.deltaTime * ClipFps;
         int target = (int)Mathf.Floor(clipTime);
         // A long step on a looping clip skips whole cycles rather than replaying them.
         if (clip.Loops && target - lastFrame > 2 * n) lastFrame = target - 2 * n;
