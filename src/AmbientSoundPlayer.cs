@@ -1,7 +1,13 @@
 using UnityEngine;
 
+/// <summary>
+/// Plays a stage or alert sound of the SoundManager (for example SOUND_RAIN, SOUND_TRAIN,
+/// SOUND_ALERT), chosen in the inspector.
+/// </summary>
 public class AmbientSoundPlayer : MonoBehaviour {
+	public int m_Sound;
+
 	public void PlaySound() {
-		throw new System.NotImplementedException();
+		SoundManager.instance.play(m_Sound);
 	}
 }

@@ -26,6 +26,10 @@ public class ChapterResultsManager : MonoBehaviour {
 				                              anchorPoint + Vector3.right * i * viewStep,
 				                              Quaternion.identity)).GetComponent<PlayerStatsViewHandler>();
 				view.gameObject.name = "PlayerStats"+i;
+				// A computer's panel is confirmed on the menu device.
+				view.display(i, gameProperties.playerCharacters[i], gameProperties.playerTeams[i] == gameProperties.winningTeam,
+				             GameObject.Find("IngameStatsHandler"+i).GetComponent<IngameStatsHandler>(),
+				             storyManager.currentLevel == storyManager.numChapters, (gameProperties.playerActions[i] ?? gameProperties.menuActions).Device);
 			}
 		}
 
@@ -63,7 +67,11 @@ public class ChapterResultsManager : MonoBehaviour {
 		string nextScene="ChapterTitle";
 		// After the last chapter the next scene is Victory instead of the next title.
 		if (storyManager.currentLevel == storyManager.numChapters)
+		{
 			nextScene = "Victory";
+			// The run is over: its manager and stats go, so later matches are not chapters.
+			Destroy(storyManager.gameObject);
+		}
 		fadePixel.StartFade (new Color(0,0,0,1), 0.5f ,() => {SceneManager.LoadScene(nextScene);});
 	}
 

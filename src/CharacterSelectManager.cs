@@ -504,7 +504,7 @@ public class CharacterSelectManager : MonoBehaviour
 
     void selectPlayers()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < characterSelectors.Length; i++)
         {
             if (PermanentGameProperties.instance.playerCharacters[i] != -1)
             {
@@ -662,6 +662,8 @@ public class CharacterSelectManager : MonoBehaviour
                 gameProperties.playerCharacters[i] = -1;
             }
         }
+        // Every mode starts from one team per fighter; the team panel and arcade change them.
+        this.buildDefaultTeams();
         switch (PermanentGameProperties.instance.GetValue("mode"))
         {
             case "ARCADE":
@@ -674,12 +676,11 @@ public class CharacterSelectManager : MonoBehaviour
             case "KEEP_THE_LOOT":
             case "TEAM_SHOOTOUT":
             case "SHOOTOUT":
-                this.buildDefaultTeams();
                 PanelManager.instance.LoadPanel("PanelTeam");
                 break;
             case "PRACTICE":
                 soundManager.stop(20);
-                SceneManager.LoadScene("LevelDM");
+                SceneManager.LoadScene(PermanentGameProperties.instance.GetValue("levelScene"));
                 break;
             case "STORY":
                 var storyManager = ((GameObject)Instantiate(Resources.Load("StoryManager"), Vector3.zero, Quaternion.identity)).GetComponent<StoryModeManager>();
@@ -692,7 +693,8 @@ public class CharacterSelectManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts each occupied slot alone on a team with its own index; empty slots get team -1.
+    /// Puts each occupied slot alone on a team with its own index; empty slots get team -1 and
+    /// leave their team empty.
     /// </summary>
     void buildDefaultTeams()
     {
@@ -706,6 +708,7 @@ public class CharacterSelectManager : MonoBehaviour
             else
             {
                 PermanentGameProperties.instance.playerTeams[i] = -1;
+                PermanentGameProperties.instance.teams[i] = new int[0];
             }
         }
 

@@ -127,11 +127,8 @@ public class CustomGameManager : MonoBehaviour {
 			int index = 0;
 			foreach (string val in values) {
 				string[] keyVal = val.Split(',');
-				// Treats the first enums.Length entries as strings and the rest as ints.
-				// getCloudData writes enums then items for each preset in turn, so from the second
-				// preset on, string entries go through int.Parse and option entries after the
-				// first preset's block are stored as ints.
-				if (index < enums.Length) {
+				// getCloudData writes enums (strings) then items (ints) for each preset in turn.
+				if (index % (enums.Length + categories.Length) < enums.Length) {
 					PlayerPrefs.SetString(keyVal[0], keyVal[1]);
 				}
 				else {

@@ -280,11 +280,28 @@ public class DialogManager : MonoBehaviour
 		endWriting();
 	}
 
+	/// <summary>
+	/// Types the current line through the dialog's text. It waits a frame first, since
+	/// displayDialog shows the dialog box only after updateDialog has started this.
+	/// </summary>
+	private IEnumerator cr_displayText()
+	{
+		yield return null;
+		isWriting = true;
+		textMesh.LaunchEffect(LocalizationManager.instance.LocalizeText(dialogs[currentDialog].lines[currentDialogStep].text[0]), 0);
+		while (textMesh.m_playing)
+		{
+			yield return null;
+		}
+		endWriting();
+	}
+
 	private void updateDialog()
 	{
 		Line line = dialogs[currentDialog].lines[currentDialogStep];
-		// Clears every portrait first, so faces left over from the previous line are hidden.
-		tk2dSprite[] componentsInChildren = dialogObject.FindChild("Faces").GetComponentsInChildren<tk2dSprite>();
+		// Clears every portrait first, so faces left over from the previous line are hidden. The box
+		// may still be hidden here, so inactive faces are included.
+		tk2dSprite[] componentsInChildren = dialogObject.FindChild("Faces").GetComponentsInChildren<tk2dSprite>(true);
 		foreach (tk2dSprite obj in componentsInChildren)
 		{
 			obj.color = Color.clear;
@@ -375,7 +392,8 @@ public class DialogManager : MonoBehaviour
 
 	public void DisplayLine(Character a_npc, string a_state, Character[] a_team, string a_line, string[] a_choices, ActionSet a_device, bool a_isRight, bool a_linkedPlayer, bool a_end = false)
 	{
-		tk2dSprite[] componentsInChildren = dialogObject.FindChild("Faces").GetComponentsInChildren<tk2dSprite>();
+		// The box is shown only below, so inactive faces are included.
+		tk2dSprite[] componentsInChildren = dialogObject.FindChild("Faces").GetComponentsInChildren<tk2dSprite>(true);
 		foreach (tk2dSprite obj in componentsInChildren)
 		{
 			obj.color = Color.clear;

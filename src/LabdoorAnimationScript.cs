@@ -7,8 +7,8 @@ public class LabdoorAnimationScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// The LabroomHandler must sit on the root object.
-		labroom = transform.root.GetComponent<LabroomHandler>();
+		// The room is a parent: the stage itself is put under the scene's "Stage" object.
+		labroom = GetComponentInParent<LabroomHandler>();
 		animator = GetComponent<tk2dSpriteAnimator>();
 		animator.AnimationEventTriggered += AnimationEventHandler;
 	

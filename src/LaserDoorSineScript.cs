@@ -17,7 +17,7 @@ public class LaserDoorSineScript : MonoBehaviour {
 	void Start () {
 		m_light = GetComponent<Light2D>();
 		startTime = Time.time;
-		labroom = transform.root.GetComponent<LabroomHandler>();
+		labroom = GetComponentInParent<LabroomHandler>();
 
 		m_light.LightColor = defaultLight;
 

@@ -73,6 +73,8 @@ public class LaunchGame : NEAction
 		// number.
 		PermanentGameProperties.instance.playerCharacters [0] = int.Parse (player);
 		PermanentGameProperties.instance.playerModes [0] = CharacterSelectorMode.PLAYER;
+		// The human plays with the device that drives the menus, as in arcade mode.
+		PermanentGameProperties.instance.playerActions [0] = PermanentGameProperties.instance.menuActions;
 
 		// CPU lists are comma separated and fill slots 1 onward, e.g. "3,7" puts character 3 in
 		// slot 1 and 7 in slot 2.

@@ -411,6 +411,8 @@ public class MenuHandler : MonoBehaviour
 		}
 		else
 		{
+			// A scene left from its pause menu (the story) would keep its paused time scale.
+			Time.timeScale = 1;
 			SpriteCameraFade fade = GameObject.Find("FadePixelScreen").GetComponent<SpriteCameraFade>();
 			// Fades to opaque black over 0.25 before a_action and the load run.
 			fade.StartFade(new Color(0,0,0,1), 0.25f, () =>

@@ -376,6 +376,7 @@ public class MenuManager : MonoBehaviour {
 			PermanentGameProperties.instance.teams = new int [][] {new int[]{0},new int[]{1},null,null};
 			PermanentGameProperties.instance.playerModes = new CharacterSelectorMode[] {CharacterSelectorMode.PLAYER,CharacterSelectorMode.CPU,CharacterSelectorMode.OFF,CharacterSelectorMode.OFF}; // Human player vs cpu
 			PermanentGameProperties.instance.cpuLevels = new CPULevel[4];
+			PermanentGameProperties.instance.playerActions[0] = PermanentGameProperties.instance.menuActions;
 
 			SpriteCameraFade spriteFader = GameObject.Find("FadePixelScreen").GetComponent<SpriteCameraFade> ();
 			SoundManager.instance.fade(20, 0.25f, false);

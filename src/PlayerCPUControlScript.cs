@@ -231,8 +231,8 @@ public class PlayerCPUControlScript : PlayerControlScript {
                 // A disabled object or a dead player is dropped as a target so a new one is picked
                 // below.
                 if (!m_target.gameObject.activeInHierarchy
-                   || (m_target.GetComponent<PlayerControlScript>() != null
-                        && m_target.GetComponent<PlayerControlScript>().isDead()))
+                   || (m_target.GetComponentInParent<PlayerControlScript>() != null
+                        && m_target.GetComponentInParent<PlayerControlScript>().isDead()))
                 {
                     m_target = null;
                 }

@@ -536,6 +536,9 @@ public class PlayerManager : PlayerManagerGeneric
                 // processEndGame treats as the last one.
                 player_script.InitializeCharacter(characterCollection.characters[gameProperties.playerCharacters[i]], PermanentGameProperties.instance.m_ArcadeCurrentOpponent == 6 ? 1 : 0);
                 playerScripts[i] = player_script;
+                // Party story: each chapter's stats are counted from spawn.
+                if (storyManager != null)
+                    GameObject.Find("IngameStatsHandler" + i).GetComponent<IngameStatsHandler>().registerEvents(player);
 
                 //Loot and goal detection
                 string mode_val = PermanentGameProperties.instance.GetValue("mode");
@@ -684,6 +687,8 @@ public class PlayerManager : PlayerManagerGeneric
 
                 presenters[index].showCross(false);
                 playerScripts[index].reset();
+                if (storyManager != null)
+                    GameObject.Find("IngameStatsHandler" + index).GetComponent<IngameStatsHandler>().applyRewards(playerScripts[index].transform);
                 presenters[index].setActive(false);
             }
         }
@@ -1644,7 +1649,7 @@ public class PlayerManager : PlayerManagerGeneric
     /// Called after the winner sequence. If the match target has not been reached, or the round was
     /// a draw, it fades out, starts the next round and fades back in. Otherwise it continues
     /// according to the mode: arcade moves on or ends the run, free play goes to the victory
-    /// screen. In story mode nothing happens here.
+    /// screen, a party story chapter to its results. In story mode nothing happens here.
     /// </summary>
     public void processEndGame()
     {
@@ -1688,7 +1693,10 @@ public class PlayerManager : PlayerManagerGeneric
         else if (PermanentGameProperties.instance.m_StoryChapter == -1)
         {
             gameProperties.winningTeam = winningTeam;
-            launchVictoryScreen(gameProperties.m_demo ? "MainTitle" : "Victory");
+            // A party story chapter goes to its results.
+            if (storyManager != null)
+                storyManager.processNextLevel(victoryCounts);
+            launchVictoryScreen(gameProperties.m_demo ? "MainTitle" : storyManager != null ? "ChapterResults" : "Victory");
         }
     }
 

@@ -72,6 +72,8 @@ public class PlayerManagerTutorial : PlayerManager
 		// "Start" blocks every move, and the later events each unlock one of them.
 		case "Start":
 			DisplayTutorialText(string.Empty, string.Empty, 0);
+			// A step left from an earlier tutorial would skip the steps the scene waits for.
+			GameStatusManager.instance.Set ("TutorialStep", 0);
 			currentState = ConstantDefs._MATCH_MAKING_STATES.IN_GAME;
 			NarrativeEngineManager.instance.LaunchScene("Tutorial", true);
 			

@@ -1,15 +1,7 @@
-using UnityEngine;
-
-public class TrainGroundDestroyingBound : WeaponScript {
-	public override int getDamage(Vector3 aPosition) {
-		throw new System.NotImplementedException();
-	}
-
-	public override float getShotDuration(Vector3 aPosition) {
-		throw new System.NotImplementedException();
-	}
-
-	public override Vector3 getImpactForce(Rigidbody2D aBody, Vector3 aPosition) {
-		throw new System.NotImplementedException();
-	}
+/// <summary>
+/// Kill zone along the railway under the train; its own type lets ShootablePlayerScript count
+/// railroad deaths.
+/// </summary>
+public class TrainGroundDestroyingBound : AutoDestroyingBound
+{
 }

@@ -1,15 +1,7 @@
-using UnityEngine;
-
-public class TunnelDestroyingBound : WeaponScript {
-	public override int getDamage(Vector3 aPosition) {
-		throw new System.NotImplementedException();
-	}
-
-	public override float getShotDuration(Vector3 aPosition) {
-		throw new System.NotImplementedException();
-	}
-
-	public override Vector3 getImpactForce(Rigidbody2D aBody, Vector3 aPosition) {
-		throw new System.NotImplementedException();
-	}
+/// <summary>
+/// Kill zone carried by a tunnel over the train roof; its own type lets ShootablePlayerScript count
+/// tunnel deaths.
+/// </summary>
+public class TunnelDestroyingBound : AutoDestroyingBound
+{
 }

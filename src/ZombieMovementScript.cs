@@ -50,6 +50,18 @@ public class ZombieMovementScript : MovableController, IFollowable
     }
 
 	/// <summary>
+	/// The chase cycle runs while the zombie is active; it waits out the rising and everything
+	/// outside the match, and there is nobody to chase without a PlayerManager.
+	/// </summary>
+	void OnEnable()
+	{
+		if (playerManager != null)
+		{
+			StartCoroutine("cr_updateMoving");
+		}
+	}
+
+	/// <summary>
 	/// Stays kinematic until the "Rising" clip finishes. Every call adds another completion
 	/// handler, so calling it repeatedly stacks handlers.
 	/// </summary>

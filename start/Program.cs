@@ -27,6 +27,7 @@ public static class Program
         reader.Start();
 
         Scenes.Boot();
+        foreach (string line in Scenes.BootReport()) Console.WriteLine("[boot] " + line);
         SceneManager.LoadScene(args.Length > 0 ? args[0] : "Splash");
 
         var clock = Stopwatch.StartNew();

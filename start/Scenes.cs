@@ -5,12 +5,15 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.Audio;
 
-public static class Scenes
+public static partial class Scenes
 {
     /// <summary>The persistent services of the boot scene; each keeps itself across loads.</summary>
     public static void Boot()
     {
-        new GameObject("_PermanentGameProperties").AddComponent<PermanentGameProperties>();
+        // m_mandatoryItems is a serialized list: empty, not null, as the editor holds it.
+        new GameObject("_PermanentGameProperties").AddComponent<PermanentGameProperties>().m_mandatoryItems = new System.Collections.Generic.List<string>();
+        // The team colors of the fighters' markers, one per team.
+        PermanentGameProperties.instance.m_TeamColors = new[] { Color.red, Color.blue, Color.green, Color.yellow };
 
         // One AudioSource per sound id of ConstantDefs, and the mixer the volume options drive.
         var sound = new GameObject("SoundManager");
@@ -20,7 +23,36 @@ public static class Scenes
         for (int i = 0; i < ids; i++) sound.AddComponent<AudioSource>();
         sound.AddComponent<SoundManager>().m_mixer = new AudioMixer();
 
+        // Inspector fields are set before Awake: the object wakes when activated. Column order of the
+        // texts table: English, then French.
+        var localization = new GameObject("LocalizationManager");
+        localization.SetActive(false);
+        localization.AddComponent<LocalizationManager>().m_languages = new[]
+        {
+            new Language { m_code = "en", m_label = "English" },
+            new Language { m_code = "fr", m_label = "Français" },
+        };
+        localization.SetActive(true);
+        new GameObject("ProgressionManager").AddComponent<ProgressionManager>();
+        // GameStatusManager keeps no object of its own: it shares the narrative engine's, which persists.
+        var narrative = new GameObject("NarrativeEngineManager");
+        narrative.AddComponent<NarrativeEngineManager>();
+        narrative.AddComponent<GameStatusManager>();
+        new GameObject("LevelManager").AddComponent<LevelManager>();
+        new GameObject("TipsManager").AddComponent<TipsManager>();
+        new GameObject("SkillsManager").AddComponent<SkillsManager>();
+        PoolPrefabs();
+        // The pool keeps its instances across loads under a persistent parent.
+        var pool = new GameObject("PoolManager");
+        pool.transform.SetParent(GameObject.Find("_PermanentGameProperties").transform);
+        pool.AddComponent<PoolManager>();
         new GameObject("CustomInputManager").AddComponent<CustomInputManager>();
+        MenuPrefabs();
+        StagePrefabs();
+        FighterPrefabs();
+        StoryPrefabs();
+        MatchPrefabs();
+        new GameObject("_CharacterCollection").AddComponent<CharacterCollection>();
     }
 
     /// <summary>Builds the named scene's objects; false for a scene the start does not build.</summary>
@@ -35,6 +67,45 @@ public static class Scenes
             case "Disclaimer":
                 Fade("FadePixelScreen");
                 new GameObject("DisclaimerManager").AddComponent<DisclaimerManager>();
+                return true;
+            case "MainTitle":
+                MainTitle();
+                return true;
+            case "Menu":
+                MenuScene();
+                return true;
+            case "LevelPresenter":
+                LevelPresenter();
+                return true;
+            case "Story":
+                StoryScene();
+                return true;
+            case "Loading":
+                LoadingScene();
+                return true;
+            case "LevelTutorial":
+                TutorialLevel();
+                return true;
+            case "CharacterSelect":
+                CharacterSelectScene();
+                return true;
+            case "LevelDM":
+                LevelScene(typeof(PlayerManager));
+                return true;
+            case "LevelPractice":
+                LevelScene(typeof(PlayerManagerPractice));
+                return true;
+            case "Arcade":
+                ArcadeScene();
+                return true;
+            case "ChapterTitle":
+                ChapterTitleScene();
+                return true;
+            case "ChapterResults":
+                ChapterResultsScene();
+                return true;
+            case "Victory":
+                VictoryScene();
                 return true;
             default:
                 return false;

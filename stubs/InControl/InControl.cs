@@ -53,7 +53,8 @@ namespace InControl
         readonly InputDevice device;
         readonly InputControl axis;     // for stick directions: derived from this axis
         readonly float sign;
-        float value, lastValue;
+        float value, lastValue, pending;
+        bool hasPending;
         int frame = int.MinValue;
 
         internal InputControl(InputDevice device, InputControlType target, InputControl axis = null, float sign = 1f)
@@ -64,7 +65,12 @@ namespace InControl
         void Sync()
         {
             int f = Time.frameCount;
-            if (f != frame) { lastValue = value; frame = f; }
+            if (f != frame)
+            {
+                lastValue = value;
+                if (hasPending) { value = pending; hasPending = false; }
+                frame = f;
+            }
         }
 
         internal override void Read(out float now, out float before)
@@ -80,14 +86,18 @@ namespace InControl
             now = value; before = lastValue;
         }
 
-        /// <summary>Sets the control's value (buttons 0 or 1, axes -1..1) from this frame on.</summary>
+        /// <summary>
+        /// Sets the control's value (buttons 0 or 1, axes -1..1). As InControl reads the devices at
+        /// the start of a frame, the next frame sees it.
+        /// </summary>
         public void SetValue(float newValue)
         {
             if (axis != null) { axis.SetValue(sign * newValue); return; }
             if (device == InputDevice.Null) return;
             Sync();
-            if (value != newValue) device.LastChangeFrame = Time.frameCount;
-            value = newValue;
+            if ((hasPending ? pending : value) != newValue) device.LastChangeFrame = Time.frameCount + 1;
+            pending = newValue;
+            hasPending = true;
         }
     }
 
@@ -120,6 +130,11 @@ namespace InControl
             controls[type] = c;
             return c;
         }
+
+        /// <summary>Rumble intensity last set (0 when still).</summary>
+        public float Vibration { get; private set; }
+        public void Vibrate(float intensity) { Vibration = intensity; }
+        public void StopVibration() { Vibration = 0f; }
 
         public InputControl LeftStickX { get { return GetControl(InputControlType.LeftStickX); } }
         public InputControl LeftStickY { get { return GetControl(InputControlType.LeftStickY); } }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine built-in components and physics: they hold their values; Physics2D queries find nothing, no collision is simulated.
+// Stand-in for Unity's UnityEngine built-in components and physics: they hold their values (a playing animation clip sends its events); Physics2D queries find nothing, no collision is simulated.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -174,6 +174,60 @@ namespace UnityEngine
     {
         /// <summary>Seconds; 0 (the default) means the clip ends on the frame after it starts.</summary>
         public float length { get; set; }
+        readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
+        public AnimationEvent[] events => eventList.ToArray();
+        public void AddEvent(AnimationEvent evt) => eventList.Add(evt);
+    }
+
+    public sealed class AnimationEvent
+    {
+        public string functionName { get; set; }
+        public float time { get; set; }
+    }
+
+    /// <summary>
+    /// A clip playing on an object: as the clip's time passes each event, the event's function is
+    /// sent to the object's scripts. The time is the game time since the start, or the state's time
+    /// when a script sets it further. It ends with the clip, or when the object or player stops.
+    /// </summary>
+    internal sealed class ClipPlayer
+    {
+        readonly Behaviour owner;
+        readonly AnimationClip clip;
+        readonly AnimationState state;
+        readonly System.Func<ClipPlayer> current;
+        readonly double start = Engine.time;
+        float last = -1f;
+
+        ClipPlayer(Behaviour a_owner, AnimationClip a_clip, AnimationState a_state, System.Func<ClipPlayer> a_current)
+        {
+            owner = a_owner; clip = a_clip; state = a_state; current = a_current;
+        }
+
+        internal static ClipPlayer Start(Behaviour a_owner, AnimationClip a_clip, AnimationState a_state, System.Func<ClipPlayer> a_current)
+        {
+            var player = new ClipPlayer(a_owner, a_clip, a_state, a_current);
+            if (a_clip.events.Length > 0) Engine.clipPlayers.Add(player);
+            return player;
+        }
+
+        bool Live => current() == this && !owner.destroyed && owner.enabled && owner.gameObject != null && owner.gameObject.IsLive;
+
+        /// <summary>False once it has ended.</summary>
+        internal bool Step()
+        {
+            if (!Live) return false;
+            float t = (float)(Engine.time - start);
+            if (state != null && state.time > t) t = state.time;
+            foreach (AnimationEvent e in clip.events)
+            {
+                if (e.time <= last || e.time > t) continue;
+                owner.gameObject.SendMessage(e.functionName);
+                if (!Live) return false;
+            }
+            last = t;
+            return t < clip.length;
+        }
     }
 
     public class Animation : Behaviour
@@ -185,8 +239,11 @@ namespace UnityEngine
         float length;
 
         AnimationState state;
+        ClipPlayer player;
 
         public AnimationClip clip { get; set; }
+        /// <summary>When set, the default clip plays each time the object becomes active.</summary>
+        public bool playAutomatically { get; set; } = true;
         /// <summary>The state of the clip of that name (only the default clip is known), else null.</summary>
         public AnimationState this[string name]
         {
@@ -207,10 +264,12 @@ namespace UnityEngine
             length = clip != null && clip.name == animation ? clip.length : 0f;
             if (this[animation] != null) state.time = 0f;
             Rewind();
+            player = this[animation] != null ? ClipPlayer.Start(this, clip, state, () => player) : null;
             return true;
         }
         public void Rewind() { startTime = Engine.time; startFrame = Engine.frameCount; }
-        public void Stop() => playing = false;
+        public void Stop() { playing = false; player = null; }
+        internal void Activated() { if (playAutomatically && clip != null) Play(); }
     }
 
     public sealed class AnimationState
@@ -222,10 +281,23 @@ namespace UnityEngine
         public float time { get; set; }
     }
 
+    /// <summary>The controller asset: here only its clips, each played by the trigger of its name.</summary>
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+    }
+
     public class Animator : Behaviour
     {
         readonly HashSet<string> triggers = new HashSet<string>();
-        public void SetTrigger(string name) => triggers.Add(name);
+        ClipPlayer player;
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            AnimationClip clip = runtimeAnimatorController == null ? null : System.Array.Find(runtimeAnimatorController.animationClips, c => c.name == name);
+            if (clip != null) player = ClipPlayer.Start(this, clip, null, () => player);
+        }
         public void ResetTrigger(string name) => triggers.Remove(name);
         public bool GetBool(string name) => triggers.Contains(name);
     }

@@ -139,6 +139,7 @@ namespace UnityEngine
         internal static readonly List<(Object obj, double due)> pendingDestroys = new List<(Object, double)>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
+        internal static readonly List<ClipPlayer> clipPlayers = new List<ClipPlayer>();
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
         internal static double time, unscaledTime, realtime, fixedTime, levelLoadTime, fixedAccumulator;
@@ -173,6 +174,7 @@ namespace UnityEngine
             RunPhase(i => i.Update);
             InvokePass();
             CoroutinePass(c => c.wait != WaitKind.EndOfFrame && c.wait != WaitKind.Fixed && Ready(c));
+            foreach (ClipPlayer player in clipPlayers.ToArray()) if (!player.Step()) clipPlayers.Remove(player);
             RunPhase(i => i.LateUpdate);
             CoroutinePass(c => c.wait == WaitKind.EndOfFrame && frameCount >= c.resumeFrame);
             ProcessDestroys();
@@ -325,7 +327,10 @@ namespace UnityEngine
         internal static void Activate(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
+            {
                 if (c is MonoBehaviour mb && !mb.destroyed && go.IsLive) AwakeAndEnable(mb);
+                else if (c is Animation anim && anim.enabled && go.IsLive) anim.Activated();
+            }
             foreach (Transform child in go.transform.children.ToArray())
                 if (child.gameObject.IsLive) Activate(child.gameObject);
         }
@@ -574,6 +579,7 @@ namespace UnityEngine
             pendingDestroys.Clear();
             coroutines.Clear();
             invokes.Clear();
+            clipPlayers.Clear();
             assets.Clear();
             Resources.ClearCache();
             time = unscaledTime = realtime = fixedTime = levelLoadTime = fixedAccumulator = 0;

@@ -58,6 +58,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
     float clipTime;     // in frames since the clip started, not wrapped
     int lastFrame = -1; // last absolute frame whose events were processed
     int shownFrame = -1;
+    int heldFrame = -1;  // frame index last reached in this play: a frame's event is raised when the shown frame changes
     static readonly System.Random random = new System.Random();
 
     public tk2dSpriteAnimationClip CurrentClip { get { return current; } }
@@ -94,7 +95,8 @@ public class tk2dSpriteAnimator : MonoBehaviour
         if (current == null) return;
         clipTime = frame;
         lastFrame = frame;
-        ShowFrame(Wrap(frame));
+        heldFrame = Wrap(frame);
+        ShowFrame(heldFrame);
     }
 
     // An unknown name still "plays": a frameless clip of that name, which ends on the next frame.
@@ -115,6 +117,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
         current = clip;
         clipTime = Mathf.Max(0, frame);
         lastFrame = (int)clipTime - 1;
+        heldFrame = -1;
         playing = true;
     }
 
@@ -143,6 +146,9 @@ public class tk2dSpriteAnimator : MonoBehaviour
             lastFrame = f;
             if (!clip.Loops && f >= n) { ShowFrame(n - 1); Finish(clip); return; }
             int idx = Wrap(f);
+            // As in tk2d, a loop section of one frame holds it without raising its event again.
+            if (idx == heldFrame) continue;
+            heldFrame = idx;
             ShowFrame(idx);
             tk2dSpriteAnimationFrame fr = clip.frames[idx];
             if (fr != null && fr.triggerEvent && AnimationEventTriggered != null) AnimationEventTriggered(this, clip, idx);

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Tutorial action: waits until the game status TutorialStep reaches step, then shows the
+/// localized title and text of that step; a completion above 0 adds a (0/completion) counter.
+/// </summary>
+public class DisplayTutorialText : NELocalizedAction
+{
+	public string m_title;
+	public int m_completion;
+	public int m_step;
+
+	public override NEActionResult Update ()
+	{
+		if (GameStatusManager.instance.Get<int> ("TutorialStep") < m_step) {
+			return NEActionResult.RUNNING;
+		}
+
+		Object.FindObjectOfType<PlayerManagerTutorial> ().DisplayTutorialText (LocalizationManager.instance.GetText (m_title), LocalizationManager.instance.GetText (m_line), m_completion);
+		return NEActionResult.SUCCESS;
+	}
+}

@@ -1,0 +1,445 @@
+using System.Collections.Generic;
+using System.Linq;
+using InControl;
+using UnityEngine;
+using Xunit;
+
+public class FighterTests : TestHost
+{
+    PlayerManager manager;
+
+    static GameObject Child(GameObject a_parent, string a_name, params System.Type[] a_components)
+    {
+        GameObject go = new GameObject(a_name);
+        go.transform.SetParent(a_parent.transform, false);
+        foreach (System.Type t in a_components) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>
+    /// A match scene as far as the fighters need it: the objects PlayerManager looks up, and human
+    /// fighters of the given characters, one team each, spawned by PlayerManager itself
+    /// (startNewGame). The round flow (timer, countdown) is a later task: its coroutines are
+    /// stopped, and what they do for the fighters is done here (presenter views as cr_endStart,
+    /// placing and resetting as resetGame), then the match is set in game.
+    /// </summary>
+    PlayerControlScript[] Match(params int[] a_characters) => Match(a_characters, 0);
+
+    /// <summary>The same with the last a_cpus fighters played by the computer.</summary>
+    PlayerControlScript[] Match(int[] a_characters, int a_cpus)
+    {
+        Scenes.Boot();
+        // An empty stage: the fighters stand where the tests put them.
+        EngineHost.CreatePrefab("Levels/Stage");
+        PermanentGameProperties properties = PermanentGameProperties.instance;
+        properties.SetValue("mode", "SHOOTOUT", false);
+        properties.SetValue("stage", "Stage", false);
+        properties.SetValue("speed", "1", false);
+        for (int i = 0; i < GameConstants.MAX_PLAYERS; i++)
+        {
+            bool on = i < a_characters.Length;
+            properties.playerCharacters[i] = on ? a_characters[i] : -1;
+            properties.playerModes[i] = !on ? CharacterSelectorMode.OFF : i < a_characters.Length - a_cpus ? CharacterSelectorMode.PLAYER : CharacterSelectorMode.CPU;
+            properties.playerTeams[i] = on ? i : -1;
+            properties.teams[i] = on ? new[] { i } : new int[0];
+            if (on) properties.InitializeDevice(i, new InputDevice("Pad" + i));
+        }
+        // Player 1 plays on the keyboard that drives the menus; the others on pads left alone.
+        properties.InitializeMenuDevice(new InputDevice("Keyboard", InputDeviceClass.Keyboard));
+        properties.playerActions[0] = properties.menuActions;
+
+        GameObject sceneManager = new GameObject("SceneManager");
+        new GameObject("Countdown").AddComponent<ReadyAnimationScript>();
+        new GameObject("Stage");
+        GameObject gui = new GameObject("tk2dGUICamera");
+        gui.AddComponent<Camera>();
+        gui.AddComponent<tk2dCamera>();
+        GameObject main = new GameObject("MainCamera") { tag = "MainCamera" };
+        main.AddComponent<Camera>();
+        main.AddComponent<tk2dCamera>();
+        new GameObject("UIManager").AddComponent<UIManager>();
+        Child(gui, "TimerView");
+        Child(gui, "FadePixelBlack", typeof(tk2dSprite), typeof(SpriteCameraFade));
+        Child(gui, "FadePixelPause", typeof(tk2dSprite), typeof(SpriteCameraFade));
+        GameObject powerdown = Child(gui, "Powerdown");
+        Child(powerdown, "Word1");
+        Child(powerdown, "Word2");
+        GameObject super = Child(gui, "SuperAnimation");
+        Child(super, "SuperAnim", typeof(tk2dSprite));
+        Child(super, "Background", typeof(tk2dSprite));
+        new GameObject("FadePixelFlash").AddComponent<tk2dSprite>().gameObject.AddComponent<SpriteCameraFade>();
+        new GameObject("ScrollingManager");
+        new GameObject("MenuManager");
+        new GameObject("Cameras");
+        GameObject presenters = new GameObject("Presenters");
+        for (int i = 1; i <= GameConstants.MAX_PLAYERS; i++) Child(presenters, "PresenterAnchor" + i);
+        new GameObject("Tip");
+        new GameObject("TipLoadingTm");
+        GameObject zone = new GameObject("GameZoneManager");
+        zone.transform.position = new Vector3(-480, -270, 0);
+        zone.transform.localScale = new Vector3(960, 540, 1);
+        zone.AddComponent<GameZoneManager>();
+        zone.AddComponent<CrateGenerator>();
+        new GameObject("ItemGenerator").AddComponent<ItemGenerator>();
+
+        // Inspector fields are set before Awake, which spawns the fighters.
+        sceneManager.SetActive(false);
+        sceneManager.AddComponent<SpeedManager>();
+        manager = sceneManager.AddComponent<PlayerManager>();
+        Transform presenter = Scenes.CharacterPresenter();
+        manager.characterPresenterPrefab = new[] { presenter, presenter, presenter, presenter };
+        sceneManager.SetActive(true);
+        manager.StopAllCoroutines();
+
+        PlayerControlScript[] fighters = a_characters.Select((c, i) => manager.getPlayer(i)).ToArray();
+        foreach (PlayerControlScript fighter in fighters) manager.getPresenterFromPlayer(fighter.getPlayerNumber()).initializeViews(fighter);
+        manager.stillLivingPlayers = fighters.Select(f => new List<int> { f.getPlayerNumber() }).ToList();
+        for (int i = 0; i < fighters.Length; i++)
+        {
+            fighters[i].transform.position = new Vector3(i * 300, 0, 0);
+            fighters[i].setPlayerDirection(i == 0 ? 1 : -1);
+            fighters[i].reset();
+        }
+        manager.setCurrentState(ConstantDefs._MATCH_MAKING_STATES.IN_GAME);
+        EngineHost.RunFrames(2);
+        return fighters;
+    }
+
+    /// <summary>Stands the fighter on the ground the physics would report: kinematic, so the rays leave the contact alone.</summary>
+    static void Stand(PlayerControlScript a_fighter, bool a_grounded = true)
+    {
+        a_fighter.m_Kinematic = true;
+        a_fighter.m_CollisionFlags[(int)Direction.BOTTOM] = a_grounded;
+    }
+
+    static void Hold(KeyCode a_key, float a_seconds)
+    {
+        EngineHost.SetKey(a_key, true);
+        EngineHost.RunSeconds(a_seconds);
+        EngineHost.SetKey(a_key, false);
+        EngineHost.RunFrames(1);
+    }
+
+    [Fact]
+    public void HeldKeysRunTurnJumpDoubleJumpAndFlyAndThePreventSwitchesAndInversionApply()
+    {
+        PlayerControlScript maurice = Match(0, 1)[0];
+        Stand(maurice);
+        var events = new List<string>();
+        maurice.onDoublejump += () => events.Add("doublejump");
+        maurice.onJetpackStart += () => events.Add("jetpack");
+        maurice.onJetpackStop += () => events.Add("stop");
+
+        float x = maurice.transform.position.x;
+        EngineHost.SetKey(KeyCode.RightArrow, true);
+        EngineHost.RunSeconds(0.5f);
+        Assert.Equal(maurice._maxSpeed, maurice.m_Velocity.x, 1);
+        Assert.True(maurice.transform.position.x > x + 50);
+        EngineHost.SetKey(KeyCode.RightArrow, false);
+        EngineHost.SetKey(KeyCode.LeftArrow, true);
+        EngineHost.RunFrames(2);
+        Assert.Equal(-1, maurice.getPlayerDirection());
+        Assert.True(maurice.transform.FindChild("Sprite").GetComponent<tk2dSprite>().FlipX);
+        Assert.True(maurice.m_Velocity.x < 0);
+        EngineHost.SetKey(KeyCode.LeftArrow, false);
+        EngineHost.RunSeconds(1f);
+        Assert.Equal(0f, maurice.m_Velocity.x, 0);
+
+        // Jump from the ground; in the air, once, a double jump; held, the jetpack lifts.
+        EngineHost.PressKey(KeyCode.Space);
+        EngineHost.RunFrames(2);
+        Assert.Equal(PhysicsConstants.MAX_Y_VELOCITY_ASC, maurice.m_Velocity.y);
+        Stand(maurice, false);
+        maurice.m_Velocity.y = -100;
+        EngineHost.PressKey(KeyCode.Space);
+        EngineHost.RunFrames(2);
+        Assert.Equal(new[] { "doublejump" }, events);
+        Assert.True(maurice.m_Velocity.y > 0);
+        maurice.m_Velocity.y = -200;
+        Hold(KeyCode.Space, 0.5f);
+        Assert.Equal(new[] { "doublejump", "jetpack", "stop" }, events);
+        Assert.True(maurice.m_Velocity.y > 0);
+
+        // The switches: no jump, no flight, no shot, no control at all.
+        Stand(maurice);
+        maurice.ResetVelocity();
+        maurice.preventJumpingKey = true;
+        EngineHost.PressKey(KeyCode.Space);
+        EngineHost.RunFrames(2);
+        Assert.Equal(0f, maurice.m_Velocity.y);
+        maurice.preventJumpingKey = false;
+        maurice.preventJetpacking = true;
+        Stand(maurice, false);
+        Hold(KeyCode.Space, 0.5f);
+        Assert.Equal(3, events.Count);
+        maurice.preventJetpacking = false;
+        maurice.preventShooting = true;
+        EngineHost.PressKey(KeyCode.A);
+        EngineHost.RunFrames(2);
+        Assert.True(maurice.readyToFire);
+        maurice.preventShooting = false;
+        maurice.preventControlHandling = true;
+        Stand(maurice);
+        maurice.ResetVelocity();
+        Hold(KeyCode.RightArrow, 0.3f);
+        Assert.Equal(0f, maurice.m_Velocity.x);
+        maurice.preventControlHandling = false;
+
+        maurice.invertXAxis = true;
+        EngineHost.SetKey(KeyCode.RightArrow, true);
+        EngineHost.RunSeconds(0.3f);
+        Assert.True(maurice.m_Velocity.x < 0);
+        Assert.Equal(-1, maurice.getPlayerDirection());
+    }
+
+    /// <summary>Puts a_other against a_fighter's front, as the side rays would report it.</summary>
+    static void Touch(PlayerControlScript a_fighter, PlayerControlScript a_other)
+    {
+        Stand(a_fighter);
+        a_fighter.m_CollisionObjects[(int)Direction.RIGHT] = a_other._collider.gameObject;
+        a_fighter.m_CollisionDistances[(int)Direction.RIGHT] = 0;
+    }
+
+    static void Press(KeyCode a_key)
+    {
+        EngineHost.PressKey(a_key);
+        EngineHost.RunFrames(2);
+    }
+
+    [Fact]
+    public void ShotsFollowTheRateHitsAndHeartsMoveTheLifeShieldsBlockAndTheFighterDiesAtZero()
+    {
+        PlayerControlScript[] fighters = Match(0, 1, 2);
+        PlayerControlScript maurice = fighters[0], cesar = fighters[1];
+        int shots = 0;
+        maurice.onShoot += a_shooter => shots++;
+
+        // One shot per Fire clip, a shell as it reloads, ready again when the clip ends.
+        Assert.Equal(18f, maurice.rateOfFire);
+        Press(KeyCode.A);
+        Press(KeyCode.A);
+        Assert.Equal(1, shots);
+        Assert.False(maurice.readyToFire);
+        EngineHost.RunSeconds(0.4f);
+        ShotgunShellGenerationScript shell = Object.FindObjectOfType<ShotgunShellGenerationScript>();
+        Assert.True(shell.GetComponent<Rigidbody2D>().velocity.y > 0);
+        Assert.False(maurice.readyToFire);
+        EngineHost.RunSeconds(0.2f);
+        Assert.True(maurice.readyToFire);
+        Press(KeyCode.A);
+        Assert.Equal(2, shots);
+        EngineHost.RunSeconds(0.6f);
+
+        // Against the rival, Shoot is a melee. A shield raised just before the blow blocks it
+        // perfectly and gives 25 SP; held on, it only breaks under the next blow.
+        PermanentGameProperties.instance.SetFlag(ConstantDefs.FLAG_CANSHIELD, true);
+        PermanentGameProperties.instance.playerActions[1].Load("Shield=Key:D");
+        ShieldHandler cesarShield = cesar.GetComponent<ShieldHandler>();
+        Touch(maurice, cesar);
+        EngineHost.SetKey(KeyCode.D, true);
+        Press(KeyCode.A);
+        Assert.True(cesarShield.isShielding);
+        EngineHost.RunSeconds(0.6f);
+        Assert.True(cesarShield.isShielding);
+        Assert.Equal(25f, cesar.superGaugeManager.gauge_current);
+        Press(KeyCode.A);
+        EngineHost.RunSeconds(0.3f);
+        Assert.False(cesarShield.isShielding);
+        Assert.Equal(100f, cesar.lifeGaugeManager.gauge_current);
+        EngineHost.SetKey(KeyCode.D, false);
+        EngineHost.RunSeconds(0.3f);
+
+        // A melee blow takes the Melee skill's damage once its shot window ends.
+        Press(KeyCode.A);
+        EngineHost.RunSeconds(0.2f);
+        Assert.True(cesar.GetComponent<ShootablePlayerScript>().isShot());
+        EngineHost.RunSeconds(0.5f);
+        Assert.Equal(80f, cesar.lifeGaugeManager.gauge_current);
+
+        // A heart gives its 25 points back, up to the maximum.
+        GameObject heart = PoolManager.instance.InstantiatePooled("HeartCollectable", cesar.transform.position, Quaternion.identity);
+        heart.SendMessage("OnTriggerEnter2D", cesar._collider);
+        Assert.Equal(100f, cesar.lifeGaugeManager.gauge_current);
+        Assert.False(heart.activeSelf);
+
+        // At zero the fighter dies: dying, knocked out, then dead when the KO animation ends.
+        cesar.lifeGaugeManager.spendGauge(90);
+        EngineHost.RunSeconds(1f);
+        Press(KeyCode.A);
+        // The killing blow slows time down for a moment.
+        Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<KOAnimationScript>() != null, 4f));
+        Assert.Equal(0f, cesar.lifeGaugeManager.gauge_current);
+        Assert.True(cesar.isDying());
+        KOAnimationScript ko = Object.FindObjectOfType<KOAnimationScript>();
+        Assert.Equal(1, ko.playerNumber);
+        ko.stop();
+        Assert.True(cesar.isDead());
+        Assert.False(cesar.isFollowable());
+        Assert.Equal(2, manager.getLivingPlayersCount());
+    }
+
+    /// <summary>The collectables n draws for the player bring, each put back in the pool after.</summary>
+    static List<string> Draw(ItemGenerator a_generator, PlayerControlScript a_player, int a_count)
+    {
+        var names = new List<string>();
+        for (int i = 0; i < a_count; i++)
+        {
+            var before = Object.FindObjectsOfType<CollectableItemScript>();
+            a_generator.generateItem(a_player, Vector3.zero);
+            foreach (CollectableItemScript item in Object.FindObjectsOfType<CollectableItemScript>().Except(before))
+            {
+                names.Add(item.name.Replace("(Clone)", ""));
+                PoolManager.instance.DestroyPooled(item.gameObject);
+            }
+        }
+        return names;
+    }
+
+    [Fact]
+    public void ItemsComeBySituationAndAreTakenCarriedThrownAndDropped()
+    {
+        PlayerControlScript maurice = Match(0, 1)[0];
+        // A generator that loads the items with grenades forbidden and rockets locked.
+        PermanentGameProperties.instance.m_forbiddenItems.Add("grenade");
+        ProgressionManager.instance.m_unlockables["ITEM_rocket"] = new Unlockable { m_title = "ITEM_rocket" };
+        ItemGenerator generator = new GameObject("Generator").AddComponent<ItemGenerator>();
+        EngineHost.RunFrames(1);
+        EngineHost.SetRandomSeed(5);
+
+        // Default: every group but the empty one; of the skills only those below the maximum; no
+        // forbidden or locked item.
+        maurice.GetComponent<SkillsHandler>().powerUpToAmount(new[] { "Speed", "Damage", "Range", "Melee" }, new[] { 3f, 3f, 3f, 3f });
+        List<string> drawn = Draw(generator, maurice, 300);
+        Assert.Equal(300, drawn.Count);
+        Assert.Contains("HeartCollectable", drawn);
+        Assert.Contains("DynamiteCollectable", drawn);
+        Assert.Contains("MinefieldCollectable", drawn);
+        Assert.Equal(new[] { "RateCollectable" }, drawn.Where(n => new[] { "Speed", "Damage", "Range", "Melee", "Rate" }.Any(s => n.StartsWith(s))).Distinct());
+        Assert.DoesNotContain("GrenadeCollectable", drawn);
+        Assert.DoesNotContain("RocketCollectable", drawn);
+        // One power-down at a time: none while one lies in the level.
+        GameObject lying = PoolManager.instance.InstantiatePooled("InvertedCollectable", Vector3.zero, Quaternion.identity);
+        Assert.DoesNotContain(Draw(generator, maurice, 100), n => n.EndsWith("Collectable") && new[] { "Minefield", "Invisible", "Inverted", "Seasickness", "Fastforward" }.Any(p => n.StartsWith(p)));
+        PoolManager.instance.DestroyPooled(lying);
+        // Low life: no skills; sudden death: weapons only.
+        maurice.lifeGaugeManager.spendGauge(70);
+        Assert.DoesNotContain(Draw(generator, maurice, 100), n => n == "RateCollectable");
+        manager.m_SuddenDeathMode = true;
+        Assert.All(Draw(generator, maurice, 50), n => Assert.Contains(n, new[] { "DynamiteCollectable", "StickyCollectable", "MineCollectable", "BoomarangCollectable" }));
+        manager.m_SuddenDeathMode = false;
+
+        // Touching a weapon takes it; another weapon is refused while one is held, more of the same
+        // adds up.
+        var taken = new List<Object>();
+        maurice.onPickupItem += taken.Add;
+        maurice.onDetachItem += taken.Add;
+        Transform dynamite = generator.generateItem("DynamiteCollectable", maurice.transform.position, 2);
+        dynamite.SendMessage("OnTriggerEnter2D", maurice._collider);
+        Assert.True(maurice.hasItemAttached("DynamiteItem"));
+        Assert.False(dynamite.gameObject.activeSelf);
+        Transform mine = generator.generateItem("MineCollectable", maurice.transform.position, 2);
+        mine.SendMessage("OnTriggerEnter2D", maurice._collider);
+        Assert.True(mine.gameObject.activeSelf);
+        generator.generateItem("DynamiteCollectable", maurice.transform.position, 2).SendMessage("OnTriggerEnter2D", maurice._collider);
+        DynamiteLauncherScript held = maurice.GetComponentInChildren<DynamiteLauncherScript>();
+        Assert.Equal(4, held.actualCount);
+        Assert.Equal(2, taken.Count);
+
+        // Throw launches a lit dynamite from the pool, one fewer held.
+        EngineHost.RunFrames(1);
+        Press(KeyCode.D);
+        ExplosiveScript thrown = Object.FindObjectsOfType<ExplosiveScript>().Single(e => e.name.StartsWith("Dynamite"));
+        Assert.Equal(maurice, thrown.owner);
+        Assert.True(thrown.GetComponent<Rigidbody2D>().velocity.x > 0);
+        Assert.Equal(3, held.actualCount);
+
+        // Dropping leaves the weapon's collectable with what was left.
+        maurice.dropItem();
+        Assert.False(maurice.hasItemAttached());
+        Assert.Equal(held, taken.Last());
+        CollectableItemScript dropped = Object.FindObjectsOfType<CollectableItemScript>().Single(c => c.name.StartsWith("DynamiteCollectable"));
+        Assert.Equal(3, dropped.count);
+        Assert.Equal(maurice.transform.position, dropped.transform.position);
+    }
+
+    /// <summary>
+    /// Starts the power-down of that id for the picker as PlayerManager.launchPowerdown does once
+    /// its banner animation ends (the banner's clip event is not played by the stand-in), with a
+    /// seed whose first roll makes a 50% power-down pick the picker's opponents.
+    /// </summary>
+    void PowerDown(int a_id, PlayerControlScript a_picker)
+    {
+        manager.currentPowerDown = (PowerDownGeneric)manager.gameObject.AddComponent(ConstantDefs.POWERDOWN_TYPES[a_id]);
+        EngineHost.RunFrames(1);
+        int seed = 0;
+        do EngineHost.SetRandomSeed(++seed); while (Random.Range(0, 100) <= 49);
+        EngineHost.SetRandomSeed(seed);
+        manager.currentPowerDown.startPowerdown(a_picker);
+    }
+
+    [Fact]
+    public void PowerDownsStrikeTheOpponentsPauseAndEndAfterTheirDurationUndoingThemselves()
+    {
+        PlayerControlScript[] fighters = Match(0, 1, 2);
+        PlayerControlScript picker = fighters[0];
+        PlayerControlScript[] opponents = fighters.Skip(1).ToArray();
+        EngineHost.FrameTime = 1f / 20f;
+
+        // Mine field: eight waves of mines thrown over the level, and it is over at once.
+        PowerDown(0, picker);
+        MineScript[] mines = Object.FindObjectsOfType<MineScript>();
+        Assert.InRange(mines.Length, 8, 16);
+        Assert.All(mines, m => Assert.True(m.GetComponent<Rigidbody2D>().velocity.magnitude >= 300));
+        Assert.False(manager.isPowerdownPerforming());
+
+        // Invisible: the opponents vanish for ten seconds.
+        PowerDown(1, picker);
+        Assert.All(opponents, o => Assert.Equal(0f, o.transform.FindChild("Sprite").GetComponent<tk2dSprite>().color.a));
+        Assert.Equal(1f, picker.transform.FindChild("Sprite").GetComponent<tk2dSprite>().color.a);
+        EngineHost.RunSeconds(10.2f);
+        Assert.False(manager.isPowerdownPerforming());
+        Assert.All(fighters, f => Assert.Equal(1f, f.transform.FindChild("Sprite").GetComponent<tk2dSprite>().color.a));
+
+        // Inverted: the opponents are confused; a pause holds the count down back.
+        PowerDown(2, picker);
+        Assert.All(opponents, o => Assert.True(o.invertXAxis && o.transform.FindChild("HUD/Status").gameObject.activeSelf));
+        Assert.False(picker.invertXAxis);
+        manager.pausePowerDown(3f);
+        EngineHost.RunSeconds(12f);
+        Assert.True(manager.isPowerdownPerforming());
+        EngineHost.RunSeconds(1.2f);
+        Assert.False(manager.isPowerdownPerforming());
+        Assert.All(fighters, f => Assert.False(f.invertXAxis || f.transform.FindChild("HUD/Status").gameObject.activeSelf));
+
+        // Sea sickness: the cameras sway, and stand still again at the end.
+        Transform cameras = GameObject.Find("Cameras").transform;
+        PowerDown(3, picker);
+        EngineHost.RunSeconds(1.5f);
+        Assert.NotEqual(0f, cameras.localEulerAngles.z);
+        EngineHost.RunSeconds(9f);
+        Assert.False(manager.isPowerdownPerforming());
+        Assert.Equal(0f, cameras.localEulerAngles.z);
+
+        // Fast forward: the game runs half as fast again, for twenty seconds of game time.
+        PowerDown(4, picker);
+        Assert.Equal(1.5f, Time.timeScale);
+        Assert.NotNull(GameObject.Find("tk2dGUICamera/FastForwardVisualFeedback(Clone)"));
+        EngineHost.RunSeconds(12f);
+        Assert.True(manager.isPowerdownPerforming());
+        EngineHost.RunSeconds(2f);
+        Assert.False(manager.isPowerdownPerforming());
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(GameObject.Find("tk2dGUICamera/FastForwardVisualFeedback(Clone)"));
+    }
+
+    [Fact]
+    public void AComputerFighterReplacesTheHumanScriptAndOwnsItsWeapons()
+    {
+        PlayerControlScript fox = Match(new[] { 0, 3 }, 1)[1];
+        Assert.IsType<PlayerCPUControlScript>(fox);
+        Assert.Single(fox.GetComponents<PlayerControlScript>());
+        Assert.All(fox.GetComponentsInChildren<WeaponScript>(), w => Assert.Same(fox, w.origin));
+        EngineHost.RunSeconds(2f);
+        Assert.NotNull(((PlayerCPUControlScript)fox).m_target);
+    }
+}

@@ -1,0 +1,83 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests : TestHost
+{
+    public TutorialTests() { Scenes.Boot(); EngineHost.SetRandomSeed(8); }
+
+    static string Text(string a_name) => GameObject.Find(a_name).GetComponent<tk2dTextMesh>().text;
+    static string En(string a_key) => LocalizationManager.instance.GetText(a_key);
+
+    static void Press(KeyCode a_key, int a_times = 1)
+    {
+        for (int i = 0; i < a_times; i++) { EngineHost.PressKey(a_key); EngineHost.RunFrames(2); }
+    }
+
+    /// <summary>The learner's progress: the stage's event throwers and the tutorial's own counters set it.</summary>
+    static void Reach(int a_step)
+    {
+        GameStatusManager.instance.Set("TutorialStep", a_step);
+        EngineHost.RunFrames(4);
+    }
+
+    [Fact]
+    public void EachStepShowsItsTextAndUnlocksTheNextMoveAndTheEndCompletesTheTutorialAndReturnsToTheMenu()
+    {
+        EngineHost.LoadSceneNow("MainTitle");
+        EngineHost.RunFrames(2);
+        Press(KeyCode.Return);
+        Assert.True(EngineHost.RunUntil(() => loaded.Contains("Menu"), 1f));
+        EngineHost.RunSeconds(1f);
+        // A step left from an earlier run of the tutorial.
+        GameStatusManager.instance.Set("TutorialStep", 9);
+        Press(KeyCode.DownArrow, 4);
+        Assert.Equal("Tutorial", MenuManager.instance.currentMenuView.m_items[MenuManager.instance.currentMenuView.currentItem].m_menuOption.m_name);
+        Press(KeyCode.Space);
+        Assert.True(EngineHost.RunUntil(() => loaded.Contains("LevelTutorial"), 2f));
+
+        Assert.True(EngineHost.RunUntil(() => Text("TutorialTitleTm") == "MOVE", 3f));
+        Assert.Equal(("MOVE", En("TUTORIAL_MOVE")), (Text("TutorialTitleTm"), Text("TutorialTm")));
+        Assert.Equal(0, GameStatusManager.instance.Get<int>("TutorialStep"));
+        PlayerManagerTutorial tutorial = Object.FindObjectOfType<PlayerManagerTutorial>();
+        PlayerControlScript learner = tutorial.getPlayer(0), opponent = tutorial.getPlayer(1);
+        Assert.Same(PermanentGameProperties.instance.menuActions, learner.m_Actions);
+        Assert.True(learner.preventJetpacking && learner.preventShooting && learner.GetComponent<ShieldHandler>().preventShielding);
+        Assert.True(opponent.preventControlHandling);
+
+        Reach(1);
+        Assert.Equal(("JETPACK", En("TUTORIAL_JETPACK")), (Text("TutorialTitleTm"), Text("TutorialTm")));
+        Assert.False(learner.preventJetpacking);
+        Assert.True(learner.preventShooting);
+        Reach(2);
+        Assert.Equal("SHOOT", Text("TutorialTitleTm"));
+        Assert.False(learner.preventShooting);
+        Reach(3);
+        Assert.Equal("THROW", Text("TutorialTitleTm"));
+        Reach(4);
+        Assert.Equal("SWITCH", Text("TutorialTitleTm"));
+        Assert.True(learner.GetComponent<ShieldHandler>().preventShielding);
+
+        // The opponent starts firing at the learner, who may now shield.
+        Reach(5);
+        Assert.Equal(("SHIELD (0/2)", En("TUTORIAL_SHIELD")), (Text("TutorialTitleTm"), Text("TutorialTm")));
+        Assert.False(learner.GetComponent<ShieldHandler>().preventShielding);
+        bool fired = false;
+        for (int i = 0; i < 180 && !fired; i++) { EngineHost.RunFrames(1); fired = !opponent.readyToFire; }
+        Assert.True(fired);
+        Reach(6);
+        Assert.Equal("SUPER SHOT (0/3)", Text("TutorialTitleTm"));
+        Reach(7);
+        Assert.Equal("SUPER COUNTER (0/2)", Text("TutorialTitleTm"));
+        Reach(8);
+        Assert.Equal("SUPER ATTACK", Text("TutorialTitleTm"));
+        Assert.NotNull(GameObject.Find("Countdown"));
+
+        Reach(9);
+        Assert.Equal(("WELL DONE", En("TUTORIAL_END")), (Text("TutorialTitleTm"), Text("TutorialTm")));
+        Assert.False(ProgressionManager.instance.m_achievements["TUTORIAL"].Locked);
+        // The unlocked achievement's popup waits for a key.
+        for (int i = 0; i < 20 && loaded.Count(n => n == "Menu") < 2; i++) Press(KeyCode.Space, 15);
+        Assert.Equal("Menu", loaded.Last());
+    }
+}
