@@ -130,6 +130,7 @@ public static partial class Scenes
     static void CharacterSelectScene()
     {
         Fade("FadePixel");
+        Fade("FadePixelFlash");
         new GameObject("tk2dGUICamera").AddComponent<Camera>().gameObject.AddComponent<tk2dCamera>();
         new GameObject("CenterPoint");
         LocalizedMesh(new GameObject("StartSelectTm"), "%1");

@@ -2,21 +2,29 @@ using System;
 using System.Linq;
 using InControl;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 using State = ConstantDefs._MATCH_MAKING_STATES;
 
-/// <summary>The match's hosts: booted services, a keyboard driving the menus, and the helpers that play a fight.</summary>
-public abstract class MatchHost : TestHost
+/// <summary>The base of the match tests: booted services, a keyboard driving the menus, and the helpers that play a fight.</summary>
+public abstract class MatchHost : TestHost, IDisposable
 {
     protected MatchHost()
     {
         Scenes.Boot();
+        // The same draws each run (ladders, worlds, stages' hazards).
+        EngineHost.SetRandomSeed(1);
         EngineHost.FrameTime = 1f / 20f;
         EngineHost.RunFrames(1);
         // As MainTitle leaves it: the keyboard drives the menus.
         P.InitializeMenuDevice(keyboard);
+    }
+
+    void IDisposable.Dispose()
+    {
+        // The pads plugged in here go with the test: InControl's device list outlives the engine's reset.
+        ((System.Collections.Generic.List<InputDevice>)typeof(InputManager).GetField("devices", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        Dispose();
     }
 
     protected readonly InputDevice keyboard = new InputDevice("Keyboard", InputDeviceClass.Keyboard);
@@ -227,8 +235,22 @@ public class MatchTests : MatchHost
     [Fact]
     public void PracticeRefillsTheLifeOfEveryFighter()
     {
-        Rules("PRACTICE", 0, -1, "1", new[] { 0, 1 });
-        EngineHost.LoadSceneNow("LevelPractice");
+        // As the menu's Practice item sets it; the keyboard and a pad join and pick.
+        foreach (var value in new[] { ("mode", "PRACTICE"), ("team", "false"), ("levelScene", "LevelPractice"), ("stage", "Stage"), ("level", "0"), ("speed", "1"), ("timeLimit", "-1") })
+            P.SetValue(value.Item1, value.Item2);
+        EngineHost.LoadSceneNow("CharacterSelect");
+        EngineHost.RunFrames(3);
+        InputDevice pad = new InputDevice("Pad");
+        InputManager.AttachDevice(pad);
+        Press(KeyCode.UpArrow);
+        Press(KeyCode.Space, 2);
+        Pad(pad, InputControlType.Action1);
+        Pad(pad, InputControlType.Action1);
+        Press(KeyCode.Return);
+        Assert.True(Until(() => loaded.Contains("LevelPractice"), 2f));
+        Assert.IsType<PlayerManagerPractice>(Manager);
+        Assert.Equal(new[] { new[] { 0 }, new[] { 1 }, new int[0], new int[0] }, P.teams);
+
         Assert.True(InGame(3f));
         Assert.False(Manager.timerView.activeSelf);
         Kill(0, 1);

@@ -41,7 +41,9 @@ public class SelectTests : MatchHost
         Assert.Equal(new[] { "CPU EASY", "CPU MEDIUM", "CPU HARD", "OFF", "CPU HARD", "CPU MEDIUM" }, cycle);
         Assert.Equal(CharacterSelectorMode.CPU, last.Mode);
 
-        // Shoot picks the computer's fighter at random, never one taken.
+        // Shoot picks the computer's fighter at random, never one taken (this draw lands on one
+        // that is not locked either).
+        EngineHost.SetRandomSeed(1);
         Press(KeyCode.A);
         Assert.True(last.m_randomLocked);
         Assert.True(Until(() => !last.choosable, 4f));
@@ -61,5 +63,49 @@ public class SelectTests : MatchHost
         Assert.Equal(new[] { 0, -1, -1, 3 }, P.playerTeams);
         Assert.Equal(CPULevel.MEDIUM, P.cpuLevels[3]);
         Assert.Equal(2, Object.FindObjectsOfType<TeamSelectorHandler>().Length);
+    }
+
+    [Fact]
+    public void TeamAndLevelSelectMovePlayersAcrossTeamsAndStoreTheChosenLevel()
+    {
+        // Back from a match by the victory menu's level select: the keyboard's Maurice against
+        // the computer's Cesar.
+        Rules("SHOOTOUT", 1, 60, "1", new[] { 0, 1 }, 1);
+        P.SetValue("team", "true");
+        P.SetValue("Tips", "1");
+        P.m_DirectToLevelSelect = true;
+        EngineHost.LoadSceneNow("CharacterSelect");
+        EngineHost.RunFrames(3);
+
+        // The level panel opens first; its carousel holds the worlds of the mode.
+        Assert.NotNull(GameObject.Find("PanelLevel"));
+        Assert.Null(GameObject.Find("PanelCharacter"));
+        Assert.Equal(8, Object.FindObjectsOfType<tk2dSprite>().Count(t => t.name == "LevelImage(Clone)"));
+        Assert.Equal(LocalizationManager.instance.GetText("LVL_0"), Text("LevelNameTm"));
+
+        // Shield goes back to the teams, where the keyboard moves its fighter across them: on the
+        // computer's team there is no match to start.
+        Press(KeyCode.S);
+        Assert.NotNull(GameObject.Find("PanelTeam"));
+        Assert.Equal(2, Object.FindObjectsOfType<TeamSelectorHandler>().Length);
+        Press(KeyCode.RightArrow);
+        Assert.Equal(1, P.playerTeams[0]);
+        Assert.Null(GameObject.Find("StartSelectTm"));
+        Press(KeyCode.RightArrow);
+        Assert.Equal(2, P.playerTeams[0]);
+        Assert.NotNull(GameObject.Find("StartSelectTm"));
+        Press(KeyCode.Return);
+        Assert.True(Until(() => GameObject.Find("PanelLevel") != null, 1f));
+        Assert.Equal(new[] { new int[0], new[] { 1 }, new[] { 0 }, new int[0] }, P.teams);
+
+        // The carousel steps to the next world; Jump stores its stage and level and goes on
+        // through the loading screen.
+        Press(KeyCode.RightArrow);
+        EngineHost.RunSeconds(0.4f);
+        Assert.Equal(LocalizationManager.instance.GetText("LVL_1"), Text("LevelNameTm"));
+        Press(KeyCode.Space);
+        Assert.Equal("Stage_Air", P.GetValue("stage"));
+        Assert.Equal("1", P.GetValue("level"));
+        Assert.True(Until(() => loaded.Contains("Loading"), 2f));
     }
 }

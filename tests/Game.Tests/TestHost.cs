@@ -18,6 +18,7 @@ public abstract class TestHost : IDisposable
         EngineHost.DataFolder = dataFolder;
         EngineHost.ThrowExceptions = true;
         EngineHost.EchoLog = false;
+        EngineHost.SetRandomSeed(1);
         EngineHost.SceneLoaded += name => { loaded.Add(name); Scenes.Build(name); };
     }
 
