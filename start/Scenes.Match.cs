@@ -197,7 +197,7 @@ public static partial class Scenes
         GameObject chapter = new GameObject("Chapter");
         chapter.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { Clip("Start", 2f, (2f, "EndChapterPresentation")) } };
         chapter.AddComponent<ChapterHandler>();
-        StoryText(Child(chapter, "ChapterTitle"), "%1");
+        LocalizedMesh(Child(chapter, "ChapterTitle"), "%1");
         Child(chapter, "LevelPictureSprite", typeof(tk2dSprite));
         for (int i = 0; i < 7; i++)
         {

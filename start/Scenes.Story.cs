@@ -32,8 +32,8 @@ public static partial class Scenes
         card.AddEvent(new AnimationEvent { time = 3f, functionName = "EndChapterPresentation" });
         chapter.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { card } };
         chapter.AddComponent<ChapterHandler>();
-        StoryText(Child(chapter, "ChapterTm"), "#CHAPTER_NUM#");
-        StoryText(Child(chapter, "ChapterTitle"), "%1");
+        LocalizedMesh(Child(chapter, "ChapterTm"), "#CHAPTER_NUM#");
+        LocalizedMesh(Child(chapter, "ChapterTitle"), "%1");
         Child(chapter, "LevelPictureSprite", typeof(tk2dSprite));
 
         foreach (string text in new[] { "MainText", "ImageText" }) Typewriter(new GameObject(text));
@@ -43,9 +43,9 @@ public static partial class Scenes
 
         GameObject start = new GameObject("StartPanel");
         Child(start, "LogoImage", typeof(tk2dSprite));
-        StoryText(Child(start, "GameText"), "#STORY_TITLE#");
+        LocalizedMesh(Child(start, "GameText"), "#STORY_TITLE#");
         GameObject end = new GameObject("EndPanel");
-        StoryText(Child(end, "EndText"), "#STORY_END#");
+        LocalizedMesh(Child(end, "EndText"), "#STORY_END#");
         GameObject countdown = new GameObject("Countdown");
         countdown.AddComponent<tk2dSprite>();
 
@@ -62,11 +62,11 @@ public static partial class Scenes
     static void LoadingScene()
     {
         Fade("FadePixelScreen");
-        StoryText(new GameObject("LoadingTm"), "#LOADING#");
-        StoryText(new GameObject("NextTm"), "#LOADING_NEXT#");
-        StoryText(new GameObject("HideTm"), "#LOADING_HIDE#");
+        LocalizedMesh(new GameObject("LoadingTm"), "#LOADING#");
+        LocalizedMesh(new GameObject("NextTm"), "#LOADING_NEXT#");
+        LocalizedMesh(new GameObject("HideTm"), "#LOADING_HIDE#");
         GameObject tip = new GameObject("Tip");
-        StoryText(Child(tip, "Text"), "%1");
+        LocalizedMesh(Child(tip, "Text"), "%1");
         Child(tip, "Capture", typeof(tk2dSprite));
         new GameObject("LoadingManager").AddComponent<LoadingManager>();
     }
@@ -77,8 +77,8 @@ public static partial class Scenes
         FightScene(typeof(PlayerManagerTutorial), typeof(DialogManager), scene =>
         {
             GameObject gui = scene.transform.FindChild("tk2dGUICamera").gameObject;
-            StoryText(Child(gui, "TutorialTitleTm"), "%1");
-            StoryText(Child(gui, "TutorialTm"), "%1");
+            LocalizedMesh(Child(gui, "TutorialTitleTm"), "%1");
+            LocalizedMesh(Child(gui, "TutorialTm"), "%1");
         });
     }
 
@@ -111,8 +111,8 @@ public static partial class Scenes
         Child(super, "SuperAnim", typeof(tk2dSprite));
         Child(super, "Background", typeof(tk2dSprite));
         VictoryView(Child(gui, "WinnerVictoryView"));
-        StoryText(Child(gui, "Tip"), "%1");
-        StoryText(Child(gui, "TipLoadingTm"), "#LOADING#");
+        LocalizedMesh(Child(gui, "Tip"), "%1");
+        LocalizedMesh(Child(gui, "TipLoadingTm"), "#LOADING#");
 
         GameObject presenters = Child(scene, "Presenters");
         for (int i = 1; i <= GameConstants.MAX_PLAYERS; i++) Child(presenters, "PresenterAnchor" + i).transform.localPosition = new Vector3(-360 + 240 * (i - 1), -240, 0);
@@ -139,7 +139,7 @@ public static partial class Scenes
         Child(a_scene, "NextTm", typeof(tk2dSprite));
         GameObject box = Child(a_scene, "DialogObject");
         Typewriter(Child(box, "DialogText"));
-        StoryText(Child(box, "Name"), "%1");
+        LocalizedMesh(Child(box, "Name"), "%1");
         Child(box, "Cursor", typeof(tk2dSlicedSprite), typeof(MenuCursorHandler));
         GameObject options = Child(box, "Options");
         for (int i = 0; i < 4; i++) Typewriter(Child(options, "Option" + i)).transform.localPosition = Vector3.down * 20 * i;
@@ -152,16 +152,6 @@ public static partial class Scenes
         Child(a_scene, "DialogManager").AddComponent(a_dialogs);
     }
 
-    /// <summary>A localized text whose fields are set as the editor holds them, so it works before its own Awake.</summary>
-    static LocalizedText StoryText(GameObject a_go, string a_template)
-    {
-        var mesh = a_go.AddComponent<tk2dTextMesh>();
-        mesh.text = a_template;
-        var text = a_go.AddComponent<LocalizedText>();
-        text.m_text = mesh;
-        text.m_initialText = a_template;
-        return text;
-    }
 
     static TypewriterText Typewriter(GameObject a_go)
     {

@@ -8,14 +8,6 @@ public class FighterTests : TestHost
 {
     PlayerManager manager;
 
-    static GameObject Child(GameObject a_parent, string a_name, params System.Type[] a_components)
-    {
-        GameObject go = new GameObject(a_name);
-        go.transform.SetParent(a_parent.transform, false);
-        foreach (System.Type t in a_components) go.AddComponent(t);
-        return go;
-    }
-
     /// <summary>
     /// A match scene as far as the fighters need it: the objects PlayerManager looks up, and human
     /// fighters of the given characters, one team each, spawned by PlayerManager itself
@@ -48,48 +40,7 @@ public class FighterTests : TestHost
         properties.InitializeMenuDevice(new InputDevice("Keyboard", InputDeviceClass.Keyboard));
         properties.playerActions[0] = properties.menuActions;
 
-        GameObject sceneManager = new GameObject("SceneManager");
-        new GameObject("Countdown").AddComponent<ReadyAnimationScript>();
-        new GameObject("Stage");
-        GameObject gui = new GameObject("tk2dGUICamera");
-        gui.AddComponent<Camera>();
-        gui.AddComponent<tk2dCamera>();
-        GameObject main = new GameObject("MainCamera") { tag = "MainCamera" };
-        main.AddComponent<Camera>();
-        main.AddComponent<tk2dCamera>();
-        new GameObject("UIManager").AddComponent<UIManager>();
-        Child(gui, "TimerView");
-        Child(gui, "FadePixelBlack", typeof(tk2dSprite), typeof(SpriteCameraFade));
-        Child(gui, "FadePixelPause", typeof(tk2dSprite), typeof(SpriteCameraFade));
-        GameObject powerdown = Child(gui, "Powerdown");
-        Child(powerdown, "Word1");
-        Child(powerdown, "Word2");
-        GameObject super = Child(gui, "SuperAnimation");
-        Child(super, "SuperAnim", typeof(tk2dSprite));
-        Child(super, "Background", typeof(tk2dSprite));
-        new GameObject("FadePixelFlash").AddComponent<tk2dSprite>().gameObject.AddComponent<SpriteCameraFade>();
-        new GameObject("ScrollingManager");
-        new GameObject("MenuManager");
-        new GameObject("Cameras");
-        GameObject presenters = new GameObject("Presenters");
-        for (int i = 1; i <= GameConstants.MAX_PLAYERS; i++) Child(presenters, "PresenterAnchor" + i);
-        new GameObject("Tip");
-        new GameObject("TipLoadingTm");
-        GameObject zone = new GameObject("GameZoneManager");
-        zone.transform.position = new Vector3(-480, -270, 0);
-        zone.transform.localScale = new Vector3(960, 540, 1);
-        zone.AddComponent<GameZoneManager>();
-        zone.AddComponent<CrateGenerator>();
-        new GameObject("ItemGenerator").AddComponent<ItemGenerator>();
-
-        // Inspector fields are set before Awake, which spawns the fighters.
-        sceneManager.SetActive(false);
-        sceneManager.AddComponent<SpeedManager>();
-        manager = sceneManager.AddComponent<PlayerManager>();
-        Transform presenter = Scenes.CharacterPresenter();
-        manager.characterPresenterPrefab = new[] { presenter, presenter, presenter, presenter };
-        sceneManager.SetActive(true);
-        manager.StopAllCoroutines();
+        manager = HandBuiltFight();
 
         PlayerControlScript[] fighters = a_characters.Select((c, i) => manager.getPlayer(i)).ToArray();
         foreach (PlayerControlScript fighter in fighters) manager.getPresenterFromPlayer(fighter.getPlayerNumber()).initializeViews(fighter);

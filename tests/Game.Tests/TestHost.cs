@@ -27,4 +27,62 @@ public abstract class TestHost : IDisposable
         EngineHost.Reset();
         if (Directory.Exists(dataFolder)) Directory.Delete(dataFolder, true);
     }
+
+    protected static GameObject Child(GameObject a_parent, string a_name, params Type[] a_components)
+    {
+        GameObject go = new GameObject(a_name);
+        go.transform.SetParent(a_parent.transform, false);
+        foreach (Type t in a_components) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>
+    /// The objects PlayerManager looks up in a fight, built by hand, with its round flow stopped so a
+    /// test drives the fighters; inspector fields are set before Awake, which spawns them.
+    /// </summary>
+    protected static PlayerManager HandBuiltFight()
+    {
+        GameObject sceneManager = new GameObject("SceneManager");
+        new GameObject("Countdown").AddComponent<ReadyAnimationScript>();
+        new GameObject("Stage");
+        GameObject gui = new GameObject("tk2dGUICamera");
+        gui.AddComponent<Camera>();
+        gui.AddComponent<tk2dCamera>();
+        GameObject main = new GameObject("MainCamera") { tag = "MainCamera" };
+        main.AddComponent<Camera>();
+        main.AddComponent<tk2dCamera>();
+        new GameObject("UIManager").AddComponent<UIManager>();
+        Child(gui, "TimerView");
+        Child(gui, "FadePixelBlack", typeof(tk2dSprite), typeof(SpriteCameraFade));
+        Child(gui, "FadePixelPause", typeof(tk2dSprite), typeof(SpriteCameraFade));
+        GameObject powerdown = Child(gui, "Powerdown");
+        Child(powerdown, "Word1");
+        Child(powerdown, "Word2");
+        GameObject super = Child(gui, "SuperAnimation");
+        Child(super, "SuperAnim", typeof(tk2dSprite));
+        Child(super, "Background", typeof(tk2dSprite));
+        new GameObject("FadePixelFlash").AddComponent<tk2dSprite>().gameObject.AddComponent<SpriteCameraFade>();
+        new GameObject("ScrollingManager");
+        new GameObject("MenuManager");
+        new GameObject("Cameras");
+        GameObject presenters = new GameObject("Presenters");
+        for (int i = 1; i <= GameConstants.MAX_PLAYERS; i++) Child(presenters, "PresenterAnchor" + i);
+        new GameObject("Tip");
+        new GameObject("TipLoadingTm");
+        GameObject zone = new GameObject("GameZoneManager");
+        zone.transform.position = new Vector3(-480, -270, 0);
+        zone.transform.localScale = new Vector3(960, 540, 1);
+        zone.AddComponent<GameZoneManager>();
+        zone.AddComponent<CrateGenerator>();
+        new GameObject("ItemGenerator").AddComponent<ItemGenerator>();
+
+        sceneManager.SetActive(false);
+        sceneManager.AddComponent<SpeedManager>();
+        PlayerManager manager = sceneManager.AddComponent<PlayerManager>();
+        Transform presenter = Scenes.CharacterPresenter();
+        manager.characterPresenterPrefab = new[] { presenter, presenter, presenter, presenter };
+        sceneManager.SetActive(true);
+        manager.StopAllCoroutines();
+        return manager;
+    }
 }
