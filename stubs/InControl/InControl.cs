@@ -1,11 +1,10 @@
 // Stand-in for InControl (input library): PlayerActionSet/PlayerAction with keyboard bindings read
-// from the UnityEngine Input stand-in, controller bindings read from attached InputDevices, Save/Load
+// from the UnityEngine Input stand-in, controller bindings read from attached InputDevices, Load
 // of the bindings string, and InputManager with its device list and attach/detach events.
 // No controllers are attached unless a host or test calls InputManager.AttachDevice.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Text;
 using UnityEngine;
 
 namespace InControl
@@ -33,7 +32,6 @@ namespace InControl
         internal abstract void Read(out float now, out float before);
 
         public float Value { get { float n, b; Read(out n, out b); return n; } }
-        public float LastValue { get { float n, b; Read(out n, out b); return b; } }
         public bool IsPressed { get { return Value > Threshold; } }
         public bool WasPressed { get { float n, b; Read(out n, out b); return n > Threshold && b <= Threshold && !Cleared; } }
         public bool WasReleased { get { float n, b; Read(out n, out b); return n <= Threshold && b > Threshold && !Cleared; } }
@@ -131,10 +129,8 @@ namespace InControl
             return c;
         }
 
-        /// <summary>Rumble intensity last set (0 when still).</summary>
-        public float Vibration { get; private set; }
-        public void Vibrate(float intensity) { Vibration = intensity; }
-        public void StopVibration() { Vibration = 0f; }
+        public void Vibrate(float intensity) { }
+        public void StopVibration() { }
 
         public InputControl LeftStickX { get { return GetControl(InputControlType.LeftStickX); } }
         public InputControl LeftStickY { get { return GetControl(InputControlType.LeftStickY); } }
@@ -162,8 +158,6 @@ namespace InControl
 
         public static event Action<InputDevice> OnDeviceAttached;
         public static event Action<InputDevice> OnDeviceDetached;
-
-        public static ReadOnlyCollection<InputDevice> Devices { get { return devices.AsReadOnly(); } }
 
         /// <summary>The attached device that changed last, or InputDevice.Null when none is attached.</summary>
         public static InputDevice ActiveDevice
@@ -295,23 +289,7 @@ namespace InControl
         /// <summary>Detaches the set: its actions read nothing from then on.</summary>
         public void Destroy() { destroyed = true; live.Remove(this); }
 
-        /// <summary>The bindings as text: "Action Name=Key:Space,Key:LeftShift+A,Control:Action1;Next Action=...".</summary>
-        public string Save()
-        {
-            StringBuilder sb = new StringBuilder();
-            foreach (PlayerAction a in actions)
-            {
-                if (sb.Length > 0) sb.Append(';');
-                sb.Append(a.Name).Append('=');
-                List<string> parts = new List<string>();
-                foreach (Key[] combo in a.keys) parts.Add("Key:" + string.Join("+", combo));
-                foreach (InputControlType t in a.controls) parts.Add("Control:" + t);
-                sb.Append(string.Join(",", parts));
-            }
-            return sb.ToString();
-        }
-
-        /// <summary>Replaces the bindings of the actions named in a Save() string; unknown names and entries are skipped.</summary>
+        /// <summary>Replaces the bindings of the actions named in "Action Name=Key:Space,Key:LeftShift+A,Control:Action1;Next Action=..."; unknown names and entries are skipped.</summary>
         public void Load(string data)
         {
             if (string.IsNullOrEmpty(data)) return;

@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuart, easeOutQuart, once, clamp, pingPong }
+public enum LeanTweenType { linear, easeOutQuad, easeInQuart, easeOutQuart, once, pingPong }
 
 public class LTDescr
 {

@@ -35,9 +35,6 @@ public class Light2D : MonoBehaviour
         ListFor(eventType).Remove(eventMethod);
     }
 
-    /// <summary>The listeners registered for an event type, in order.</summary>
-    public static IList<Light2DEvent> GetListeners(LightEventListenerType eventType) { return ListFor(eventType).AsReadOnly(); }
-
     /// <summary>Calls every listener of the type with this light and the object.</summary>
     public static void RaiseEvent(LightEventListenerType eventType, Light2D lightObject, GameObject objectInLight)
     {

@@ -15,9 +15,6 @@ namespace Pathfinding
 
         public bool error { get; internal set; }
 
-        /// <summary>Objects holding the path (Claim without a matching Release).</summary>
-        public int ClaimCount { get { return claimers.Count; } }
-
         public void Claim(object o)
         {
             if (o == null) throw new ArgumentNullException("o");

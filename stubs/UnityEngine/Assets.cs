@@ -190,7 +190,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
-        public static string persistentDataPath => EngineHost.DataFolder;
         public static bool isPlaying => true;
         public static void Quit() { EngineHost.QuitRequested = true; PlayerPrefs.SaveIfLoaded(); }
     }

@@ -289,17 +289,14 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly HashSet<string> triggers = new HashSet<string>();
         ClipPlayer player;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public void SetTrigger(string name)
         {
-            triggers.Add(name);
             AnimationClip clip = runtimeAnimatorController == null ? null : System.Array.Find(runtimeAnimatorController.animationClips, c => c.name == name);
             if (clip != null) player = ClipPlayer.Start(this, clip, null, () => player);
         }
-        public void ResetTrigger(string name) => triggers.Remove(name);
-        public bool GetBool(string name) => triggers.Contains(name);
+        public void ResetTrigger(string name) { }
     }
 
     // ---- audio ----

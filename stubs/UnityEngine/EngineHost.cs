@@ -15,7 +15,7 @@ namespace UnityEngine
 
         /// <summary>Unscaled seconds one Frame() advances (default 1/60).</summary>
         public static float FrameTime { get; set; } = 1f / 60f;
-        /// <summary>Folder of the PlayerPrefs file (and Application.persistentDataPath). Setting it reloads PlayerPrefs.</summary>
+        /// <summary>Folder of the PlayerPrefs file. Setting it reloads PlayerPrefs.</summary>
         public static string DataFolder { get => dataFolder; set { dataFolder = value; PlayerPrefs.Unload(); } }
         /// <summary>Folder Resources.Load reads TextAssets from.</summary>
         public static string ResourcesFolder { get => resourcesFolder; set { resourcesFolder = value; Resources.ClearCache(); } }
@@ -142,7 +142,7 @@ namespace UnityEngine
         internal static readonly List<ClipPlayer> clipPlayers = new List<ClipPlayer>();
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
-        internal static double time, unscaledTime, realtime, fixedTime, levelLoadTime, fixedAccumulator;
+        internal static double time, unscaledTime, realtime, fixedTime, fixedAccumulator;
         internal static float deltaTime, unscaledDeltaTime, timeScale = 1f, fixedDeltaTime = 0.02f;
         internal static int frameCount, fixedStepCount;
         internal static bool inFixed;
@@ -273,7 +273,6 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parentRaw == null && !go.isAsset && !go.dontDestroy) DestroyNow(go);
             activeScene = name ?? "";
-            levelLoadTime = time;
             EngineHost.RaiseSceneLoaded(activeScene);
         }
 
@@ -582,7 +581,7 @@ namespace UnityEngine
             clipPlayers.Clear();
             assets.Clear();
             Resources.ClearCache();
-            time = unscaledTime = realtime = fixedTime = levelLoadTime = fixedAccumulator = 0;
+            time = unscaledTime = realtime = fixedTime = fixedAccumulator = 0;
             deltaTime = unscaledDeltaTime = 0f;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
@@ -634,7 +633,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime => Engine.unscaledDeltaTime;
         public static float fixedDeltaTime { get => Engine.fixedDeltaTime; set => Engine.fixedDeltaTime = Math.Max(0.0001f, value); }
         public static float realtimeSinceStartup => (float)Engine.realtime;
-        public static float timeSinceLevelLoad => (float)(Engine.time - Engine.levelLoadTime);
         public static int frameCount => Engine.frameCount;
         public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = Math.Max(0f, value); }
     }
@@ -644,7 +642,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => Engine.held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => Engine.down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => Engine.up.Contains(key);
-        public static bool anyKey => Engine.held.Count > 0;
         public static bool anyKeyDown => Engine.down.Count > 0;
     }
 

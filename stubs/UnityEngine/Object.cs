@@ -40,8 +40,6 @@ namespace UnityEngine
         // ---- Instantiate ----
         public static Object Instantiate(Object original) => Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
         static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {

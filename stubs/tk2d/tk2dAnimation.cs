@@ -57,14 +57,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
     bool playing;
     float clipTime;     // in frames since the clip started, not wrapped
     int lastFrame = -1; // last absolute frame whose events were processed
-    int shownFrame = -1;
     int heldFrame = -1;  // frame index last reached in this play: a frame's event is raised when the shown frame changes
-    static readonly System.Random random = new System.Random();
 
     public tk2dSpriteAnimationClip CurrentClip { get { return current; } }
     public bool Playing { get { return playing; } }
-    /// <summary>Frame index of the current clip now shown (-1 before the first update).</summary>
-    public int CurrentFrame { get { return shownFrame; } }
     /// <summary>Playback rate of the current clip; set on Play from the clip's fps.</summary>
     public float ClipFps { get; set; }
 
@@ -178,14 +174,13 @@ public class tk2dSpriteAnimator : MonoBehaviour
                 }
             case tk2dSpriteAnimationClip.WrapMode.RandomFrame:
             case tk2dSpriteAnimationClip.WrapMode.RandomLoop:
-                return random.Next(n);
+                return UnityEngine.Random.Range(0, n);
             default: return Mathf.Min(f, n - 1);
         }
     }
 
     void ShowFrame(int idx)
     {
-        shownFrame = idx;
         if (current == null || idx < 0 || idx >= current.FrameCount) return;
         tk2dSpriteAnimationFrame fr = current.frames[idx];
         if (fr == null || fr.spriteId < 0) return;

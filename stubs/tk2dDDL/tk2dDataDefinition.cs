@@ -10,16 +10,16 @@ public abstract class tk2dDataDefinition
     public readonly List<DefinitionSet> Definitions = new List<DefinitionSet>();
 
     DefinitionSet current;
-    readonly SpriteCollectionList spriteCollections;
-    readonly AnimationCollectionList animationCollections;
+    readonly CollectionList<SpriteCollection> spriteCollections;
+    readonly CollectionList<AnimationCollection> animationCollections;
     readonly SpriteList sprites;
     readonly ClipList clips;
     readonly FrameList frames;
 
     protected tk2dDataDefinition()
     {
-        spriteCollections = new SpriteCollectionList(this);
-        animationCollections = new AnimationCollectionList(this);
+        spriteCollections = new CollectionList<SpriteCollection>(this, d => d.SpriteCollections);
+        animationCollections = new CollectionList<AnimationCollection>(this, d => d.AnimationCollections);
         sprites = new SpriteList(this);
         clips = new ClipList(this);
         frames = new FrameList(this);
@@ -29,8 +29,8 @@ public abstract class tk2dDataDefinition
     public abstract void Define();
 
     public DefinitionSettings Settings { get; private set; }
-    public SpriteCollectionList SpriteCollection { get { return spriteCollections; } }
-    public AnimationCollectionList AnimationCollection { get { return animationCollections; } }
+    public CollectionList<SpriteCollection> SpriteCollection { get { return spriteCollections; } }
+    public CollectionList<AnimationCollection> AnimationCollection { get { return animationCollections; } }
     public SpriteList Sprite { get { return sprites; } }
     public ClipList Clip { get { return clips; } }
     public FrameList Frame { get { return frames; } }
@@ -97,22 +97,22 @@ namespace tk2dDDLNS
         }
     }
 
-    public class SpriteCollection
+    public class Collection
     {
         public string Name;
         public string InputPath;
         public string OutputPath;
         /// <summary>Copy of the Settings in force when the collection was added.</summary>
         public DefinitionSettings Settings;
+    }
+
+    public class SpriteCollection : Collection
+    {
         public readonly List<SpriteDef> Sprites = new List<SpriteDef>();
     }
 
-    public class AnimationCollection
+    public class AnimationCollection : Collection
     {
-        public string Name;
-        public string InputPath;
-        public string OutputPath;
-        public DefinitionSettings Settings;
         public readonly List<ClipDef> Clips = new List<ClipDef>();
 
         public ClipDef FindClip(string name) { return Clips.Find(c => c.Name == name); }
@@ -171,18 +171,6 @@ namespace tk2dDDLNS
             AttachPoints.Add(new AttachPointDef { Name = name, X = px, Y = py, Angle = angle, Priority = priority });
             return this;
         }
-
-        /// <summary>Whether a sprite name (no extension) is covered by Pattern ('*' = any run of characters, extension ignored).</summary>
-        public bool Matches(string spriteName)
-        {
-            string p = StripExtension(Pattern), s = StripExtension(spriteName);
-            int star = p.IndexOf('*');
-            if (star < 0) return p == s;
-            string head = p.Substring(0, star), tail = p.Substring(star + 1);
-            return s.Length >= head.Length + tail.Length && s.StartsWith(head) && s.EndsWith(tail);
-        }
-
-        static string StripExtension(string n) { return n.EndsWith(".png") ? n.Substring(0, n.Length - 4) : n; }
     }
 
     public class ClipDef
@@ -243,28 +231,16 @@ namespace tk2dDDLNS
         }
     }
 
-    public class SpriteCollectionList
+    public class CollectionList<T> where T : Collection, new()
     {
         readonly tk2dDataDefinition owner;
-        internal SpriteCollectionList(tk2dDataDefinition owner) { this.owner = owner; }
+        readonly System.Func<DefinitionSet, List<T>> list;
+        internal CollectionList(tk2dDataDefinition owner, System.Func<DefinitionSet, List<T>> list) { this.owner = owner; this.list = list; }
 
-        public SpriteCollection Add(string name)
+        public T Add(string name)
         {
-            SpriteCollection c = new SpriteCollection { Name = name, Settings = owner.Settings.Clone() };
-            owner.Current.SpriteCollections.Add(c);
-            return c;
-        }
-    }
-
-    public class AnimationCollectionList
-    {
-        readonly tk2dDataDefinition owner;
-        internal AnimationCollectionList(tk2dDataDefinition owner) { this.owner = owner; }
-
-        public AnimationCollection Add(string name)
-        {
-            AnimationCollection c = new AnimationCollection { Name = name, Settings = owner.Settings.Clone() };
-            owner.Current.AnimationCollections.Add(c);
+            T c = new T { Name = name, Settings = owner.Settings.Clone() };
+            list(owner.Current).Add(c);
             return c;
         }
     }

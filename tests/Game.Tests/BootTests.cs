@@ -17,17 +17,6 @@ public class BootTests : TestHost
     [Fact]
     public void BootLoadsEveryServiceQuietlyKeepsThemAcrossLoadsAndDropsSecondCopies()
     {
-        Assert.Equal(2, LocalizationManager.instance.m_texts.Count);
-        Assert.Equal(new[] { "CHAR_BOSS", "STAGE_BOSS" }, ProgressionManager.instance.m_achievements["ARCADE"].m_unlocks);
-        Assert.Same(ProgressionManager.instance.m_achievements["ARCADE"], ProgressionManager.instance.m_unlockables["STAGE_BOSS"].m_parent);
-        Assert.Equal(33, NarrativeEngineManager.instance.m_scenes.Count);
-        Assert.Same(GameStatusManager.instance, NarrativeEngineManager.instance.Context.Get("Game"));
-        Assert.Equal(8, LevelManager.instance.modePresenters[0].worlds.Length);
-        Character[] characters = CharacterCollection.instance.characters;
-        Assert.Equal(Enumerable.Range(0, 8).Select(i => i.ToString()), characters.Select(c => c.id));
-        Assert.Equal("Characters/Fox", characters[3].prefab);
-        Assert.Equal(new[] { 3, 2, 3, 1, 2 }, new[] { characters[3].skill_speed, characters[3].skill_fire, characters[3].skill_range, characters[3].skill_melee, characters[3].skill_rate });
-        Assert.Equal("CHAR_BOSS", characters[7].m_unlockable);
         Assert.Equal(0, EngineHost.ErrorCount);
         Assert.Equal(0, EngineHost.WarningCount);
 

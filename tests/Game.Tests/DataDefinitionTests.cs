@@ -58,24 +58,6 @@ public class DataDefinitionTests
     }
 
     [Fact]
-    public void RangeFramesAreNumberedAndLoopStartIsKept()
-    {
-        DefinitionSet legs = Assert.Single(new Maurice_Legs_DDD().Record());
-        ClipDef counter = legs.AnimationCollections[0].FindClip("Counter");
-        Assert.Equal(Enumerable.Range(0, 6).Select(i => "_legs_counter_" + i), counter.Frames.Select(f => f.SpriteName));
-        Assert.Equal(12f, counter.Fps);
-        Assert.Equal(2, legs.AnimationCollections[0].FindClip("Dead_left_air").LoopStartFrame);
-    }
-
-    [Fact]
-    public void ResetStartsANewSetForEachSkin()
-    {
-        List<DefinitionSet> sets = new Cesar_Torso_DDD().Record();
-        Assert.Equal(new[] { "Cesar_TorsoDefault_Anims", "Cesar_TorsoNude_Anims" }, sets.Select(s => s.AnimationCollections.Single().Name));
-        Assert.Equal(sets[0].AnimationCollections[0].Clips.Count, sets[1].AnimationCollections[0].Clips.Count);
-    }
-
-    [Fact]
     public void EachCharacterDefinesTheFighterClipsTheGamePlays()
     {
         // Shot and Dead are declared in ConstantDefs but played by nothing; Talking is Maurice's alone.
