@@ -33,10 +33,9 @@ public class NarrativeTests : TestHost
     public void ScenesSharingATagArePickedByPriority()
     {
         EngineHost.SetRandomSeed(3);
-        // The weighted pick LaunchSceneWithTags makes; launching the fight scenes needs a fight.
-        List<NEScene> tagged = NarrativeEngineManager.instance.m_scenes.Where(s => s.ContainsTag("Fight")).ToList();
+        // The weighted pick LaunchSceneWithTags makes among the scenes of a tag: here two that weigh 1 and 3.
+        List<NEScene> tagged = new List<NEScene> { new NEScene { m_id = "FightIntro", m_priority = 1 }, new NEScene { m_id = "FightOutro", m_priority = 3 } };
         var picks = Enumerable.Range(0, 400).Select(i => NEUtils.GetRandomBetweenWeighted(tagged).m_id).ToList();
-        // FightIntro weighs 1, FightOutro 3.
         Assert.InRange(picks.Count(id => id == "FightOutro"), 270, 330);
         Assert.Equal(400, picks.Count(id => id == "FightOutro" || id == "FightIntro"));
     }

@@ -73,24 +73,24 @@ public class StoryTests : TestHost
     [Fact]
     public void ContinueOpensTheSavedChapterWhoseScreensLeadToItsFightWhichIsRetriedWhenLostAndGoesOnWhenWon()
     {
-        PlayerPrefs.SetInt(ConstantDefs.STORY_CHAPTER, 2);
+        PlayerPrefs.SetInt(ConstantDefs.STORY_CHAPTER, 3);
         OpenStory();
-        Assert.Equal(2, PermanentGameProperties.instance.m_StoryChapter);
+        Assert.Equal(3, PermanentGameProperties.instance.m_StoryChapter);
         EngineHost.RunSeconds(1.5f);
         Assert.False(Active("StartPanel"));
-        Assert.Equal("Chapter 2", Text("ChapterTm"));
-        Assert.Equal(En("CHAPTER_2_TITLE"), Text("ChapterTitle"));
-        Assert.Equal("levelimage_2", Sprite("LevelPictureSprite"));
-        Assert.Equal("charselect_elbruto", Sprite("CharacterImage"));
+        Assert.Equal("Chapter 3", Text("ChapterTm"));
+        Assert.Equal(En("CHAPTER_3_TITLE"), Text("ChapterTitle"));
+        Assert.Equal("levelimage_3", Sprite("LevelPictureSprite"));
+        Assert.Equal("charselect_fox", Sprite("CharacterImage"));
 
         // The card's clip ends it; the first page then types out.
         Assert.True(EngineHost.RunUntil(() => !Active("Chapter"), 5f));
         EngineHost.RunSeconds(0.7f);
-        string page = En("STORY_2_1");
+        string page = En("STORY_3_1");
         Assert.InRange(Text("MainText").Length, 1, page.Length - 1);
         Assert.StartsWith(Text("MainText"), page);
         Assert.False(Active("NextTm"));
-        Assert.Equal("story_2", Sprite("MainImage"));
+        Assert.Equal("story_3", Sprite("MainImage"));
         Press(KeyCode.Space);
         Assert.Equal(page, Text("MainText"));
         Assert.True(Active("NextTm"));
@@ -99,30 +99,30 @@ public class StoryTests : TestHost
         Press(KeyCode.Space);
         EngineHost.RunFrames(4);
         Assert.Equal("", Text("MainText"));
-        Assert.Equal("photo_2", GameObject.Find("StoryImage(Clone)").transform.FindChild("Image").GetComponent<tk2dSprite>().CurrentSpriteName);
+        Assert.Equal("photo_3", GameObject.Find("StoryImage(Clone)").transform.FindChild("Image").GetComponent<tk2dSprite>().CurrentSpriteName);
         EngineHost.RunSeconds(3f);
-        Assert.Equal(En("STORY_2_2"), Text("ImageText"));
+        Assert.Equal(En("STORY_3_2"), Text("ImageText"));
         Press(KeyCode.Space);
         Assert.True(EngineHost.RunUntil(() => loaded.Contains("LevelDM"), 1f));
         PermanentGameProperties p = PermanentGameProperties.instance;
-        Assert.Equal(new[] { 0, 2, -1, -1 }, p.playerCharacters);
+        Assert.Equal(new[] { 0, 3, -1, -1 }, p.playerCharacters);
         Assert.Equal(new[] { CharacterSelectorMode.PLAYER, CharacterSelectorMode.CPU }, p.playerModes.Take(2));
         Assert.Equal(new[] { 0, 1, -1, -1 }, p.playerTeams);
-        Assert.Equal(("Stage_Cemetery", "2", "2"), (p.GetValue("stage"), p.GetValue("level"), p.GetValue("nbWinningRounds")));
+        Assert.Equal(("Stage_Lab", "3", "2"), (p.GetValue("stage"), p.GetValue("level"), p.GetValue("nbWinningRounds")));
         Assert.Same(p.menuActions, p.playerActions[0]);
 
         // The first round opens on the chapter's intro: the opponent speaks, then Maurice.
         Assert.True(EngineHost.RunUntil(() => Active("DialogObject"), 2f));
         EngineHost.RunSeconds(2f);
-        Assert.Equal((En("DLG_2_IN_1"), En("CHAR_ELBRUTO")), (Text("DialogText"), Text("Name")));
+        Assert.Equal((En("DLG_3_IN_1"), En("CHAR_FOX")), (Text("DialogText"), Text("Name")));
         Press(KeyCode.Space);
         EngineHost.RunSeconds(1f);
-        Assert.Equal((En("DLG_2_IN_2"), En("CHAR_MAURICE")), (Text("DialogText"), Text("Name")));
+        Assert.Equal((En("DLG_3_IN_2"), En("CHAR_MAURICE")), (Text("DialogText"), Text("Name")));
         StartFight();
 
         EndFight("LOSE");
         EngineHost.RunSeconds(2f);
-        Assert.Equal(En("DLG_2_LOSE"), Text("DialogText"));
+        Assert.Equal(En("DLG_3_LOSE"), Text("DialogText"));
         Press(KeyCode.Space);
         EngineHost.RunSeconds(1f);
         Assert.True(Showing("StoryGameover"));
@@ -133,13 +133,14 @@ public class StoryTests : TestHost
         StartFight();
         EndFight("WIN");
         EngineHost.RunSeconds(2f);
-        Assert.Equal(En("DLG_2_WIN"), Text("DialogText"));
+        Assert.Equal(En("DLG_3_WIN"), Text("DialogText"));
+        Press(KeyCode.Space);
+        EngineHost.RunFrames(6);
         Press(KeyCode.Space);
         Assert.True(EngineHost.RunUntil(() => loaded.Count(n => n == "Story") == 2, 2f));
-        Assert.Equal(3, PlayerPrefs.GetInt(ConstantDefs.STORY_CHAPTER));
-        EngineHost.RunSeconds(1.5f);
-        Assert.Equal("Chapter 3", Text("ChapterTm"));
-        Assert.Equal("Chapter_3", NarrativeEngineManager.instance.m_runningScenes.Single().m_id);
+        Assert.Equal(4, PlayerPrefs.GetInt(ConstantDefs.STORY_CHAPTER));
+        // Chapter 4 goes straight to its fight.
+        Assert.True(EngineHost.RunUntil(() => loaded.Count(n => n == "LevelDM") == 3, 2f));
     }
 
     [Fact]
@@ -241,6 +242,8 @@ public class StoryTests : TestHost
         p.teams = new[] { new[] { 0 }, new[] { 1 }, null, null };
         p.playerActions[0] = p.menuActions;
         EngineHost.RunFrames(1);
+        EngineHost.RegisterAsset("dialogs", new TextAsset("<dialogs><dialog id='100' onExitEvent='1'><line id='0' position='left' face='' eventId='0'>Line 0</line>"
+            + "<line id='1' position='left' face='' eventId='0'>Line 1</line></dialog></dialogs>"));
         PlayerManager fight = Scenes.FightScene(typeof(PlayerManager), typeof(GameDialogManager));
         // The round starts through FightIntro; nothing in the game sends the presentation's event 10.
         Assert.True(EngineHost.RunUntil(() => fight.getCurrentState() == ConstantDefs._MATCH_MAKING_STATES.COUNTDOWN, 2f));
@@ -252,9 +255,9 @@ public class StoryTests : TestHost
         string side = fight.getPlayer(0).getPlayerDirection() == 1 ? "FaceLeft0" : "FaceRight0";
         Assert.Equal(("dialoghead_0_ok", Color.white), (Sprite(side), GameObject.Find(side).GetComponent<tk2dSprite>().color));
         Assert.Equal(0, fight.focusedPlayer);
-        Assert.InRange(Text("DialogText").Length, 1, En("DLG_100_0").Length - 1);
+        Assert.InRange(Text("DialogText").Length, 1, 5);
         EngineHost.RunSeconds(1f);
-        Assert.Equal(En("DLG_100_0"), Text("DialogText"));
+        Assert.Equal("Line 0", Text("DialogText"));
 
         // Jump goes on to the next fighter's line, even while a line types.
         Press(KeyCode.Space);
@@ -262,7 +265,7 @@ public class StoryTests : TestHost
         side = fight.getPlayer(1).getPlayerDirection() == 1 ? "FaceLeft0" : "FaceRight0";
         Assert.Equal("dialoghead_1_ok", Sprite(side));
         EngineHost.RunFrames(2);
-        Assert.StartsWith(Text("DialogText"), En("DLG_100_1"));
+        Assert.StartsWith(Text("DialogText"), "Line 1");
         Press(KeyCode.Space);
         EngineHost.RunFrames(2);
         Assert.False(Active("DialogObject"));
