@@ -6,6 +6,8 @@ public class MenuPanelManager : PanelManager{
 	// Use this for initialization
 	public override void Start () {
         base.Start();
+        // Every mode starts from here with no chapter, no arcade opponent and no selection.
+        PermanentGameProperties.instance.InitializeAll();
         launchTitle();
 	}
 	

@@ -547,20 +547,21 @@ public class PlayerControlScript : MovableController, IFollowable {
 		stopJetpack();
 	}
 
+	// The reads below answer "not pressed" for a figure with no action set, as the team panel's.
 	public virtual float leftKeyAmount() {
-		return m_Actions.Left.Value;
+		return m_Actions == null ? 0f : m_Actions.Left.Value;
 	}
 
 	public virtual float rightKeyAmount() {
-		return m_Actions.Right.Value;
+		return m_Actions == null ? 0f : m_Actions.Right.Value;
 	}
 
 	public virtual float upKeyAmount() {
-		return m_Actions.Up.Value;
+		return m_Actions == null ? 0f : m_Actions.Up.Value;
 	}
 
 	public virtual float downKeyAmount() {
-		return m_Actions.Down.Value;
+		return m_Actions == null ? 0f : m_Actions.Down.Value;
 	}
 
 	public virtual bool leftKeyPressed() {
@@ -580,62 +581,62 @@ public class PlayerControlScript : MovableController, IFollowable {
 	}
 
 	public virtual bool action1IsPressed() {
-		return m_Actions.Jump.IsPressed;
+		return m_Actions != null && m_Actions.Jump.IsPressed;
 	}
 
 	public virtual bool action1WasPressed() {
-		return m_Actions.Jump.WasPressed;
+		return m_Actions != null && m_Actions.Jump.WasPressed;
 	}
 
 	public virtual bool action1WasReleased() {
-		return m_Actions.Jump.WasReleased;
+		return m_Actions != null && m_Actions.Jump.WasReleased;
 	}
 
 	public virtual bool action2IsPressed() {
-		return m_Actions.Shield.IsPressed;
+		return m_Actions != null && m_Actions.Shield.IsPressed;
 	}
 
 	public virtual bool action2WasPressed() {
-		return m_Actions.Shield.WasPressed;
+		return m_Actions != null && m_Actions.Shield.WasPressed;
 	}
 
 	public virtual bool action2WasReleased() {
-		return m_Actions.Shield.WasReleased;
+		return m_Actions != null && m_Actions.Shield.WasReleased;
 	}
 
 	public virtual bool action3IsPressed() {
-		return m_Actions.Shoot.IsPressed;
+		return m_Actions != null && m_Actions.Shoot.IsPressed;
 	}
 
 	public virtual bool action3WasPressed() {
-		return m_Actions.Shoot.WasPressed;
+		return m_Actions != null && m_Actions.Shoot.WasPressed;
 	}
 
 	public virtual bool action3WasReleased() {
-		return m_Actions.Shoot.WasReleased;
+		return m_Actions != null && m_Actions.Shoot.WasReleased;
 	}
 
 	public virtual bool action4WasPressed() {
-		return m_Actions.Throw.WasPressed;
+		return m_Actions != null && m_Actions.Throw.WasPressed;
 	}
 
 	public virtual bool action4WasReleased() {
-		return m_Actions.Throw.WasReleased;
+		return m_Actions != null && m_Actions.Throw.WasReleased;
 	}
 
 	public virtual bool leftTriggerIsPressed() {
-		return m_Actions.LeftSuper.IsPressed;
+		return m_Actions != null && m_Actions.LeftSuper.IsPressed;
 	}
 
 	public virtual bool leftTriggerWasPressed() {
-		return m_Actions.LeftSuper.WasPressed;
+		return m_Actions != null && m_Actions.LeftSuper.WasPressed;
 	}
 
 	public virtual bool rightTriggerIsPressed() {
-		return m_Actions.RightSuper.IsPressed;
+		return m_Actions != null && m_Actions.RightSuper.IsPressed;
 	}
 
 	public virtual bool rightTriggerWasPressed() {
-		return m_Actions.RightSuper.WasPressed;
+		return m_Actions != null && m_Actions.RightSuper.WasPressed;
 	}
 }

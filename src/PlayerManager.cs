@@ -615,6 +615,9 @@ public class PlayerManager : PlayerManagerGeneric
         string mode_val = PermanentGameProperties.instance.GetValue("mode");
         if (mode_val.Equals("KEEP_THE_LOOT"))
         {
+            // Each round starts from empty scores, the loot dropped and every team draining.
+            lootScores = new float[GameConstants.MAX_PLAYERS];
+            foreach (LootHolderScript holder in FindObjectsOfType<LootHolderScript>()) holder.Reset();
             // Restarted by name because StopCoroutine with a string only stops coroutines started
             // with a string.
             StopCoroutine("scoreLoot");
@@ -1872,6 +1875,9 @@ public class PlayerManager : PlayerManagerGeneric
     public void addLoot(int numPlayer)
     {
         winnerPlayer = numPlayer;
+        // As a time-out names them, for the closing line.
+        GameStatusManager.instance.Set("Winner", CharacterCollection.instance.characters[PermanentGameProperties.instance.playerCharacters[stillLivingPlayers[winnerPlayer][0]]]);
+        GameStatusManager.instance.Set("Loser", CharacterCollection.instance.characters[PermanentGameProperties.instance.playerCharacters[stillLivingPlayers[stillLivingPlayers.Count - 1 - winnerPlayer][0]]]);
         drawGame = false;
         endGame(0.2f);
     }

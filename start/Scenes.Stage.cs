@@ -97,6 +97,8 @@ public static partial class Scenes
         {
             StageChild(a_root, "CrateAnchor" + i, -200 + 200 * i, -100).AddComponent<CrateAnchor>();
         }
+        // Where keep the loot drops the loot at each round's start.
+        StageChild(a_root, "LootSpawn", 0, 100).AddComponent<LootSpawn>();
     }
 
     static void VictoryView(GameObject a_view)

@@ -1,15 +1,31 @@
 // The host's part of the scenes: the objects that each scene's scripts look up by name, tag or type,
 // as the editor's scene files would hold them. No game logic lives here.
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using InControl;
 using UnityEngine;
 using UnityEngine.Audio;
 
 public static partial class Scenes
 {
+    /// <summary>
+    /// The keyboard as InControl's keyboard profile presents it: a device whose buttons are the keys
+    /// of the players' keyboard bindings. One for the process, as InControl's device list is.
+    /// </summary>
+    public static readonly InputDevice Keyboard = new UnityInputDevice("Keyboard", new Dictionary<InputControlType, KeyCode>
+    {
+        { InputControlType.Action1, KeyCode.Space }, { InputControlType.Action2, KeyCode.S }, { InputControlType.Action3, KeyCode.A },
+        { InputControlType.Action4, KeyCode.D }, { InputControlType.LeftBumper, KeyCode.LeftShift }, { InputControlType.RightBumper, KeyCode.RightShift },
+        { InputControlType.Command, KeyCode.Return }, { InputControlType.DPadLeft, KeyCode.LeftArrow }, { InputControlType.DPadRight, KeyCode.RightArrow },
+        { InputControlType.DPadUp, KeyCode.UpArrow }, { InputControlType.DPadDown, KeyCode.DownArrow },
+    });
+
     /// <summary>The persistent services of the boot scene; each keeps itself across loads.</summary>
     public static void Boot()
     {
+        // InControl's manager sets up its devices before the game's scripts wake.
+        InputManager.AttachDevice(Keyboard);
         // m_mandatoryItems is a serialized list: empty, not null, as the editor holds it.
         new GameObject("_PermanentGameProperties").AddComponent<PermanentGameProperties>().m_mandatoryItems = new System.Collections.Generic.List<string>();
         // The team colors of the fighters' markers, one per team.

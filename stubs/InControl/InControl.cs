@@ -1,7 +1,8 @@
 // Stand-in for InControl (input library): PlayerActionSet/PlayerAction with keyboard bindings read
 // from the UnityEngine Input stand-in, controller bindings read from attached InputDevices, Save/Load
 // of the bindings string, and InputManager with its device list and attach/detach events.
-// No controllers are attached unless a host or test calls InputManager.AttachDevice.
+// No controllers are attached unless a host or test calls InputManager.AttachDevice; a host presents
+// the keyboard as a device, as InControl's keyboard profiles do, with UnityInputDevice.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -75,6 +76,14 @@ namespace InControl
 
         internal override void Read(out float now, out float before)
         {
+            KeyCode? key = device.KeyOf(Target);
+            if (key != null)
+            {
+                KeyCode k = key.Value;
+                now = Input.GetKey(k) ? 1f : 0f;
+                before = (Input.GetKey(k) && !Input.GetKeyDown(k)) || Input.GetKeyUp(k) ? 1f : 0f;
+                return;
+            }
             if (axis != null)
             {
                 float n, b;
@@ -107,7 +116,8 @@ namespace InControl
 
         public string Name;
         public InputDeviceClass DeviceClass;
-        internal int LastChangeFrame = int.MinValue;
+        internal virtual int LastChangeFrame { get; set; } = int.MinValue;
+        internal virtual KeyCode? KeyOf(InputControlType control) { return null; }
         internal readonly Dictionary<InputControlType, InputControl> controls = new Dictionary<InputControlType, InputControl>();
 
         public InputDevice(string name, InputDeviceClass deviceClass = InputDeviceClass.Controller)
@@ -154,6 +164,37 @@ namespace InControl
         }
 
         public override string ToString() { return Name; }
+    }
+
+    /// <summary>
+    /// A device read from keys, as a keyboard profile presents the keyboard: each mapped control reads
+    /// its keys; the device counts as changed on the frame one of them goes down or up.
+    /// </summary>
+    public class UnityInputDevice : InputDevice
+    {
+        readonly Dictionary<InputControlType, KeyCode> keys;
+
+        public UnityInputDevice(string name, Dictionary<InputControlType, KeyCode> keys) : base(name, InputDeviceClass.Keyboard)
+        {
+            this.keys = keys;
+        }
+
+        internal override KeyCode? KeyOf(InputControlType control)
+        {
+            KeyCode k;
+            return keys.TryGetValue(control, out k) ? k : (KeyCode?)null;
+        }
+
+        internal override int LastChangeFrame
+        {
+            get
+            {
+                foreach (KeyCode k in keys.Values)
+                    if (Input.GetKeyDown(k) || Input.GetKeyUp(k)) return Time.frameCount;
+                return int.MinValue;
+            }
+            set { }
+        }
     }
 
     public static class InputManager

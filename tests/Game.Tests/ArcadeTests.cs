@@ -72,5 +72,13 @@ public class ArcadeTests : MatchHost
         Assert.Same(MenuManager.instance.m_menus["ArcadeVictory"].m_view, View);
         Assert.Equal(LocalizationManager.instance.GetText("ARCADE_LOSE").Replace("%", "1"), Text("VictoryTextMesh"));
         Assert.Equal("victory_elbruto", Sprite("VictorySprite0"));
+
+        // Its Quit leads to the menu, where every mode starts with no arcade opponent, no chapter and
+        // four CPU levels; Continue still finds the saved chapter.
+        P.SetStoryChapter(3);
+        Press(KeyCode.Space);
+        Assert.True(Until(() => loaded.Contains("Menu"), 3f));
+        Assert.Equal((-1, -1, 4), (P.m_ArcadeCurrentOpponent, P.m_StoryChapter, P.cpuLevels.Length));
+        Assert.Equal(3, P.LoadStoryChapter());
     }
 }

@@ -16,18 +16,17 @@ public abstract class MatchHost : TestHost, IDisposable
         EngineHost.SetRandomSeed(1);
         EngineHost.FrameTime = 1f / 20f;
         EngineHost.RunFrames(1);
-        // As MainTitle leaves it: the keyboard drives the menus.
-        P.InitializeMenuDevice(keyboard);
+        // As MainTitle leaves it: the start's keyboard drives the menus.
+        P.InitializeMenuDevice(P.defaultActions.ActiveDevice);
     }
 
     void IDisposable.Dispose()
     {
         // The pads plugged in here go with the test: InControl's device list outlives the engine's reset.
-        ((System.Collections.Generic.List<InputDevice>)typeof(InputManager).GetField("devices", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        foreach (InputDevice pad in InputManager.Devices.Where(d => d != Scenes.Keyboard).ToList()) InputManager.DetachDevice(pad);
         Dispose();
     }
 
-    protected readonly InputDevice keyboard = new InputDevice("Keyboard", InputDeviceClass.Keyboard);
     protected static PermanentGameProperties P => PermanentGameProperties.instance;
     protected static PlayerManager Manager => Object.FindObjectOfType<PlayerManager>();
     protected static PlayerControlScript Fighter(int a_player) => Manager.getPlayer(a_player);
@@ -77,7 +76,7 @@ public abstract class MatchHost : TestHost, IDisposable
         for (int i = 0; i < a_times; i++) { EngineHost.PressKey(a_key); EngineHost.RunFrames(2); }
     }
 
-    /// <summary>A press of that control on a pad (or on the keyboard's device, for the screens that read devices).</summary>
+    /// <summary>A press of that control on a pad.</summary>
     protected static void Pad(InputDevice a_device, InputControlType a_control)
     {
         a_device.GetControl(a_control).SetValue(1);
@@ -209,13 +208,14 @@ public class MatchTests : MatchHost
     }
 
     [Fact]
-    public void KeepTheLootSpawnsTheLootAndItsHolderScoresForTheTeamToAHundred()
+    public void KeepTheLootSpawnsTheLootAndItsHolderScoresForTheTeamToAHundredEachRound()
     {
-        Rules("KEEP_THE_LOOT", 1, 60, "1", new[] { 0, 1 });
+        Rules("KEEP_THE_LOOT", 2, 60, "1", new[] { 0, 1 });
         EngineHost.LoadSceneNow("LevelDM");
         Assert.True(InGame(3f));
         LootItem loot = Object.FindObjectOfType<LootItem>();
-        Assert.Equal(GameObject.Find("Stage").transform.position + Vector3.up * 200, loot.transform.position);
+        Vector3 spawn = Object.FindObjectOfType<LootSpawn>().transform.position;
+        Assert.Equal(spawn, loot.transform.position);
         Assert.All(new[] { 0, 1 }, i => Assert.NotNull(Fighter(i).GetComponent<LootHolderScript>()));
 
         // Taken, the loot fills its holder's team at 100 / lootDelay points a second.
@@ -226,10 +226,25 @@ public class MatchTests : MatchHost
         Assert.Equal(0f, Manager.lootScores[1]);
         Assert.InRange(int.Parse(Fighter(0).GetComponentInChildren<LootHUDHandler>().GetComponentInChildren<tk2dTextMesh>().text.TrimEnd('%')), 40, 55);
 
-        // At 100 the team wins.
-        Assert.True(Until(() => Manager.getCurrentState() == State.GAME_OVER, 2f));
-        Assert.Equal(100f, Manager.lootScores[0]);
+        // At 100 the team wins the round; the next starts from empty scores, the loot back at its spawn.
+        Assert.True(Until(() => Manager.victoryCounts[0] == 1, 2f));
+        Assert.True(Until(() => Manager.getCurrentState() == State.CHARACTER_INTRODUCTION, 6f));
+        Assert.True(InGame(8f));
         Assert.Equal(new[] { 1, 0, 0, 0 }, Manager.victoryCounts);
+        Assert.Equal(new float[4], Manager.lootScores);
+        Assert.False(Fighter(0).isHoldingLoot);
+        Assert.Null(Fighter(0).GetComponentInChildren<LootHUDHandler>());
+        loot = Object.FindObjectOfType<LootItem>();
+        Assert.Equal(spawn, loot.transform.position);
+
+        // The second round won makes the match: the winner's closing line, then Victory.
+        loot.SendMessage("OnTriggerEnter2D", Fighter(0)._collider);
+        Assert.True(Until(() => Manager.getCurrentState() == State.GAME_OVER, 4f));
+        Assert.Equal(new[] { 2, 0, 0, 0 }, Manager.victoryCounts);
+        Assert.Equal("CHAR_MAURICE", GameStatusManager.instance.Get<Character>("Winner").name);
+        Assert.Equal("CHAR_CESAR", GameStatusManager.instance.Get<Character>("Loser").name);
+        Outro();
+        Assert.True(Until(() => loaded.Contains("Victory"), 10f));
     }
 
     [Fact]
@@ -297,7 +312,7 @@ public class MatchTests : MatchHost
         Assert.True(Until(() => Text("PlayerStats0/PressAKey") != "" && Text("PlayerStats1/PressAKey") != "", 10f));
         Assert.True(stats[0].totalStars >= 2);
         Assert.NotEmpty(stats[0].rewards);
-        Pad(keyboard, InputControlType.Action1);
+        Press(KeyCode.Space);
         Pad(pad, InputControlType.Action1);
 
         // The last chapter: its rewards are given at the start of the round.
@@ -314,11 +329,11 @@ public class MatchTests : MatchHost
         // Its results turn to the totals, then the run ends in Victory and back to the menu.
         Assert.True(Until(() => loaded.Count(n => n == "ChapterResults") == 2, 8f));
         Assert.True(Until(() => Text("PlayerStats0/PressAKey") != "" && Text("PlayerStats1/PressAKey") != "", 10f));
-        Pad(keyboard, InputControlType.Action1);
+        Press(KeyCode.Space);
         Pad(pad, InputControlType.Action1);
         Assert.True(Until(() => GameObject.Find("PlayerStats0/Finals") != null && Text("PlayerStats1/PressAKey") != "", 8f));
         Assert.Equal("1", Text("PlayerStats0/Finals/StatKillTmFinal"));
-        Pad(keyboard, InputControlType.Action1);
+        Press(KeyCode.Space);
         Pad(pad, InputControlType.Action1);
         Assert.True(Until(() => loaded.Contains("Victory"), 2f));
         Assert.Null(Object.FindObjectOfType<StoryModeManager>());
