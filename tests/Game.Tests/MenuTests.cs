@@ -95,11 +95,13 @@ public class MenuTests : TestHost
         Choose("Versus");
         Choose("Rounds");
         Press(KeyCode.RightArrow);
+        MoveTo("Timeout");
+        Press(KeyCode.RightArrow);
         Assert.Null(Value("timeLimit"));
         Choose("FreeForAll");
         Assert.True(loaded.Contains("CharacterSelect"));
-        Assert.Equal(new[] { "SHOOTOUT", "true", "LevelDM", "3", "60", "1" },
-            new[] { "mode", "team", "levelScene", "nbWinningRounds", "timeLimit", "speed" }.Select(Value));
+        Assert.Equal(new[] { "SHOOTOUT", "true", "LevelDM", "3", "60", "0", "1" },
+            new[] { "mode", "team", "levelScene", "nbWinningRounds", "timeLimit", "timeout", "speed" }.Select(Value));
     }
 
     [Fact]
