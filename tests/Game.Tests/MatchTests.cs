@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 using State = ConstantDefs._MATCH_MAKING_STATES;
 
 /// <summary>The base of the match tests: booted services, a keyboard driving the menus, and the helpers that play a fight.</summary>
-public abstract class MatchHost : TestHost, IDisposable
+public abstract class MatchHost : TestHost
 {
     protected MatchHost()
     {
@@ -18,13 +18,6 @@ public abstract class MatchHost : TestHost, IDisposable
         EngineHost.RunFrames(1);
         // As MainTitle leaves it: the start's keyboard drives the menus.
         P.InitializeMenuDevice(P.defaultActions.ActiveDevice);
-    }
-
-    void IDisposable.Dispose()
-    {
-        // The pads plugged in here go with the test: InControl's device list outlives the engine's reset.
-        foreach (InputDevice pad in InputManager.Devices.Where(d => d != Scenes.Keyboard).ToList()) InputManager.DetachDevice(pad);
-        Dispose();
     }
 
     protected static PermanentGameProperties P => PermanentGameProperties.instance;
@@ -255,8 +248,7 @@ public class MatchTests : MatchHost
             P.SetValue(value.Item1, value.Item2);
         EngineHost.LoadSceneNow("CharacterSelect");
         EngineHost.RunFrames(3);
-        InputDevice pad = new InputDevice("Pad");
-        InputManager.AttachDevice(pad);
+        InputDevice pad = Plug("Pad");
         Press(KeyCode.UpArrow);
         Press(KeyCode.Space, 2);
         Pad(pad, InputControlType.Action1);

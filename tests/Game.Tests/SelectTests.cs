@@ -13,8 +13,7 @@ public class SelectTests : MatchHost
         P.SetValue("mode", "SHOOTOUT");
         EngineHost.LoadSceneNow("CharacterSelect");
         EngineHost.RunFrames(3);
-        InputDevice pad = new InputDevice("Pad");
-        InputManager.AttachDevice(pad);
+        InputDevice pad = Plug("Pad");
         Assert.Equal(4, Slots.Length);
         Assert.All(Slots, s => Assert.Equal(CharacterSelectorMode.OFF, s.Mode));
 
