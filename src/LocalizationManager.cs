@@ -184,9 +184,7 @@ public class LocalizationManager : MonoBehaviour {
 	public void ChangeLanguage(int a_NewLanguage) {
 		Debug.Log("Changing value");
 		m_currentLanguageIndex = a_NewLanguage;
-		// Written straight to PlayerPrefs, while Awake reads it through PermanentGameProperties as
-		// a string.
-		PlayerPrefs.SetInt(ConstantDefs.FIELD_LANGUAGE, m_currentLanguageIndex);
+		PlayerPrefs.SetString(ConstantDefs.FIELD_LANGUAGE, m_currentLanguageIndex.ToString());
 
 		if(OnLanguageChange != null){
 			OnLanguageChange.Invoke();

@@ -291,8 +291,6 @@ public class ProgressionManager : MonoBehaviour
         if (PermanentGameProperties.instance.m_CheatsAllowed && Input.GetKeyDown(KeyCode.F1) && (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift)))
         {
             PlayerPrefs.DeleteAll();
-            // Else the cloud copy brings the wiped progression back; an empty one fails the line count.
-            SteamHandler.SaveToCloud("SRS_progression_save.dat", string.Empty);
             Reset();
             UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         }

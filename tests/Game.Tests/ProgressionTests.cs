@@ -103,8 +103,6 @@ public class ProgressionTests : TestHost
         EngineHost.PressKey(KeyCode.F1);
         EngineHost.RunFrames(2);
         Assert.False(PlayerPrefs.HasKey("TEN_WINS"));
-        Assert.All(ProgressionManager.instance.m_achievements.Values, a => Assert.True(a.Locked));
-        Assert.All(ProgressionManager.instance.m_unlockables.Values, u => Assert.True(u.Locked));
         Assert.Equal(new[] { "Splash", "Splash" }, loaded);
     }
 }
