@@ -59,7 +59,7 @@ public class BootTests : TestHost
         loc.ChangeLanguage(1);
         Assert.Equal("Vers l'équipe Banque", label.GetComponent<tk2dTextMesh>().text);
         Assert.Equal("Toits", loc.GetText("LVL_0"));
-        Assert.Equal(1, PlayerPrefs.GetInt(ConstantDefs.FIELD_LANGUAGE));
+        Assert.Equal("1", PlayerPrefs.GetString(ConstantDefs.FIELD_LANGUAGE));
 
         Assert.Equal("NO_SUCH_KEY", loc.GetText("NO_SUCH_KEY"));
         Assert.Contains("Key not found :NO_SUCH_KEY", logs);
