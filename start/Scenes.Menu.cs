@@ -94,22 +94,17 @@ public static partial class Scenes
         root.SetActive(true);
     }
 
-    /// <summary>
-    /// A MenuManager with the container and slide anchors its Awake finds. Its title anchor is set
-    /// to a sibling placed before it, so the title's text wakes before MenuManager clears it.
-    /// </summary>
+    /// <summary>A MenuManager with the title, container and slide anchors its Awake finds.</summary>
     static MenuManager MenuManagerNode(GameObject a_parent, bool a_views)
     {
-        GameObject anchor = a_parent == null ? new GameObject("AnchorTitle") : Child(a_parent, "AnchorTitle");
-        Child(MenuText(anchor, "Title").gameObject, "Bar", typeof(tk2dSprite));
         GameObject go = a_parent == null ? new GameObject("MenuManager") : Child(a_parent, "MenuManager");
+        Child(MenuText(Child(go, "AnchorTitle"), "Title").gameObject, "Bar", typeof(tk2dSprite));
         Child(go, "Menus");
         Child(go, "AnchorLeft").transform.localPosition = Vector3.left * 1000;
         Child(go, "AnchorRight").transform.localPosition = Vector3.right * 1000;
         Child(go, "AnchorCenter");
         go.SetActive(false);
         var menus = go.AddComponent<MenuManager>();
-        menus.m_TitleAnchor = anchor.transform;
         menus.m_AutomaticLoadMenus = a_views;
         go.SetActive(true);
         return menus;

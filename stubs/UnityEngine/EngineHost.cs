@@ -323,16 +323,16 @@ namespace UnityEngine
             if (mb.enabled && !mb.destroyed && mb.go.IsLive) Call(mb, info.OnEnable);
         }
 
-        // go has just become live: Awake (first time) and OnEnable down its active subtree.
+        // go has just become live: Awake (first time) and OnEnable down its active subtree, children first.
         internal static void Activate(GameObject go)
         {
+            foreach (Transform child in go.transform.children.ToArray())
+                if (child.gameObject.IsLive) Activate(child.gameObject);
             foreach (Component c in go.components.ToArray())
             {
                 if (c is MonoBehaviour mb && !mb.destroyed && go.IsLive) AwakeAndEnable(mb);
                 else if (c is Animation anim && anim.enabled && go.IsLive) anim.Activated();
             }
-            foreach (Transform child in go.transform.children.ToArray())
-                if (child.gameObject.IsLive) Activate(child.gameObject);
         }
 
         // go has just stopped being live: OnDisable and stop coroutines down its active subtree.

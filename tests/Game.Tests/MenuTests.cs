@@ -82,6 +82,7 @@ public class MenuTests : TestHost
 
         Choose("Versus");
         MoveTo("KeepTheLoot");
+        Assert.Equal("Win 10 versus matches to unlock", View.transform.Find("Cursor/UnlockTm").GetComponent<tk2dTextMesh>().text);
         EngineHost.PressKey(KeyCode.Space);
         EngineHost.Frame();
         Assert.True(Sound(SoundManager.SOUND.ERROR_ACTION).isPlaying);
