@@ -1,5 +1,6 @@
 // The start: it plays Unity's part for the game and no more. It builds the boot scene (Scenes.Boot),
-// loads the first scene (Splash, or the one named on the command line), runs the loop in real time,
+// loads the first scene (Splash, or the one named on the command line, the developer tools' settings
+// after it: Scenes.Tools), runs the loop in real time,
 // prints what the game logs and each scene that loads, builds the scenes it knows as the editor's
 // scenes would hold them, reads typed key names (KeyCode names, one a line) from standard input as
 // key presses, and ends on the first scene it does not build, printing its name.
@@ -27,6 +28,7 @@ public static class Program
         reader.Start();
 
         Scenes.Boot();
+        Scenes.Tools(args);
         foreach (string line in Scenes.BootReport()) Console.WriteLine("[boot] " + line);
         SceneManager.LoadScene(args.Length > 0 ? args[0] : "Splash");
 

@@ -41,6 +41,8 @@ public static partial class Scenes
     static void MainTitle()
     {
         Fade("FadePixelScreen");
+        // The GUI camera a pad's plugged or unplugged notice (SystemMessage) is shown on.
+        new GameObject("tk2dGUICamera").AddComponent<Camera>().gameObject.AddComponent<tk2dCamera>();
         new GameObject("MainTitleManager").AddComponent<MainTitleManager>();
     }
 
@@ -49,6 +51,7 @@ public static partial class Scenes
     {
         Fade("FadePixelScreen");
         Fade("FadePixel");
+        new GameObject("tk2dGUICamera").AddComponent<Camera>().gameObject.AddComponent<tk2dCamera>();
         var root = new GameObject("PanelManager");
         root.SetActive(false);
         var panels = root.AddComponent<MenuPanelManager>();

@@ -35,7 +35,7 @@ public static partial class Scenes
     {
         new GameObject("Stage");
         new GameObject("SceneManager").AddComponent<PlayerManagerTest>();
-        new GameObject("LevelPresenterManager").AddComponent<LevelPresenterManager>();
+        new GameObject("LevelPresenterManager").AddComponent<LevelPresenterManager>().m_Automatic = tools.Contains("auto");
         // The zone every stage is laid out in: its position is the lower-left corner, its scale the size.
         GameObject zone = new GameObject("GameZoneManager");
         zone.transform.position = new Vector3(-480, -270, 0);

@@ -53,6 +53,8 @@ public static partial class Scenes
         StoryPrefabs();
         MatchPrefabs();
         new GameObject("_CharacterCollection").AddComponent<CharacterCollection>();
+        // The Steam overlay's pause, kept across loads with the game's properties.
+        PermanentGameProperties.instance.gameObject.AddComponent<SteamHandler>();
     }
 
     /// <summary>Builds the named scene's objects; false for a scene the start does not build.</summary>

@@ -142,6 +142,12 @@ public class MatchTests : MatchHost
         Press(KeyCode.Space);
         Assert.True(Until(() => !Manager.paused, 2f));
         Assert.Equal(1f, Time.timeScale);
+        // So does the Steam overlay opening, as the client reports it.
+        Steamworks.Callback<Steamworks.GameOverlayActivated_t>.Raise(new Steamworks.GameOverlayActivated_t { m_bActive = 1 });
+        Assert.True(Manager.paused);
+        EngineHost.RunSeconds(1f);
+        Press(KeyCode.Space);
+        Assert.True(Until(() => !Manager.paused, 2f));
 
         // A kill ends the round for the survivor; the next round brings the fighters back.
         Kill(0, 1);

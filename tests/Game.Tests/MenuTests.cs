@@ -59,6 +59,12 @@ public class MenuTests : TestHost
         Press(KeyCode.Return);
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         Assert.NotNull(PermanentGameProperties.instance.menuActions);
+
+        // A pad plugged in, as InControl reports it, is told on the GUI camera.
+        var pad = new InControl.InputDevice("Pad");
+        InControl.InputManager.AttachDevice(pad);
+        Assert.Equal("Controller connected", GameObject.Find("tk2dGUICamera/SystemMessage(Clone)/Root/Message").GetComponent<tk2dTextMesh>().text);
+        InControl.InputManager.DetachDevice(pad);
     }
 
     [Fact]
