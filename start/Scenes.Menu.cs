@@ -41,6 +41,8 @@ public static partial class Scenes
     static void MainTitle()
     {
         Fade("FadePixelScreen");
+        // The GUI camera a pad's plugged or unplugged notice (SystemMessage) is shown on.
+        new GameObject("tk2dGUICamera").AddComponent<Camera>().gameObject.AddComponent<tk2dCamera>();
         new GameObject("MainTitleManager").AddComponent<MainTitleManager>();
     }
 
@@ -49,6 +51,7 @@ public static partial class Scenes
     {
         Fade("FadePixelScreen");
         Fade("FadePixel");
+        new GameObject("tk2dGUICamera").AddComponent<Camera>().gameObject.AddComponent<tk2dCamera>();
         var root = new GameObject("PanelManager");
         root.SetActive(false);
         var panels = root.AddComponent<MenuPanelManager>();
@@ -94,22 +97,17 @@ public static partial class Scenes
         root.SetActive(true);
     }
 
-    /// <summary>
-    /// A MenuManager with the container and slide anchors its Awake finds. Its title anchor is set
-    /// to a sibling placed before it, so the title's text wakes before MenuManager clears it.
-    /// </summary>
+    /// <summary>A MenuManager with the title, container and slide anchors its Awake finds.</summary>
     static MenuManager MenuManagerNode(GameObject a_parent, bool a_views)
     {
-        GameObject anchor = a_parent == null ? new GameObject("AnchorTitle") : Child(a_parent, "AnchorTitle");
-        Child(MenuText(anchor, "Title").gameObject, "Bar", typeof(tk2dSprite));
         GameObject go = a_parent == null ? new GameObject("MenuManager") : Child(a_parent, "MenuManager");
+        Child(MenuText(Child(go, "AnchorTitle"), "Title").gameObject, "Bar", typeof(tk2dSprite));
         Child(go, "Menus");
         Child(go, "AnchorLeft").transform.localPosition = Vector3.left * 1000;
         Child(go, "AnchorRight").transform.localPosition = Vector3.right * 1000;
         Child(go, "AnchorCenter");
         go.SetActive(false);
         var menus = go.AddComponent<MenuManager>();
-        menus.m_TitleAnchor = anchor.transform;
         menus.m_AutomaticLoadMenus = a_views;
         go.SetActive(true);
         return menus;

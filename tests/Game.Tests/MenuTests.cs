@@ -59,6 +59,12 @@ public class MenuTests : TestHost
         Press(KeyCode.Return);
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         Assert.NotNull(PermanentGameProperties.instance.menuActions);
+
+        // A pad plugged in, as InControl reports it, is told on the GUI camera.
+        var pad = new InControl.InputDevice("Pad");
+        InControl.InputManager.AttachDevice(pad);
+        Assert.Equal("Controller connected", GameObject.Find("tk2dGUICamera/SystemMessage(Clone)/Root/Message").GetComponent<tk2dTextMesh>().text);
+        InControl.InputManager.DetachDevice(pad);
     }
 
     [Fact]
@@ -82,6 +88,7 @@ public class MenuTests : TestHost
 
         Choose("Versus");
         MoveTo("KeepTheLoot");
+        Assert.Equal("Win 10 versus matches to unlock", View.transform.Find("Cursor/UnlockTm").GetComponent<tk2dTextMesh>().text);
         EngineHost.PressKey(KeyCode.Space);
         EngineHost.Frame();
         Assert.True(Sound(SoundManager.SOUND.ERROR_ACTION).isPlaying);
