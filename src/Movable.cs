@@ -50,10 +50,11 @@ public class Movable : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Clamps to the PhysicsConstants maxima: horizontal both ways, vertical rising and falling.
+	/// Clamps to the PhysicsConstants maxima: horizontal both ways, vertical falling only. Rising
+	/// speed is capped by what gives it (the jump, the jetpack), so a double jump's impulse stands.
 	/// </summary>
 	protected void limitVelocity() {
 		m_Velocity.x = Mathf.Clamp(m_Velocity.x, -PhysicsConstants.MAX_X_VELOCITY, PhysicsConstants.MAX_X_VELOCITY);
-		m_Velocity.y = Mathf.Clamp(m_Velocity.y, -PhysicsConstants.MAX_Y_VELOCITY_DSC, PhysicsConstants.MAX_Y_VELOCITY_ASC);
+		m_Velocity.y = Mathf.Max(m_Velocity.y, -PhysicsConstants.MAX_Y_VELOCITY_DSC);
 	}
 }

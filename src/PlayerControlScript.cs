@@ -434,9 +434,13 @@ public class PlayerControlScript : MovableController, IFollowable {
 			}
 			m_currentSpeed = Mathf.Clamp(m_currentSpeed + _acceleration * Time.deltaTime, 0f, _maxSpeed * Mathf.Abs(amount));
 		} else {
-			// Proportional braking decays toward zero; Max keeps a large step from reversing.
+			// Proportional braking decays toward zero; Max keeps a large step from reversing, and
+			// under a pixel a second the fighter is at rest.
 			float braking = m_CollisionFlags[(int)Direction.BOTTOM] ? _braking : _air_braking;
 			m_currentSpeed = Mathf.Max(0f, m_currentSpeed - braking * m_currentSpeed * Time.deltaTime);
+			if (m_currentSpeed < 1f) {
+				m_currentSpeed = 0f;
+			}
 		}
 		m_Velocity.x = m_currentSpeed * m_FacingDirection;
 	}
@@ -527,7 +531,11 @@ public class PlayerControlScript : MovableController, IFollowable {
 		} else {
 			clip = ConstantDefs.ANM_IDLE;
 		}
-		PlayAnimation(clip, false);
+		// Idle cuts no playing clip unless forced: the looping ones picked here (running, in the
+		// air) give way to it; a clip played once runs out first.
+		tk2dSpriteAnimationClip current = _animatedSprite.CurrentClip;
+		PlayAnimation(clip, clip == ConstantDefs.ANM_IDLE && _animatedSprite.Playing && current.name != clip
+			&& current.wrapMode != tk2dSpriteAnimationClip.WrapMode.Once);
 	}
 
 	protected override void processEnterCollision(GameObject a_Object, Direction a_Direction) {

@@ -94,7 +94,8 @@ public class FighterTests : TestHost
         Assert.True(maurice.m_Velocity.x < 0);
         EngineHost.SetKey(KeyCode.LeftArrow, false);
         EngineHost.RunSeconds(1f);
-        Assert.Equal(0f, maurice.m_Velocity.x, 0);
+        Assert.Equal(0f, maurice.m_Velocity.x);
+        Assert.Equal(ConstantDefs.ANM_IDLE, maurice.transform.FindChild("Sprite").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
 
         // Jump from the ground; in the air, once, a double jump; held, the jetpack lifts.
         EngineHost.PressKey(KeyCode.Space);
@@ -105,7 +106,7 @@ public class FighterTests : TestHost
         EngineHost.PressKey(KeyCode.Space);
         EngineHost.RunFrames(2);
         Assert.Equal(new[] { "doublejump" }, events);
-        Assert.True(maurice.m_Velocity.y > 0);
+        Assert.True(maurice.m_Velocity.y > PhysicsConstants.MAX_Y_VELOCITY_ASC);
         maurice.m_Velocity.y = -200;
         Hold(KeyCode.Space, 0.5f);
         Assert.Equal(new[] { "doublejump", "jetpack", "stop" }, events);
