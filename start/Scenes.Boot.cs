@@ -29,8 +29,18 @@ public static partial class Scenes
         GameObject body = Child(trail, "Sprite", typeof(tk2dSprite));
         foreach (string part in new[] { "Head", "Legs", "Shotgun", "Jetpack" }) Child(Child(body, part), "Sprite", typeof(tk2dSprite));
         Prefab("Mine", typeof(tk2dSprite), typeof(Rigidbody2D));
-        foreach (string name in new[] { "Explosion", "ExplosionCounter" })
-            Child(Prefab(name, typeof(ExplosionScript)), "Weapon", typeof(BoxCollider2D), typeof(ExplosiveWeaponScript));
+        // The blast hurts while its clip plays; damage, reach, falloff, push and stun are placeholders for the editor's.
+        foreach (var blast in new[] { ("Explosion", typeof(ExplosionScript)), ("ExplosionCounter", typeof(ExplosionCounterScript)) })
+        {
+            GameObject weapon = Clipped(Child(Prefab(blast.Item1, blast.Item2), "Weapon"), Clip("Explosion", 0.3f, (0.3f, "stopExplosion")), false);
+            StageTrigger(weapon, 120, 120);
+            ExplosiveWeaponScript explosive = weapon.AddComponent<ExplosiveWeaponScript>();
+            explosive.damage = 40;
+            explosive.maxDistance = 60;
+            explosive.minAttenuationFactor = 0.25f;
+            explosive.impactForce = new Vector3(20, 20, 0);
+            explosive.shotDuration = 0.5f;
+        }
         Child(Prefab("Scorie", typeof(tk2dSprite), typeof(Rigidbody2D), typeof(ScorieGenerationScript)), "Weapon", typeof(BoxCollider2D), typeof(ShrinkingContactWeaponScript));
         GameObject rocket = Prefab("AutoRocket", typeof(Rigidbody2D), typeof(RocketAutoScript));
         Child(rocket, "Sprite", typeof(tk2dSprite));
@@ -67,7 +77,6 @@ public static partial class Scenes
         yield return "tips: " + Private<System.Collections.ICollection>(TipsManager.instance, "m_tips").Count;
         SkillsManager skills = UnityEngine.Object.FindObjectOfType<SkillsManager>();
         yield return "skills at level 2: " + string.Join(", ", new[] { "Speed", "Damage", "Range", "Melee", "Rate" }.Select(s => s + " " + skills.getAttributeFromSkill(s, 2)));
-        yield return "pool profiles: " + string.Join(", ", Private<Dictionary<string, PoolProfile>>(PoolManager.instance, "m_profiles").Keys);
         yield return "characters: " + string.Join(", ", CharacterCollection.instance.characters.Select(c => c.id + " " + loc.GetText(c.name)));
     }
 }

@@ -47,7 +47,48 @@ public static partial class Scenes
         Child(fastForward, "Sprite", typeof(tk2dSprite));
         Child(Child(fastForward, "Lines", typeof(FastForwardVisualFeedback)), "Line", typeof(tk2dSprite));
         ItemPrefabs();
+        SuperPrefabs();
         foreach (var fighter in Fighters) Fighter(fighter.name, fighter.super, fighter.shootable);
+    }
+
+    /// <summary>
+    /// What the supers instantiate: the level-2 sparks, the counter's halo, Fox's shield (a ring of
+    /// beacons, each beam reaching the next), Maurice's crosshair and the "Control it" notice it
+    /// shares with the rocket.
+    /// </summary>
+    static void SuperPrefabs()
+    {
+        Prefab("SuperInvincibilitySparks", typeof(ParticleSystem));
+        Light2D halo = Prefab("HaloCounter", typeof(Light2D)).GetComponent<Light2D>();
+        halo.LightBeamRange = 120;
+        halo.LightBeamSize = 60;
+        halo.gameObject.AddComponent<HaloCounter>();
+        GameObject shield = Prefab("FoxShield", typeof(SuperFoxShield));
+        var beacons = new SuperFoxBeacon[4];
+        for (int i = 0; i < beacons.Length; i++)
+        {
+            GameObject beacon = Child(shield, "Beacon" + i, typeof(tk2dSprite));
+            beacon.transform.localPosition = Quaternion.AngleAxis(90 * i, Vector3.forward) * Vector3.right * 40;
+            beacon.AddComponent<BoxCollider2D>().size = new Vector2(12, 12);
+            StageTrigger(Child(beacon, "Laser", typeof(tk2dTiledSprite), typeof(tk2dSpriteAnimator)), 8, 50);
+            beacons[i] = beacon.AddComponent<SuperFoxBeacon>();
+        }
+        for (int i = 0; i < beacons.Length; i++)
+        {
+            SuperFoxBeacon next = beacons[(i + 1) % beacons.Length];
+            beacons[i].m_nextBeacon = next;
+            next.m_previousBeacon = beacons[i];
+            // The beams burn from the start; damage, stun and push are placeholders for the editor's.
+            FoxLaserBeamWeaponScript beam = beacons[i].transform.FindChild("Laser").gameObject.AddComponent<FoxLaserBeamWeaponScript>();
+            beam.activated = true;
+            beam.damage = 20;
+            beam.shotDuration = 0.3f;
+            beam.impactForce = new Vector3(10, 10, 0);
+            beam.m_beacon = beacons[i];
+            beam.m_nextBeacon = next;
+        }
+        Child(Prefab("SniperAim", typeof(tk2dSprite)), "Bullets", typeof(tk2dClippedSprite));
+        Prefab("Control_it", typeof(tk2dSprite));
     }
 
     /// <summary>Each DDD skin set: a "_Sprites" prefab holding its frames' sprites, an "_Anims" prefab holding its clips.</summary>
@@ -188,7 +229,9 @@ public static partial class Scenes
         foreach (string name in new[] { "Grenade", "Dynamite" }) Thrown(name, typeof(ExplosiveScript));
         Thrown("Sticky", typeof(TrailRenderer), typeof(tk2dSpriteAnimator), typeof(StickyScript));
         Child(Thrown("Mine", typeof(tk2dSpriteAnimator), typeof(MineScript)), "DetectionZone").AddComponent<BoxCollider2D>().isTrigger = true;
-        Child(Thrown("Rocket", typeof(RocketScript)), "Sprite", typeof(tk2dSprite));
+        GameObject rocket = Thrown("Rocket", typeof(RocketScript));
+        Child(rocket, "Sprite", typeof(tk2dSprite));
+        Child(rocket, "Shootable", typeof(BoxCollider2D), typeof(ShootableRocketScript));
         Child(Thrown("Boomarang", typeof(BoomarangScript)), "Sprite", typeof(tk2dSprite));
     }
 

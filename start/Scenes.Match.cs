@@ -129,6 +129,7 @@ public static partial class Scenes
     /// </summary>
     static void CharacterSelectScene()
     {
+        new GameObject("PoolManager").AddComponent<PoolManager>();
         Fade("FadePixel");
         Fade("FadePixelFlash");
         new GameObject("tk2dGUICamera").AddComponent<Camera>().gameObject.AddComponent<tk2dCamera>();

@@ -33,6 +33,7 @@ public static partial class Scenes
     /// <summary>The stage preview tool: a LevelPresenterManager over a scrolling camera and an empty Stage.</summary>
     static void LevelPresenter()
     {
+        new GameObject("PoolManager").AddComponent<PoolManager>();
         new GameObject("Stage");
         new GameObject("SceneManager").AddComponent<PlayerManagerTest>();
         new GameObject("LevelPresenterManager").AddComponent<LevelPresenterManager>();

@@ -92,6 +92,7 @@ public static partial class Scenes
     /// </summary>
     public static PlayerManager FightScene(Type a_manager, Type a_dialogs, Action<GameObject> a_extra = null)
     {
+        new GameObject("PoolManager").AddComponent<PoolManager>();
         ScrollingCamera().gameObject.AddComponent<ScrollingCameraShakingHandler>();
         Fade("FadePixelFlash");
         Fade("LightningPixelFlash");

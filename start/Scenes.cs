@@ -14,6 +14,8 @@ public static partial class Scenes
         new GameObject("_PermanentGameProperties").AddComponent<PermanentGameProperties>().m_mandatoryItems = new System.Collections.Generic.List<string>();
         // The team colors of the fighters' markers, one per team.
         PermanentGameProperties.instance.m_TeamColors = new[] { Color.red, Color.blue, Color.green, Color.yellow };
+        // The standard rules: shield, crates and supers on; only-melee and sudden death off.
+        PermanentGameProperties.instance.m_CurrentGameMask = 1 << ConstantDefs.FLAG_CANSHIELD | 1 << ConstantDefs.FLAG_HASCRATES | 1 << ConstantDefs.FLAG_CANUSESUPER;
 
         // One AudioSource per sound id of ConstantDefs, and the mixer the volume options drive.
         var sound = new GameObject("SoundManager");
@@ -42,10 +44,6 @@ public static partial class Scenes
         new GameObject("TipsManager").AddComponent<TipsManager>();
         new GameObject("SkillsManager").AddComponent<SkillsManager>();
         PoolPrefabs();
-        // The pool keeps its instances across loads under a persistent parent.
-        var pool = new GameObject("PoolManager");
-        pool.transform.SetParent(GameObject.Find("_PermanentGameProperties").transform);
-        pool.AddComponent<PoolManager>();
         new GameObject("CustomInputManager").AddComponent<CustomInputManager>();
         MenuPrefabs();
         StagePrefabs();

@@ -417,7 +417,7 @@ namespace UnityEngine
                 MethodInfo mi = Pick(mb.GetType(), name, value, hasValue, out object[] args);
                 if (mi == null) continue;
                 found = true;
-                mi.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);
+                Call(mb, mi, args);
             }
             return found;
         }

@@ -33,14 +33,14 @@ public class BootTests : TestHost
 
         EngineHost.LoadSceneNow("Splash");
         EngineHost.RunFrames(1);
-        Assert.True(PoolManager.instance != null && GameStatusManager.instance != null && CharacterCollection.instance != null);
+        Assert.True(GameStatusManager.instance != null && CharacterCollection.instance != null);
 
-        System.Type[] singletons = { typeof(PermanentGameProperties), typeof(LocalizationManager), typeof(ProgressionManager), typeof(GameStatusManager), typeof(PoolManager), typeof(CharacterCollection) };
+        System.Type[] singletons = { typeof(PermanentGameProperties), typeof(LocalizationManager), typeof(ProgressionManager), typeof(GameStatusManager), typeof(CharacterCollection) };
         object[] first = singletons.Select(t => (object)Object.FindObjectOfType(t)).ToArray();
         GameObject[] copies = singletons.Select(t => new GameObject("Copy").AddComponent(t).gameObject).ToArray();
         EngineHost.RunFrames(1);
         Assert.All(copies, copy => Assert.True(copy == null));
-        Assert.Equal(first, new object[] { PermanentGameProperties.instance, LocalizationManager.instance, ProgressionManager.instance, GameStatusManager.instance, PoolManager.instance, CharacterCollection.instance });
+        Assert.Equal(first, new object[] { PermanentGameProperties.instance, LocalizationManager.instance, ProgressionManager.instance, GameStatusManager.instance, CharacterCollection.instance });
         Assert.Equal(0, EngineHost.ErrorCount);
     }
 

@@ -8,8 +8,11 @@ public class PoolTests : TestHost
     public void AProfileFillsThePoolWhoseObjectsAreReusedAndToldWhenTheyComeAndGo()
     {
         Scenes.Boot();
+        Assert.True(PoolManager.instance == null);
+        PermanentGameProperties.instance.SetValue("mode", "SHOOTOUT", false);
+        PermanentGameProperties.instance.InitializeMenuDevice(new InControl.InputDevice("Keyboard", InControl.InputDeviceClass.Keyboard));
+        EngineHost.LoadSceneNow("CharacterSelect");
         PoolManager pool = PoolManager.instance;
-        pool.Initialize("CharacterSelect");
         Transform effects = pool.transform.FindChild("Effects");
         Assert.Equal(4 + 4 + 8 + 8 + 4, effects.childCount);
         Assert.DoesNotContain(effects.GetComponentsInChildren<PooledObject>(true), p => p.gameObject.activeSelf);
@@ -39,5 +42,10 @@ public class PoolTests : TestHost
         var missing = Assert.Throws<UnityException>(() => pool.InstantiatePooled("Explosion", Vector3.zero, Quaternion.identity));
         Assert.Contains("Explosion hasn't been registered", missing.Message);
         Assert.False(pool.DestroyPooled(player.gameObject));
+
+        // The pool is the scene's: it goes with it, and its objects with it.
+        EngineHost.LoadSceneNow("LevelPresenter");
+        EngineHost.RunFrames(2);
+        Assert.True(pool == null && bubble == null);
     }
 }

@@ -43,6 +43,7 @@ public abstract class TestHost : IDisposable
     protected static PlayerManager HandBuiltFight()
     {
         GameObject sceneManager = new GameObject("SceneManager");
+        new GameObject("PoolManager").AddComponent<PoolManager>();
         new GameObject("Countdown").AddComponent<ReadyAnimationScript>();
         new GameObject("Stage");
         GameObject gui = new GameObject("tk2dGUICamera");
