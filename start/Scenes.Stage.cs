@@ -138,6 +138,9 @@ public static partial class Scenes
         clouds.transform.localScale = new Vector3(960, 270, 1);
         CloudManagerScript manager = clouds.AddComponent<CloudManagerScript>();
         manager.density = 2;
+        // Leftward drift (positive), in the area's widths a second: a cloud past its left edge comes round from the right.
+        manager.minSpeed = 0.02f;
+        manager.maxSpeed = 0.05f;
         manager.cloudPrefab = EngineHost.CreatePrefab("Cloud").transform;
         manager.cloudPrefab.gameObject.AddComponent<tk2dSprite>().Collection = StageCollection(manager.cloudPrefab.gameObject, "cloud_0", "cloud_1");
         manager.cloudPrefab.gameObject.AddComponent<CloudMovementScript>();

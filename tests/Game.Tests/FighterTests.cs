@@ -258,24 +258,22 @@ public class FighterTests : TestHost
         EngineHost.RunFrames(1);
         EngineHost.SetRandomSeed(5);
 
-        // Default: every group but the empty one; of the skills only those below the maximum; no
-        // forbidden or locked item.
-        maurice.GetComponent<SkillsHandler>().powerUpToAmount(new[] { "Speed", "Damage", "Range", "Melee" }, new[] { 3f, 3f, 3f, 3f });
+        // Default: every group but the empty one; no skill item (none can be taken), no forbidden
+        // or locked item.
         List<string> drawn = Draw(generator, maurice, 300);
         Assert.Equal(300, drawn.Count);
         Assert.Contains("HeartCollectable", drawn);
         Assert.Contains("DynamiteCollectable", drawn);
         Assert.Contains("MinefieldCollectable", drawn);
-        Assert.Equal(new[] { "RateCollectable" }, drawn.Where(n => new[] { "Speed", "Damage", "Range", "Melee", "Rate" }.Any(s => n.StartsWith(s))).Distinct());
+        Assert.DoesNotContain(drawn, n => new[] { "Speed", "Damage", "Range", "Melee", "Rate" }.Any(s => n.StartsWith(s)));
         Assert.DoesNotContain("GrenadeCollectable", drawn);
         Assert.DoesNotContain("RocketCollectable", drawn);
         // One power-down at a time: none while one lies in the level.
         GameObject lying = PoolManager.instance.InstantiatePooled("InvertedCollectable", Vector3.zero, Quaternion.identity);
         Assert.DoesNotContain(Draw(generator, maurice, 100), n => n.EndsWith("Collectable") && new[] { "Minefield", "Invisible", "Inverted", "Seasickness", "Fastforward" }.Any(p => n.StartsWith(p)));
         PoolManager.instance.DestroyPooled(lying);
-        // Low life: no skills; sudden death: weapons only.
+        // Sudden death: weapons only.
         maurice.lifeGaugeManager.spendGauge(70);
-        Assert.DoesNotContain(Draw(generator, maurice, 100), n => n == "RateCollectable");
         manager.m_SuddenDeathMode = true;
         Assert.All(Draw(generator, maurice, 50), n => Assert.Contains(n, new[] { "DynamiteCollectable", "StickyCollectable", "MineCollectable", "BoomarangCollectable" }));
         manager.m_SuddenDeathMode = false;
@@ -312,6 +310,18 @@ public class FighterTests : TestHost
         CollectableItemScript dropped = Object.FindObjectsOfType<CollectableItemScript>().Single(c => c.name.StartsWith("DynamiteCollectable"));
         Assert.Equal(3, dropped.count);
         Assert.Equal(maurice.transform.position, dropped.transform.position);
+
+        // A blast hurts what it touches, less far off, until its clip ends.
+        GaugeController life = manager.getPlayer(1).lifeGaugeManager;
+        Vector3 near = manager.getPlayer(1).transform.position + Vector3.right * 30;
+        ExplosiveWeaponScript blast = PoolManager.instance.InstantiatePooled("Explosion", near, Quaternion.identity).GetComponentInChildren<ExplosiveWeaponScript>();
+        blast.ProcessExplosion();
+        blast.SendMessage("OnTriggerEnter2D", manager.getPlayer(1)._collider);
+        EngineHost.RunSeconds(0.5f);
+        Assert.InRange(life.gauge_current, 60f, 99f);
+        blast.SendMessage("OnTriggerEnter2D", maurice._collider);
+        EngineHost.RunSeconds(0.5f);
+        Assert.Equal(30f, maurice.lifeGaugeManager.gauge_current);
     }
 
     /// <summary>
