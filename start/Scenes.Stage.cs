@@ -170,6 +170,10 @@ public static partial class Scenes
             StageChild(anchor, "GenerationPoint", 0, -10);
             anchor.AddComponent<ZombieAnchor>();
         }
+        // A pod raising a zombie from its generation point every few seconds.
+        GameObject pod = StageChild(a_root, "ZombiePod", 0, -200);
+        StageChild(pod, "GenerationPoint", 0, -10);
+        pod.AddComponent<ZombiePodHandler>();
         StageChild(a_root, "Lightning").AddComponent<LightningScript>();
         StageChild(a_root, "Rain").AddComponent<AmbientSoundPlayer>().m_Sound = ConstantDefs.SOUND_RAIN;
     }
@@ -283,6 +287,8 @@ public static partial class Scenes
         floorSwitch.AddComponent<tk2dSpriteAnimator>();
         StageTrigger(floorSwitch, 40, 10);
         floorSwitch.AddComponent<SwitchHandlerTutorial>().m_door = "TutorialDoor";
+        // The depot's crate of dynamite, back 6 s after it is broken.
+        StageChild(a_root, "LocalCrateGenerator", -100, -200).AddComponent<LocalCrateGenerator>().itemToGenerate = "DynamiteCollectable";
     }
 
     static void Bank(GameObject a_root)
@@ -292,6 +298,13 @@ public static partial class Scenes
         safe.AddComponent<BoxCollider2D>().size = new Vector2(60, 60);
         StageChild(safe, "Particles").AddComponent<ParticleSystem>();
         StageBits(safe);
+        // The safe's bits spin from when it breaks.
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject bit = safe.transform.FindChild("BrokenBits/Bit" + i).gameObject;
+            StageAnimator(bit, StageClip("Spin", 4));
+            bit.AddComponent<LaunchAnimOnActivate>();
+        }
         safe.AddComponent<ShootableBreakableScript>().spriteNameHalfBroken = "safe_broken";
 
         GameObject counter = StageChild(a_root, "Counter", 100, -200);
