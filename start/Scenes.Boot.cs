@@ -41,7 +41,10 @@ public static partial class Scenes
             explosive.impactForce = new Vector3(20, 20, 0);
             explosive.shotDuration = 0.5f;
         }
-        Child(Prefab("Scorie", typeof(tk2dSprite), typeof(Rigidbody2D), typeof(ScorieGenerationScript)), "Weapon", typeof(BoxCollider2D), typeof(ShrinkingContactWeaponScript));
+        GameObject scorie = Prefab("Scorie", typeof(tk2dSprite), typeof(Rigidbody2D));
+        Child(scorie, "Smoke", typeof(ParticleSystem));
+        scorie.AddComponent<ScorieGenerationScript>();
+        Child(scorie, "Weapon", typeof(BoxCollider2D), typeof(ShrinkingContactWeaponScript));
         GameObject rocket = Prefab("AutoRocket", typeof(Rigidbody2D), typeof(RocketAutoScript));
         Child(rocket, "Sprite", typeof(tk2dSprite));
         Child(rocket, "Collider", typeof(BoxCollider2D));
