@@ -83,7 +83,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The objects a fight scene holds, as the editor's scene would: the "SceneManager" (the given
+    /// The objects a fight scene holds, as the editor's scene would: the pool, the "SceneManager" (the given
     /// PlayerManager, its SpeedManager, TimerManager and GameCinematicManager, the HUD presenter), the
     /// GUI camera and its overlays, the pause menus, the stage anchor, the presenter anchors, the game
     /// zone with the item and crate generators, the scrolling camera, the UI manager, and the dialog
