@@ -33,6 +33,7 @@ public static partial class Scenes
     /// <summary>The stage preview tool: a LevelPresenterManager over a scrolling camera and an empty Stage.</summary>
     static void LevelPresenter()
     {
+        new GameObject("PoolManager").AddComponent<PoolManager>();
         new GameObject("Stage");
         new GameObject("SceneManager").AddComponent<PlayerManagerTest>();
         new GameObject("LevelPresenterManager").AddComponent<LevelPresenterManager>().m_Automatic = tools.Contains("auto");
@@ -139,6 +140,9 @@ public static partial class Scenes
         clouds.transform.localScale = new Vector3(960, 270, 1);
         CloudManagerScript manager = clouds.AddComponent<CloudManagerScript>();
         manager.density = 2;
+        // Leftward drift (positive), in the area's widths a second: a cloud past its left edge comes round from the right.
+        manager.minSpeed = 0.02f;
+        manager.maxSpeed = 0.05f;
         manager.cloudPrefab = EngineHost.CreatePrefab("Cloud").transform;
         manager.cloudPrefab.gameObject.AddComponent<tk2dSprite>().Collection = StageCollection(manager.cloudPrefab.gameObject, "cloud_0", "cloud_1");
         manager.cloudPrefab.gameObject.AddComponent<CloudMovementScript>();
@@ -168,6 +172,10 @@ public static partial class Scenes
             StageChild(anchor, "GenerationPoint", 0, -10);
             anchor.AddComponent<ZombieAnchor>();
         }
+        // A pod raising a zombie from its generation point every few seconds.
+        GameObject pod = StageChild(a_root, "ZombiePod", 0, -200);
+        StageChild(pod, "GenerationPoint", 0, -10);
+        pod.AddComponent<ZombiePodHandler>();
         StageChild(a_root, "Lightning").AddComponent<LightningScript>();
         StageChild(a_root, "Rain").AddComponent<AmbientSoundPlayer>().m_Sound = ConstantDefs.SOUND_RAIN;
     }
@@ -281,6 +289,8 @@ public static partial class Scenes
         floorSwitch.AddComponent<tk2dSpriteAnimator>();
         StageTrigger(floorSwitch, 40, 10);
         floorSwitch.AddComponent<SwitchHandlerTutorial>().m_door = "TutorialDoor";
+        // The depot's crate of dynamite, back 6 s after it is broken.
+        StageChild(a_root, "LocalCrateGenerator", -100, -200).AddComponent<LocalCrateGenerator>().itemToGenerate = "DynamiteCollectable";
     }
 
     static void Bank(GameObject a_root)
@@ -290,6 +300,13 @@ public static partial class Scenes
         safe.AddComponent<BoxCollider2D>().size = new Vector2(60, 60);
         StageChild(safe, "Particles").AddComponent<ParticleSystem>();
         StageBits(safe);
+        // The safe's bits spin from when it breaks.
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject bit = safe.transform.FindChild("BrokenBits/Bit" + i).gameObject;
+            StageAnimator(bit, StageClip("Spin", 4));
+            bit.AddComponent<LaunchAnimOnActivate>();
+        }
         safe.AddComponent<ShootableBreakableScript>().spriteNameHalfBroken = "safe_broken";
 
         GameObject counter = StageChild(a_root, "Counter", 100, -200);
