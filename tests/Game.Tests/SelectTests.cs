@@ -70,8 +70,6 @@ public class SelectTests : MatchHost
         // Back from a match by the victory menu's level select: the keyboard's Maurice against
         // the computer's Cesar.
         Rules("SHOOTOUT", 1, 60, "1", new[] { 0, 1 }, 1);
-        // Shield off until the figures' input reads answer "not pressed" with no action set (issue 17).
-        P.SetFlag(ConstantDefs.FLAG_CANSHIELD, false);
         P.SetValue("team", "true");
         P.SetValue("Tips", "1");
         P.m_DirectToLevelSelect = true;
