@@ -43,7 +43,9 @@ public class TypewriterText : MonoBehaviour {
 
 	IEnumerator cr_write () {
 		while (m_shown < m_fullText.Length) {
-			yield return new WaitForSeconds (m_timeBetweenLetters);
+			// Scaled by timeScale, as the game's own waits are, so a line still types while a match
+			// is paused for its closing dialog.
+			yield return new WaitForSeconds (m_timeBetweenLetters * Time.timeScale);
 
 			while (m_paused) {
 				yield return null;

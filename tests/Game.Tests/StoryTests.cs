@@ -62,12 +62,24 @@ public class StoryTests : TestHost
         Assert.True(EngineHost.RunUntil(() => fight.getCurrentState() == ConstantDefs._MATCH_MAKING_STATES.IN_GAME, 5f));
     }
 
-    /// <summary>The end of the fight's last round: the match is over, and the chapter's outro runs with its result.</summary>
-    static void EndFight(string a_result)
+    /// <summary>
+    /// The fight's end, as the game reaches it: in each of the chapter's two rounds the loser takes a
+    /// finishing blow (its KO plays, then the round ends); the last round's winner pauses the match
+    /// and the chapter's outro runs.
+    /// </summary>
+    static void EndFight(int a_loser)
     {
-        Object.FindObjectOfType<PlayerManager>().setCurrentState(ConstantDefs._MATCH_MAKING_STATES.GAME_OVER);
-        GameStatusManager.instance.Set("lastFight", a_result);
-        NarrativeEngineManager.instance.LaunchScene("Chapter_" + PermanentGameProperties.instance.m_StoryChapter + "_Fight_Out", true);
+        PlayerManager fight = Object.FindObjectOfType<PlayerManager>();
+        for (int round = 0; round < 2; round++)
+        {
+            Assert.True(EngineHost.RunUntil(() => fight.getCurrentState() == ConstantDefs._MATCH_MAKING_STATES.IN_GAME, 10f));
+            PlayerControlScript victim = fight.getPlayer(a_loser), killer = fight.getPlayer(1 - a_loser);
+            victim.lifeGaugeManager.spendGauge(victim.lifeGaugeManager.gauge_current - 1);
+            victim.GetComponent<ShootablePlayerScript>().hit(killer.GetComponentInChildren<MeleeWeaponScript>(), killer.transform.position, victim.transform.position, true, true);
+            Assert.True(EngineHost.RunUntil(() => fight.getCurrentState() == ConstantDefs._MATCH_MAKING_STATES.END_GAME, 5f));
+        }
+        Assert.True(EngineHost.RunUntil(() => Active("DialogObject"), 3f));
+        Assert.True(Time.timeScale < 0.001f);
     }
 
     [Fact]
@@ -120,7 +132,7 @@ public class StoryTests : TestHost
         Assert.Equal((En("DLG_2_IN_2"), En("CHAR_MAURICE")), (Text("DialogText"), Text("Name")));
         StartFight();
 
-        EndFight("LOSE");
+        EndFight(0);
         EngineHost.RunSeconds(2f);
         Assert.Equal(En("DLG_2_LOSE"), Text("DialogText"));
         Press(KeyCode.Space);
@@ -131,7 +143,7 @@ public class StoryTests : TestHost
         Assert.True(EngineHost.RunUntil(() => loaded.Count(n => n == "LevelDM") == 2, 3f));
 
         StartFight();
-        EndFight("WIN");
+        EndFight(1);
         EngineHost.RunSeconds(2f);
         Assert.Equal(En("DLG_2_WIN"), Text("DialogText"));
         Press(KeyCode.Space);
@@ -198,7 +210,7 @@ public class StoryTests : TestHost
         PlayChapter();
         StartFight();
 
-        EndFight("WIN");
+        EndFight(1);
         EngineHost.RunFrames(8);
         Assert.True(Active("DialogObject"));
         Assert.Equal(En("CHAR_FOX"), Text("Name"));
