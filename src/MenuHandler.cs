@@ -409,10 +409,13 @@ public class MenuHandler : MonoBehaviour
 		{
 			playerManager.quitAndLoadScene(scene);
 		}
+		// The story screen is left through its own exit, as its pause is resumed through it.
+		else if(StoryManager.instance != null)
+		{
+			StoryManager.instance.Exit();
+		}
 		else
 		{
-			// A scene left from its pause menu (the story) would keep its paused time scale.
-			Time.timeScale = 1;
 			SpriteCameraFade fade = GameObject.Find("FadePixelScreen").GetComponent<SpriteCameraFade>();
 			// Fades to opaque black over 0.25 before a_action and the load run.
 			fade.StartFade(new Color(0,0,0,1), 0.25f, () =>

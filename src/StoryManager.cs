@@ -364,6 +364,8 @@ public class StoryManager : MonoBehaviour {
 		SoundManager.instance.fade (SoundsDefs.story_ambilight_loop, 0.5f, false);
 		pauseFade.SetScreenOverlayColor (new Color (0, 0, 0, 0));
 		pauseFade.StartFade (new Color (0, 0, 0, 1), 1f, delegate { 
+			// The chapter left unfinished would keep its Exclusive scene running.
+			NarrativeEngineManager.instance.ResetAllRunningScenes ();
 			UnityEngine.SceneManagement.SceneManager.LoadScene ("Menu");
 		});
 	}
@@ -407,6 +409,7 @@ public class StoryManager : MonoBehaviour {
 		SpriteCameraFade fade = GameObject.Find ("FadePixelScreen").GetComponent <SpriteCameraFade> ();
 		fade.SetScreenOverlayColor (Color.clear);
 		fade.StartFade (new Color (0, 0, 0, 1), 0.5f, delegate { 
+			NarrativeEngineManager.instance.ResetAllRunningScenes ();
 			UnityEngine.SceneManagement.SceneManager.LoadScene ("Story");
 		});
 	}

@@ -155,7 +155,7 @@ public class StoryTests : TestHost
     }
 
     [Fact]
-    public void ANewStoryOpensOnTheLogoThenPauseFreezesItUntilResumedAndQuittingFromItGoesBackToTheMenuAtFullSpeed()
+    public void ANewStoryOpensOnTheLogoThenPauseFreezesItUntilResumedAndQuittingFromItGoesBackToTheMenuAtFullSpeedWhereStoryPlaysItAgain()
     {
         OpenStory();
         Assert.Equal(1, PermanentGameProperties.instance.m_StoryChapter);
@@ -183,6 +183,12 @@ public class StoryTests : TestHost
         Press(KeyCode.Space);
         Assert.True(EngineHost.RunUntil(() => loaded.Count(n => n == "Menu") == 2, 2f));
         Assert.Equal(1f, Time.timeScale);
+
+        // The chapter left plays again on the next visit.
+        EngineHost.RunSeconds(1f);
+        Press(KeyCode.Space);
+        Assert.True(EngineHost.RunUntil(() => loaded.Count(n => n == "Story") == 2, 2f));
+        Assert.True(EngineHost.RunUntil(() => Active("Chapter"), 9f));
     }
 
     [Fact]
