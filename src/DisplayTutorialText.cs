@@ -10,6 +10,19 @@ public class DisplayTutorialText : NELocalizedAction
 	public int m_completion;
 	public int m_step;
 
+	/// <summary>
+	/// The stage's throwers of this step are switched on while it is awaited (the learner is sent
+	/// to them by the text before).
+	/// </summary>
+	public override void Start ()
+	{
+		foreach (EventThrower thrower in Object.FindObjectsOfType<EventThrower> ()) {
+			if (thrower.numEvent == m_step) {
+				thrower.Activate ();
+			}
+		}
+	}
+
 	public override NEActionResult Update ()
 	{
 		if (GameStatusManager.instance.Get<int> ("TutorialStep") < m_step) {

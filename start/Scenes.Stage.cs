@@ -279,6 +279,16 @@ public static partial class Scenes
         floorSwitch.AddComponent<tk2dSpriteAnimator>();
         StageTrigger(floorSwitch, 40, 10);
         floorSwitch.AddComponent<SwitchHandlerTutorial>().m_door = "TutorialDoor";
+        // The goals the learner is sent to, whose contact moves the tutorial on: aside, up in the air, past the door.
+        foreach (var (step, x, y) in new[] { (1, 420f, -200f), (2, 300f, 100f), (5, 100f, -200f) })
+        {
+            GameObject goal = StageChild(a_root, "EventThrower" + step, x, y);
+            StageTrigger(goal, 60, 60);
+            StageChild(goal, "Sprite").AddComponent<tk2dSprite>();
+            EventThrower thrower = goal.AddComponent<EventThrower>();
+            thrower.numEvent = step;
+            thrower.onEnter = true;
+        }
     }
 
     static void Bank(GameObject a_root)

@@ -14,12 +14,19 @@ public class TutorialTests : TestHost
         for (int i = 0; i < a_times; i++) { EngineHost.PressKey(a_key); EngineHost.RunFrames(2); }
     }
 
-    /// <summary>The learner's progress: the stage's event throwers and the tutorial's own counters set it.</summary>
+    /// <summary>
+    /// The learner's progress: steps 1, 2 and 5 by touching the stage's event thrower of that step
+    /// (the contact Unity raises), the others as the tutorial's own counters set them.
+    /// </summary>
     static void Reach(int a_step)
     {
-        GameStatusManager.instance.Set("TutorialStep", a_step);
+        if (a_step == 1 || a_step == 2 || a_step == 5) Touch(a_step);
+        else GameStatusManager.instance.Set("TutorialStep", a_step);
         EngineHost.RunFrames(4);
     }
+
+    static void Touch(int a_step) => Object.FindObjectsOfType<EventThrower>().Single(t => t.numEvent == a_step)
+        .SendMessage("OnTriggerEnter2D", Object.FindObjectOfType<PlayerManagerTutorial>().getPlayer(0)._collider);
 
     [Fact]
     public void EachStepShowsItsTextAndUnlocksTheNextMoveAndTheEndCompletesTheTutorialAndReturnsToTheMenu()
@@ -45,6 +52,10 @@ public class TutorialTests : TestHost
         Assert.True(learner.preventJetpacking && learner.preventShooting && learner.GetComponent<ShieldHandler>().preventShielding);
         Assert.True(opponent.preventControlHandling);
 
+        // A goal ahead of the step waits until its step is awaited.
+        Touch(5);
+        EngineHost.RunFrames(4);
+        Assert.Equal(0, GameStatusManager.instance.Get<int>("TutorialStep"));
         Reach(1);
         Assert.Equal(("JETPACK", En("TUTORIAL_JETPACK")), (Text("TutorialTitleTm"), Text("TutorialTm")));
         Assert.False(learner.preventJetpacking);
