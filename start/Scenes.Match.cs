@@ -168,7 +168,7 @@ public static partial class Scenes
     /// A level scene: the fight scene with the countdown, banners and super animation clips, the
     /// timer's text, the demo overlay and the UI manager, run by the given PlayerManager.
     /// </summary>
-    static void LevelScene(Type a_manager)
+    static void LevelScene(Type a_manager, Action<GameObject> a_extra = null)
     {
         PlayerManager manager = FightScene(a_manager, typeof(DialogManager), scene =>
         {
@@ -181,6 +181,7 @@ public static partial class Scenes
             Clipped(super, Clip("SuperAnimation", 1.5f, (1.5f, "stop")), false).AddComponent<SuperAnimationScript>();
             Child(gui, "DemoMode", typeof(tk2dSprite));
             Child(scene, "UIManager", typeof(UIManager));
+            if (a_extra != null) a_extra(scene);
         });
         manager.winnerPrefab = ((GameObject)Resources.Load("Winner")).transform;
         manager.drawGamePrefab = ((GameObject)Resources.Load("DrawGame")).transform;

@@ -71,10 +71,10 @@ public static partial class Scenes
         new GameObject("LoadingManager").AddComponent<LoadingManager>();
     }
 
-    /// <summary>The tutorial level: a fight scene run by PlayerManagerTutorial, with the step's title and text.</summary>
+    /// <summary>The tutorial level: a level scene run by PlayerManagerTutorial, with the step's title and text.</summary>
     static void TutorialLevel()
     {
-        FightScene(typeof(PlayerManagerTutorial), typeof(DialogManager), scene =>
+        LevelScene(typeof(PlayerManagerTutorial), scene =>
         {
             GameObject gui = scene.transform.FindChild("tk2dGUICamera").gameObject;
             LocalizedMesh(Child(gui, "TutorialTitleTm"), "%1");

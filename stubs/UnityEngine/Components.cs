@@ -138,7 +138,8 @@ namespace UnityEngine
         public bool isPlaying => playing;
         public EmissionModule emission => new EmissionModule(this);
         public void Play() => playing = true;
-        public void Stop() => playing = false;
+        // Particles are not simulated: those emitted live until the system stops (the game waits on particleCount after Stop).
+        public void Stop() { playing = false; count = 0; }
         public void Emit(int n) => count += n;
 
         public struct EmissionModule

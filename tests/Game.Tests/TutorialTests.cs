@@ -16,7 +16,7 @@ public class TutorialTests : TestHost
 
     /// <summary>
     /// The learner's progress: steps 1, 2 and 5 by touching the stage's event thrower of that step
-    /// (the contact Unity raises), the others as the tutorial's own counters set them.
+    /// (the contact Unity raises), 3, 4, 6, 7 and 8 as the tutorial's own counters set them.
     /// </summary>
     static void Reach(int a_step)
     {
@@ -82,9 +82,12 @@ public class TutorialTests : TestHost
         Assert.Equal("SUPER COUNTER (0/2)", Text("TutorialTitleTm"));
         Reach(8);
         Assert.Equal("SUPER ATTACK", Text("TutorialTitleTm"));
-        Assert.NotNull(GameObject.Find("Countdown"));
-
-        Reach(9);
+        // The countdown releases the opponent; the win (a finishing blow) is the last step.
+        Assert.True(EngineHost.RunUntil(() => !opponent.preventControlHandling, 3f));
+        opponent.lifeGaugeManager.spendGauge(opponent.lifeGaugeManager.gauge_current - 1);
+        opponent.GetComponent<ShootablePlayerScript>().hit(learner.GetComponentInChildren<MeleeWeaponScript>(), learner.transform.position, opponent.transform.position, true, true);
+        Assert.True(EngineHost.RunUntil(() => Text("TutorialTitleTm") == "WELL DONE", 6f));
+        EngineHost.RunFrames(4);
         Assert.Equal(("WELL DONE", En("TUTORIAL_END")), (Text("TutorialTitleTm"), Text("TutorialTm")));
         Assert.False(ProgressionManager.instance.m_achievements["TUTORIAL"].Locked);
         // The unlocked achievement's popup waits for a key.
