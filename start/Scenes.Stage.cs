@@ -73,6 +73,9 @@ public static partial class Scenes
         };
         zoomer.followingCameras = new tk2dCamera[0];
         zoomer.followingZoomFactor = new float[0];
+        // No layer cameras to move (no art); the view's left limit is the game zone's edge.
+        manager.AddComponent<ParallaxScrolling>().followingCameras = new ParallaxScrolling.ParallaxCamera[0];
+        manager.AddComponent<ScrollingLimitHandler>().minX = -480;
         return scroller;
     }
 
