@@ -228,7 +228,12 @@ public static partial class Scenes
 
         foreach (string name in new[] { "Grenade", "Dynamite" }) Thrown(name, typeof(ExplosiveScript));
         Thrown("Sticky", typeof(TrailRenderer), typeof(tk2dSpriteAnimator), typeof(StickyScript));
-        Child(Thrown("Mine", typeof(tk2dSpriteAnimator), typeof(MineScript)), "DetectionZone").AddComponent<BoxCollider2D>().isTrigger = true;
+        // The mine arms on its support; a fighter in its zone sets off its "go" clip, whose last frame (event 99) blows it.
+        GameObject mine = Thrown("Mine");
+        StageAnimator(mine, StageClip(ConstantDefs.ANM_MINE_READY, 1), StageClip(ConstantDefs.ANM_MINE_GO, 3, 99));
+        mine.AddComponent<MineScript>();
+        mine.AddComponent<SelfExplodeAnimation>();
+        StageTrigger(Child(mine, "DetectionZone", typeof(MineDetectionScript)), 80, 40);
         GameObject rocket = Thrown("Rocket", typeof(RocketScript));
         Child(rocket, "Sprite", typeof(tk2dSprite));
         Child(rocket, "Shootable", typeof(BoxCollider2D), typeof(ShootableRocketScript));

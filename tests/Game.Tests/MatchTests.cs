@@ -64,11 +64,6 @@ public abstract class MatchHost : TestHost
 
     protected static bool InGame(float a_seconds) => Until(() => Manager.getCurrentState() == State.IN_GAME, a_seconds);
 
-    protected static void Press(KeyCode a_key, int a_times = 1)
-    {
-        for (int i = 0; i < a_times; i++) { EngineHost.PressKey(a_key); EngineHost.RunFrames(2); }
-    }
-
     /// <summary>A press of that control on a pad.</summary>
     protected static void Pad(InputDevice a_device, InputControlType a_control)
     {

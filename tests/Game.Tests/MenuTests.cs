@@ -15,11 +15,6 @@ public class MenuTests : TestHost
     static AudioSource Sound(int a_id) => GameObject.Find("SoundManager").GetComponents<AudioSource>()[a_id];
     static bool Shown(string a_panel) => GameObject.Find("PanelManager").transform.FindChild(a_panel).gameObject.activeSelf;
 
-    static void Press(KeyCode a_key, int a_times = 1)
-    {
-        for (int i = 0; i < a_times; i++) { EngineHost.PressKey(a_key); EngineHost.RunFrames(2); }
-    }
-
     static void MoveTo(string a_item)
     {
         int delta = View.m_items.FindIndex(i => i.m_menuOption != null && i.m_menuOption.m_name == a_item) - View.currentItem;

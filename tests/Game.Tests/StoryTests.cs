@@ -15,11 +15,6 @@ public class StoryTests : TestHost
     static string En(string a_key) => LocalizationManager.instance.GetText(a_key);
     static bool Active(string a_name) => GameObject.Find(a_name) != null;
 
-    static void Press(KeyCode a_key, int a_times = 1)
-    {
-        for (int i = 0; i < a_times; i++) { EngineHost.PressKey(a_key); EngineHost.RunFrames(2); }
-    }
-
     /// <summary>From the title to the menu, then its Story item (and Continue when a chapter is saved).</summary>
     void OpenStory()
     {

@@ -40,6 +40,12 @@ public abstract class TestHost : IDisposable
         if (Directory.Exists(dataFolder)) Directory.Delete(dataFolder, true);
     }
 
+    /// <summary>Key presses as the start reads them: each one frame down, then a frame to act on it.</summary>
+    protected static void Press(KeyCode a_key, int a_times = 1)
+    {
+        for (int i = 0; i < a_times; i++) { EngineHost.PressKey(a_key); EngineHost.RunFrames(2); }
+    }
+
     protected static GameObject Child(GameObject a_parent, string a_name, params Type[] a_components)
     {
         GameObject go = new GameObject(a_name);

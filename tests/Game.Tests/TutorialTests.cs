@@ -9,11 +9,6 @@ public class TutorialTests : TestHost
     static string Text(string a_name) => GameObject.Find(a_name).GetComponent<tk2dTextMesh>().text;
     static string En(string a_key) => LocalizationManager.instance.GetText(a_key);
 
-    static void Press(KeyCode a_key, int a_times = 1)
-    {
-        for (int i = 0; i < a_times; i++) { EngineHost.PressKey(a_key); EngineHost.RunFrames(2); }
-    }
-
     /// <summary>
     /// The learner's progress: steps 1, 2 and 5 by touching the stage's event thrower of that step
     /// (the contact Unity raises), 3, 4, 6, 7 and 8 as the tutorial's own counters set them.
