@@ -2,7 +2,7 @@
 // loads the first scene (Splash, or the one named on the command line), runs the loop in real time,
 // prints what the game logs and each scene that loads, builds the scenes it knows as the editor's
 // scenes would hold them, reads typed key names (KeyCode names, one a line) from standard input as
-// key presses, and ends on the first scene it does not build, printing its name.
+// key presses ("+Name"/"-Name" hold and release), and ends on the first scene it does not build, printing its name.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -35,7 +35,13 @@ public static class Program
         {
             while (typed.TryDequeue(out string key))
             {
-                if (Enum.TryParse(key, true, out KeyCode code)) EngineHost.PressKey(code);
+                // "+Name" holds the key down, "-Name" lets it go; a bare name is a one-frame press.
+                bool hold = key.StartsWith("+") || key.StartsWith("-");
+                if (Enum.TryParse(hold ? key.Substring(1) : key, true, out KeyCode code))
+                {
+                    if (hold) EngineHost.SetKey(code, key[0] == '+');
+                    else EngineHost.PressKey(code);
+                }
                 else if (key.Length > 0) Console.WriteLine("[start] unknown key: " + key);
             }
             EngineHost.Frame();

@@ -40,9 +40,18 @@ public static partial class Scenes
         SpriteCollections();
         Prefab("ShotgunShell", typeof(tk2dSprite), typeof(Rigidbody2D), typeof(ShotgunShellGenerationScript));
         Prefab("KOAnimation", typeof(Animation), typeof(KOAnimationScript)).GetComponent<Animation>().clip = Clip("KOAnimation", 1f, (1f, "stop"));
+        // The CPU's zones: shooting, as far as a shot reaches each side; shielding, close around.
+        // On Ignore Raycast, so that shots pass through them.
         GameObject detection = Prefab("CPUDetection", typeof(ShootCPUDetection));
-        detection.AddComponent<BoxCollider2D>().isTrigger = true;
-        Child(detection, "BubbleDetection", typeof(BubbleCPUDetection)).AddComponent<BoxCollider2D>().isTrigger = true;
+        detection.layer = 2;
+        BoxCollider2D zone = detection.AddComponent<BoxCollider2D>();
+        zone.size = new Vector2(900, 80);
+        zone.isTrigger = true;
+        GameObject bubble = Child(detection, "BubbleDetection", typeof(BubbleCPUDetection));
+        bubble.layer = 2;
+        zone = bubble.AddComponent<BoxCollider2D>();
+        zone.size = new Vector2(200, 200);
+        zone.isTrigger = true;
         GameObject fastForward = EngineHost.CreatePrefab("FastForwardVisualFeedback");
         Child(fastForward, "Sprite", typeof(tk2dSprite));
         Child(Child(fastForward, "Lines", typeof(FastForwardVisualFeedback)), "Line", typeof(tk2dSprite));
@@ -194,7 +203,9 @@ public static partial class Scenes
 
     static CollectableItemScript Collectable(string a_id, Type a_script)
     {
-        GameObject pickup = Prefab(char.ToUpper(a_id[0]) + a_id.Substring(1) + "Collectable", typeof(tk2dSprite), typeof(Rigidbody2D));
+        // It bobs where it lies: kinematic.
+        GameObject pickup = Prefab(char.ToUpper(a_id[0]) + a_id.Substring(1) + "Collectable", typeof(tk2dSprite));
+        pickup.AddComponent<Rigidbody2D>().isKinematic = true;
         pickup.AddComponent<BoxCollider2D>().isTrigger = true;
         return (CollectableItemScript)pickup.AddComponent(a_script);
     }

@@ -45,6 +45,8 @@ public static partial class Scenes
 
         GameObject loot = Prefab("Loot", typeof(tk2dSprite), typeof(Rigidbody2D), typeof(LootItem));
         loot.AddComponent<BoxCollider2D>().isTrigger = true;
+        // What it lands with.
+        Child(loot, "Solid", typeof(BoxCollider2D));
         GameObject lootHud = Prefab("LootHUD");
         Child(lootHud, "Gauge", typeof(tk2dRadialSprite));
         Child(lootHud, "Score", typeof(tk2dTextMesh));

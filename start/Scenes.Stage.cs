@@ -93,6 +93,11 @@ public static partial class Scenes
             VictoryView(StageChild(spawn, "VictoryView", 0, 40));
         }
 
+        // The ground the fighters stand on, along the bottom of the game zone (960 x 540 from -480, -270).
+        GameObject ground = StageChild(a_root, "Ground", 0, -290);
+        ground.layer = LayerMask.NameToLayer("Middleground");
+        ground.AddComponent<BoxCollider2D>().size = new Vector2(960, 40);
+
         for (int i = 0; i < 3; i++)
         {
             StageChild(a_root, "CrateAnchor" + i, -200 + 200 * i, -100).AddComponent<CrateAnchor>();
@@ -337,7 +342,7 @@ public static partial class Scenes
         walker._maxSpeed = 40;
         StageChild(zombie, "Collider").AddComponent<BoxCollider2D>().size = new Vector2(20, 40);
         StageChild(zombie, "CPUAim", 0, 20);
-        zombie.AddComponent<Rigidbody2D>();
+        zombie.AddComponent<Rigidbody2D>().isKinematic = true;
         zombie.AddComponent<ShootableZombieScript>();
         GameObject bite = StageChild(zombie, "Contact");
         StageTrigger(bite, 24, 40);

@@ -10,6 +10,11 @@ public static partial class Scenes
     /// <summary>The persistent services of the boot scene; each keeps itself across loads.</summary>
     public static void Boot()
     {
+        // The project's settings: the user layers the game names, and the 2D gravity of its pixel world.
+        EngineHost.NameLayer(8, "Middleground");
+        EngineHost.NameLayer(9, "LaserObstacle");
+        EngineHost.NameLayer(10, "Decals");
+        Physics2D.gravity = new Vector2(0, -900);
         // m_mandatoryItems is a serialized list: empty, not null, as the editor holds it.
         new GameObject("_PermanentGameProperties").AddComponent<PermanentGameProperties>().m_mandatoryItems = new System.Collections.Generic.List<string>();
         // The team colors of the fighters' markers, one per team.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine built-in components and physics: they hold their values (a playing animation clip sends its events); Physics2D queries find nothing, no collision is simulated.
+// Stand-in for Unity's UnityEngine built-in components and physics: they hold their values (a playing animation clip sends its events); Physics2D answers ray and circle queries from the scene's 2D box colliders and, each fixed step, moves non-kinematic bodies by velocity and gravity until they meet a solid collider and raises the trigger and collision-enter callbacks (no joints, friction or rotation).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,19 +14,216 @@ namespace UnityEngine
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
     }
 
+    /// <summary>
+    /// 2D physics over the live, enabled Collider2D of the scene, as axis-aligned boxes (world bounds
+    /// from transform, offset and size): ray and circle queries (triggers included), and each fixed
+    /// step the non-kinematic bodies' motion and the trigger and collision callbacks.
+    /// </summary>
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = -5;
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => default(RaycastHit2D);
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => new RaycastHit2D[0];
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) => new Collider2D[0];
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2) { }
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore) { }
+        const float Touching = 0.01f;
+        /// <summary>The project's 2D gravity (Unity's default until the host sets it).</summary>
+        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+
+        // Pairs by instance ids (a destroyed object equals null).
+        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+        static Dictionary<(int, int), (Collider2D a, Collider2D b, bool trigger)> contacts = new Dictionary<(int, int), (Collider2D, Collider2D, bool)>();
+        static readonly List<Collider2D> colliders = new List<Collider2D>();
+        static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
+        static (int, int, int) gathered = (-1, -1, -1);
+
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        {
+            RaycastHit2D[] hits = RaycastAll(origin, direction, distance, layerMask);
+            return hits.Length > 0 ? hits[0] : default(RaycastHit2D);
+        }
+
+        /// <summary>Every collider the ray crosses within distance, nearest first; one it starts in is hit at distance 0.</summary>
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        {
+            Vector2 dir = direction.normalized;
+            var hits = new List<RaycastHit2D>();
+            foreach (Collider2D c in Live())
+            {
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !Cross(origin, dir, c.bounds, out float t, out Vector2 normal) || t > distance) continue;
+                hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, normal = normal, distance = t });
+            }
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return hits.ToArray();
+        }
+
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) =>
+            Live().FindAll(c => (layerMask & (1 << c.gameObject.layer)) != 0 && ((Vector2)c.bounds.ClosestPoint(point) - point).sqrMagnitude <= radius * radius).ToArray();
+
+        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2) => IgnoreCollision(collider1, collider2, true);
+        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore)
+        {
+            if (ignore) ignored.Add(Pair(collider1, collider2));
+            else ignored.Remove(Pair(collider1, collider2));
+        }
+
+        static (int, int) Pair(Collider2D a, Collider2D b) => a.GetInstanceID() < b.GetInstanceID() ? (a.GetInstanceID(), b.GetInstanceID()) : (b.GetInstanceID(), a.GetInstanceID());
+
+        // Slab test: the entry distance along dir (0 from inside) and the face's normal.
+        static bool Cross(Vector2 o, Vector2 dir, Bounds b, out float t, out Vector2 normal)
+        {
+            float near = 0f, far = float.PositiveInfinity;
+            normal = -dir;
+            t = 0f;
+            for (int axis = 0; axis < 2; axis++)
+            {
+                float oa = axis == 0 ? o.x : o.y, da = axis == 0 ? dir.x : dir.y;
+                float lo = axis == 0 ? b.min.x : b.min.y, hi = axis == 0 ? b.max.x : b.max.y;
+                if (Mathf.Abs(da) < 1e-7f)
+                {
+                    if (oa <= lo || oa >= hi) return false; // along a face is no hit
+                    continue;
+                }
+                float t1 = (lo - oa) / da, t2 = (hi - oa) / da;
+                if (Mathf.Min(t1, t2) > near)
+                {
+                    near = Mathf.Min(t1, t2);
+                    normal = axis == 0 ? new Vector2(-Sign(da), 0f) : new Vector2(0f, -Sign(da));
+                }
+                far = Mathf.Min(far, Mathf.Max(t1, t2));
+                if (near > far) return false;
+            }
+            t = near;
+            return true;
+        }
+
+        // The scene's colliders and bodies, gathered again each fixed step, each frame and when objects are added.
+        static List<Collider2D> Live()
+        {
+            var key = (Engine.frameCount, Engine.fixedStepCount, Engine.objects.Count);
+            if (key != gathered)
+            {
+                gathered = key;
+                colliders.Clear();
+                bodies.Clear();
+                foreach (GameObject go in Engine.objects)
+                    if (go.IsLive)
+                        foreach (Component c in go.components)
+                        {
+                            if (c is Collider2D col) colliders.Add(col);
+                            else if (c is Rigidbody2D body) bodies.Add(body);
+                        }
+            }
+            return colliders.FindAll(c => c.enabled && !c.destroyed && c.go.activeInHierarchy);
+        }
+
+        static float Sign(float f) => f >= 0f ? 1f : -1f;
+        static bool Dynamic(Rigidbody2D body) => body != null && !body.isKinematic;
+        static bool Touch(Bounds a, Bounds b) =>
+            a.min.x <= b.max.x + Touching && b.min.x <= a.max.x + Touching && a.min.y <= b.max.y + Touching && b.min.y <= a.max.y + Touching;
+
+        /// <summary>The fixed step: bodies move, then contacts that begin, go on and end are reported.</summary>
+        internal static void Simulate(float dt)
+        {
+            List<Collider2D> live = Live();
+            var attached = new Dictionary<Collider2D, Rigidbody2D>();
+            foreach (Collider2D c in live) attached[c] = c.GetComponentInParent<Rigidbody2D>();
+            foreach (Rigidbody2D body in bodies)
+                if (!body.destroyed && !body.isKinematic && body.go.activeInHierarchy) Move(body, dt, live, attached);
+
+            live.Sort((a, b) => a.bounds.min.x.CompareTo(b.bounds.min.x));
+            Bounds[] boxes = live.ConvertAll(c => c.bounds).ToArray();
+            var now = new Dictionary<(int, int), (Collider2D a, Collider2D b, bool trigger)>();
+            for (int i = 0; i < live.Count; i++)
+                for (int j = i + 1; j < live.Count && boxes[j].min.x <= boxes[i].max.x + Touching; j++)
+                {
+                    Collider2D a = live[i], b = live[j];
+                    Rigidbody2D ra = attached[a], rb = attached[b];
+                    if ((ra == null && rb == null) || ra == rb || !Touch(boxes[i], boxes[j]) || ignored.Contains(Pair(a, b))) continue;
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    if (trigger || Dynamic(ra) || Dynamic(rb)) now[Pair(a, b)] = (a, b, trigger);
+                }
+            var before = contacts;
+            contacts = now;
+            foreach (var contact in now)
+            {
+                bool began = !before.ContainsKey(contact.Key);
+                if (contact.Value.trigger) Both(contact.Value, began ? "OnTriggerEnter2D" : "OnTriggerStay2D", attached);
+                else if (began) Both(contact.Value, "OnCollisionEnter2D", attached);
+            }
+            foreach (var contact in before)
+                if (contact.Value.trigger && !now.ContainsKey(contact.Key)) Both(contact.Value, "OnTriggerExit2D", attached);
+        }
+
+        // Along x, then y: the body's solid colliders stop at the first solid collider of another object ahead.
+        static void Move(Rigidbody2D body, float dt, List<Collider2D> live, Dictionary<Collider2D, Rigidbody2D> attached)
+        {
+            body.velocity += gravity * body.gravityScale * dt;
+            List<Collider2D> own = live.FindAll(c => !c.isTrigger && attached[c] == body);
+            List<Collider2D> solid = live.FindAll(c => !c.isTrigger && attached[c] != body && !own.Exists(o => ignored.Contains(Pair(o, c))));
+            Vector2 step = body.velocity * dt;
+            for (int axis = 0; axis < 2; axis++)
+            {
+                float travel = axis == 0 ? step.x : step.y, allowed = Mathf.Abs(travel);
+                if (travel == 0f) continue;
+                bool stopped = false;
+                foreach (Collider2D o in own)
+                {
+                    Bounds ob = o.bounds;
+                    foreach (Collider2D s in solid)
+                    {
+                        Bounds sb = s.bounds;
+                        bool side = axis == 0 ? ob.min.y < sb.max.y && sb.min.y < ob.max.y : ob.min.x < sb.max.x && sb.min.x < ob.max.x;
+                        float gap = axis == 0 ? (travel > 0 ? sb.min.x - ob.max.x : ob.min.x - sb.max.x) : (travel > 0 ? sb.min.y - ob.max.y : ob.min.y - sb.max.y);
+                        if (side && gap >= -Touching && gap < allowed) { allowed = Mathf.Max(0f, gap); stopped = true; }
+                    }
+                }
+                float moved = Sign(travel) * allowed;
+                body.transform.position += axis == 0 ? new Vector3(moved, 0f, 0f) : new Vector3(0f, moved, 0f);
+                if (stopped) body.velocity = axis == 0 ? new Vector2(0f, body.velocity.y) : new Vector2(body.velocity.x, 0f);
+            }
+        }
+
+        // To each collider's object and its body's object: the other collider, or the collision with it.
+        static void Both((Collider2D a, Collider2D b, bool trigger) pair, string message, Dictionary<Collider2D, Rigidbody2D> attached)
+        {
+            Send(pair.a, pair.b, message, attached);
+            Send(pair.b, pair.a, message, attached);
+        }
+
+        static void Send(Collider2D self, Collider2D other, string message, Dictionary<Collider2D, Rigidbody2D> attached)
+        {
+            object arg = other;
+            if (message == "OnCollisionEnter2D")
+            {
+                Bounds a = self.bounds, b = other.bounds;
+                float dx = Mathf.Min(a.max.x, b.max.x) - Mathf.Max(a.min.x, b.min.x), dy = Mathf.Min(a.max.y, b.max.y) - Mathf.Max(a.min.y, b.min.y);
+                Vector2 normal = dx < dy ? new Vector2(Sign(a.center.x - b.center.x), 0f) : new Vector2(0f, Sign(a.center.y - b.center.y));
+                var point = new Vector2((Mathf.Max(a.min.x, b.min.x) + Mathf.Min(a.max.x, b.max.x)) / 2f, (Mathf.Max(a.min.y, b.min.y) + Mathf.Min(a.max.y, b.max.y)) / 2f);
+                attached.TryGetValue(other, out Rigidbody2D otherBody);
+                arg = new Collision2D { gameObject = otherBody != null ? otherBody.gameObject : other.gameObject, contacts = new[] { new ContactPoint2D { point = point, normal = normal } } };
+            }
+            attached.TryGetValue(self, out Rigidbody2D body);
+            foreach (GameObject go in body != null && body.gameObject != self.gameObject ? new[] { self.gameObject, body.gameObject } : new[] { self.gameObject })
+            {
+                if (!go.IsLive) continue;
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
+                    System.Reflection.MethodInfo m = System.Array.Find(Engine.MethodsNamed(mb.GetType(), message), x => x.GetParameters().Length == 0 || x.GetParameters()[0].ParameterType.IsInstanceOfType(arg));
+                    if (m != null) Engine.Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { arg });
+                }
+            }
+        }
+
+        internal static void Reset()
+        {
+            ignored.Clear();
+            contacts.Clear();
+            gathered = (-1, -1, -1);
+        }
     }
 
     public struct RaycastHit2D
     {
-        public Collider2D collider => null;
+        public Collider2D collider { get; internal set; }
+        public Vector2 point { get; internal set; }
         public Vector2 normal { get; set; }
         public float distance { get; set; }
     }
@@ -101,7 +298,7 @@ namespace UnityEngine
         protected override Vector2 LocalSize => size;
     }
 
-    // Collision data: never produced by the engine (no collision is simulated); settable so a host can build one.
+    // Collision data: Physics2D builds the 2D one for OnCollisionEnter2D; settable so a host can build one.
     public struct ContactPoint
     {
         public Vector3 point { get; set; }

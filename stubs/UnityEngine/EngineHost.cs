@@ -94,6 +94,9 @@ namespace UnityEngine
         /// <summary>The key goes down on the next frame and up on the frame after (repeated presses are queued).</summary>
         public static void PressKey(KeyCode key) => Engine.pressQueue.Add(key);
 
+        /// <summary>Names a user layer (8-31), as the project's tag and layer settings do.</summary>
+        public static void NameLayer(int layer, string name) => LayerMask.names[layer] = name;
+
         public static void SetRandomSeed(int seed) => Random.rng = new System.Random(seed);
 
         /// <summary>Destroys every object without callbacks, clears assets, time, input and the scene; also drops SceneLoaded handlers.</summary>
@@ -192,6 +195,7 @@ namespace UnityEngine
                 try
                 {
                     RunPhase(i => i.FixedUpdate);
+                    Physics2D.Simulate(fixedDeltaTime);
                     CoroutinePass(c => c.wait == WaitKind.Fixed && fixedStepCount >= c.resumeFixed);
                 }
                 finally { inFixed = false; }
@@ -596,6 +600,7 @@ namespace UnityEngine
             Cursor.visible = true;
             RenderSettings.ambientLight = RenderSettings.DefaultAmbient;
             Physics.gravity = new Vector3(0f, -9.81f, 0f);
+            Physics2D.Reset();
         }
     }
 

@@ -370,8 +370,9 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        // Unity's built-in layers plus the user layers the game names.
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Middleground", "LaserObstacle", "Decals" };
+        // Unity's built-in layers; the host names the user layers (EngineHost.NameLayer).
+        internal static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null,
+            null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null };
 
         int mask;
         public int value { get => mask; set => mask = value; }

@@ -9,11 +9,9 @@ public class FighterTests : TestHost
     PlayerManager manager;
 
     /// <summary>
-    /// A match scene as far as the fighters need it: the objects PlayerManager looks up, and human
-    /// fighters of the given characters, one team each, spawned by PlayerManager itself
-    /// (startNewGame). The round flow (timer, countdown) is a later task: its coroutines are
-    /// stopped, and what they do for the fighters is done here (presenter views as cr_endStart,
-    /// placing and resetting as resetGame), then the match is set in game.
+    /// A versus on the plain stage in the start's LevelDM scene, human fighters of the given
+    /// characters, one team each, played until it is in game; then they stand 300 apart on the
+    /// ground, the first facing right at the others.
     /// </summary>
     PlayerControlScript[] Match(params int[] a_characters) => Match(a_characters, 0);
 
@@ -21,12 +19,9 @@ public class FighterTests : TestHost
     PlayerControlScript[] Match(int[] a_characters, int a_cpus)
     {
         Scenes.Boot();
-        // An empty stage: the fighters stand where the tests put them.
-        EngineHost.CreatePrefab("Levels/Stage");
         PermanentGameProperties properties = PermanentGameProperties.instance;
-        properties.SetValue("mode", "SHOOTOUT", false);
-        properties.SetValue("stage", "Stage", false);
-        properties.SetValue("speed", "1", false);
+        foreach (var value in new[] { ("mode", "SHOOTOUT"), ("stage", "Stage"), ("speed", "1"), ("nbWinningRounds", "3"), ("timeLimit", "-1") })
+            properties.SetValue(value.Item1, value.Item2, false);
         for (int i = 0; i < GameConstants.MAX_PLAYERS; i++)
         {
             bool on = i < a_characters.Length;
@@ -39,29 +34,23 @@ public class FighterTests : TestHost
         // Player 1 plays on the keyboard that drives the menus; the others on pads left alone.
         properties.InitializeMenuDevice(new InputDevice("Keyboard", InputDeviceClass.Keyboard));
         properties.playerActions[0] = properties.menuActions;
+        properties.m_CurrentGameMask = 1 << ConstantDefs.FLAG_CANSHIELD;
 
-        manager = HandBuiltFight();
-
+        EngineHost.RunFrames(1);
+        EngineHost.LoadSceneNow("LevelDM");
+        manager = Object.FindObjectOfType<PlayerManager>();
+        Assert.True(EngineHost.RunUntil(() => manager.getCurrentState() == ConstantDefs._MATCH_MAKING_STATES.IN_GAME, 10));
         PlayerControlScript[] fighters = a_characters.Select((c, i) => manager.getPlayer(i)).ToArray();
-        foreach (PlayerControlScript fighter in fighters) manager.getPresenterFromPlayer(fighter.getPlayerNumber()).initializeViews(fighter);
-        manager.stillLivingPlayers = fighters.Select(f => new List<int> { f.getPlayerNumber() }).ToList();
         for (int i = 0; i < fighters.Length; i++)
         {
-            fighters[i].transform.position = new Vector3(i * 300, 0, 0);
+            fighters[i].SetPosition(new Vector3(i * 300 - 300, -250, 0));
             fighters[i].setPlayerDirection(i == 0 ? 1 : -1);
-            fighters[i].reset();
         }
-        manager.setCurrentState(ConstantDefs._MATCH_MAKING_STATES.IN_GAME);
         EngineHost.RunFrames(2);
         return fighters;
     }
 
-    /// <summary>Stands the fighter on the ground the physics would report: kinematic, so the rays leave the contact alone.</summary>
-    static void Stand(PlayerControlScript a_fighter, bool a_grounded = true)
-    {
-        a_fighter.m_Kinematic = true;
-        a_fighter.m_CollisionFlags[(int)Direction.BOTTOM] = a_grounded;
-    }
+    static bool Landed(PlayerControlScript a_fighter) => EngineHost.RunUntil(() => a_fighter.m_CollisionFlags[(int)Direction.BOTTOM], 3f);
 
     static void Hold(KeyCode a_key, float a_seconds)
     {
@@ -75,7 +64,7 @@ public class FighterTests : TestHost
     public void HeldKeysRunTurnJumpDoubleJumpAndFlyAndThePreventSwitchesAndInversionApply()
     {
         PlayerControlScript maurice = Match(0, 1)[0];
-        Stand(maurice);
+        Assert.Equal(-250f, maurice.transform.position.y, 0);
         var events = new List<string>();
         maurice.onDoublejump += () => events.Add("doublejump");
         maurice.onJetpackStart += () => events.Add("jetpack");
@@ -100,27 +89,24 @@ public class FighterTests : TestHost
         EngineHost.PressKey(KeyCode.Space);
         EngineHost.RunFrames(2);
         Assert.Equal(PhysicsConstants.MAX_Y_VELOCITY_ASC, maurice.m_Velocity.y);
-        Stand(maurice, false);
-        maurice.m_Velocity.y = -100;
+        EngineHost.RunUntil(() => maurice.m_Velocity.y < 0, 2f);
         EngineHost.PressKey(KeyCode.Space);
         EngineHost.RunFrames(2);
         Assert.Equal(new[] { "doublejump" }, events);
         Assert.True(maurice.m_Velocity.y > 0);
-        maurice.m_Velocity.y = -200;
+        EngineHost.RunUntil(() => maurice.m_Velocity.y < 0, 2f);
         Hold(KeyCode.Space, 0.5f);
         Assert.Equal(new[] { "doublejump", "jetpack", "stop" }, events);
         Assert.True(maurice.m_Velocity.y > 0);
 
         // The switches: no jump, no flight, no shot, no control at all.
-        Stand(maurice);
-        maurice.ResetVelocity();
+        Assert.True(Landed(maurice));
         maurice.preventJumpingKey = true;
         EngineHost.PressKey(KeyCode.Space);
         EngineHost.RunFrames(2);
         Assert.Equal(0f, maurice.m_Velocity.y);
         maurice.preventJumpingKey = false;
         maurice.preventJetpacking = true;
-        Stand(maurice, false);
         Hold(KeyCode.Space, 0.5f);
         Assert.Equal(3, events.Count);
         maurice.preventJetpacking = false;
@@ -130,8 +116,7 @@ public class FighterTests : TestHost
         Assert.True(maurice.readyToFire);
         maurice.preventShooting = false;
         maurice.preventControlHandling = true;
-        Stand(maurice);
-        maurice.ResetVelocity();
+        Assert.True(Landed(maurice));
         Hold(KeyCode.RightArrow, 0.3f);
         Assert.Equal(0f, maurice.m_Velocity.x);
         maurice.preventControlHandling = false;
@@ -146,7 +131,8 @@ public class FighterTests : TestHost
     /// <summary>Puts a_other against a_fighter's front, as the side rays would report it.</summary>
     static void Touch(PlayerControlScript a_fighter, PlayerControlScript a_other)
     {
-        Stand(a_fighter);
+        a_fighter.m_Kinematic = true;
+        a_fighter.m_CollisionFlags[(int)Direction.BOTTOM] = true;
         a_fighter.m_CollisionObjects[(int)Direction.RIGHT] = a_other._collider.gameObject;
         a_fighter.m_CollisionDistances[(int)Direction.RIGHT] = 0;
     }
@@ -165,15 +151,18 @@ public class FighterTests : TestHost
         int shots = 0;
         maurice.onShoot += a_shooter => shots++;
 
-        // One shot per Fire clip, a shell as it reloads, ready again when the clip ends.
+        // One shot per Fire clip, which hits the rival in range; a shell as it reloads, ready again
+        // when the clip ends.
         Assert.Equal(18f, maurice.rateOfFire);
         Press(KeyCode.A);
         Press(KeyCode.A);
         Assert.Equal(1, shots);
         Assert.False(maurice.readyToFire);
         EngineHost.RunSeconds(0.4f);
+        Assert.Equal(90f, cesar.lifeGaugeManager.gauge_current);
+        Assert.Equal(100f, fighters[2].lifeGaugeManager.gauge_current);
         ShotgunShellGenerationScript shell = Object.FindObjectOfType<ShotgunShellGenerationScript>();
-        Assert.True(shell.GetComponent<Rigidbody2D>().velocity.y > 0);
+        Assert.True(shell.GetComponent<Rigidbody2D>().velocity.x < 0);
         Assert.False(maurice.readyToFire);
         EngineHost.RunSeconds(0.2f);
         Assert.True(maurice.readyToFire);
@@ -183,7 +172,6 @@ public class FighterTests : TestHost
 
         // Against the rival, Shoot is a melee. A shield raised just before the blow blocks it
         // perfectly and gives 25 SP; held on, it only breaks under the next blow.
-        PermanentGameProperties.instance.SetFlag(ConstantDefs.FLAG_CANSHIELD, true);
         PermanentGameProperties.instance.playerActions[1].Load("Shield=Key:D");
         ShieldHandler cesarShield = cesar.GetComponent<ShieldHandler>();
         Touch(maurice, cesar);
@@ -196,7 +184,7 @@ public class FighterTests : TestHost
         Press(KeyCode.A);
         EngineHost.RunSeconds(0.3f);
         Assert.False(cesarShield.isShielding);
-        Assert.Equal(100f, cesar.lifeGaugeManager.gauge_current);
+        Assert.Equal(80f, cesar.lifeGaugeManager.gauge_current);
         EngineHost.SetKey(KeyCode.D, false);
         EngineHost.RunSeconds(0.3f);
 
@@ -205,16 +193,16 @@ public class FighterTests : TestHost
         EngineHost.RunSeconds(0.2f);
         Assert.True(cesar.GetComponent<ShootablePlayerScript>().isShot());
         EngineHost.RunSeconds(0.5f);
-        Assert.Equal(80f, cesar.lifeGaugeManager.gauge_current);
+        Assert.Equal(60f, cesar.lifeGaugeManager.gauge_current);
 
-        // A heart gives its 25 points back, up to the maximum.
+        // A heart he touches gives its 25 points back.
         GameObject heart = PoolManager.instance.InstantiatePooled("HeartCollectable", cesar.transform.position, Quaternion.identity);
-        heart.SendMessage("OnTriggerEnter2D", cesar._collider);
-        Assert.Equal(100f, cesar.lifeGaugeManager.gauge_current);
+        EngineHost.RunFrames(2);
+        Assert.Equal(85f, cesar.lifeGaugeManager.gauge_current);
         Assert.False(heart.activeSelf);
 
         // At zero the fighter dies: dying, knocked out, then dead when the KO animation ends.
-        cesar.lifeGaugeManager.spendGauge(90);
+        cesar.lifeGaugeManager.spendGauge(75);
         EngineHost.RunSeconds(1f);
         Press(KeyCode.A);
         // The killing blow slows time down for a moment.
@@ -261,6 +249,7 @@ public class FighterTests : TestHost
         // forbidden or locked item.
         maurice.GetComponent<SkillsHandler>().powerUpToAmount(new[] { "Speed", "Damage", "Range", "Melee" }, new[] { 3f, 3f, 3f, 3f });
         List<string> drawn = Draw(generator, maurice, 300);
+        System.Console.WriteLine("DRAWN " + string.Join(",", drawn.Distinct()) + " life " + maurice.lifeGaugeManager.gauge_current);
         Assert.Equal(300, drawn.Count);
         Assert.Contains("HeartCollectable", drawn);
         Assert.Contains("DynamiteCollectable", drawn);
@@ -285,13 +274,15 @@ public class FighterTests : TestHost
         maurice.onPickupItem += taken.Add;
         maurice.onDetachItem += taken.Add;
         Transform dynamite = generator.generateItem("DynamiteCollectable", maurice.transform.position, 2);
-        dynamite.SendMessage("OnTriggerEnter2D", maurice._collider);
+        EngineHost.RunFrames(2);
         Assert.True(maurice.hasItemAttached("DynamiteItem"));
         Assert.False(dynamite.gameObject.activeSelf);
         Transform mine = generator.generateItem("MineCollectable", maurice.transform.position, 2);
-        mine.SendMessage("OnTriggerEnter2D", maurice._collider);
+        EngineHost.RunFrames(2);
         Assert.True(mine.gameObject.activeSelf);
-        generator.generateItem("DynamiteCollectable", maurice.transform.position, 2).SendMessage("OnTriggerEnter2D", maurice._collider);
+        PoolManager.instance.DestroyPooled(mine.gameObject);
+        generator.generateItem("DynamiteCollectable", maurice.transform.position, 2);
+        EngineHost.RunFrames(2);
         DynamiteLauncherScript held = maurice.GetComponentInChildren<DynamiteLauncherScript>();
         Assert.Equal(4, held.actualCount);
         Assert.Equal(2, taken.Count);

@@ -215,7 +215,8 @@ public class MatchTests : MatchHost
         EngineHost.LoadSceneNow("LevelDM");
         Assert.True(InGame(3f));
         LootItem loot = Object.FindObjectOfType<LootItem>();
-        Assert.Equal(GameObject.Find("Stage").transform.position + Vector3.up * 200, loot.transform.position);
+        // It drops onto the ground.
+        Assert.Equal(-269.5f, loot.transform.position.y, 1);
         Assert.All(new[] { 0, 1 }, i => Assert.NotNull(Fighter(i).GetComponent<LootHolderScript>()));
 
         // Taken, the loot fills its holder's team at 100 / lootDelay points a second.

@@ -209,10 +209,8 @@ public class StageTests : TestHost
         Assert.All(bats, b => Assert.Equal(zombot, b.m_Owner));
         BatMovementScript bat = bats[0];
         float life = maurice.lifeGaugeManager.gauge_current;
-        Assert.True(EngineHost.RunUntil(() => Vector3.Distance(bat.transform.position, maurice.transform.position) < 10, 3));
-        Touch(bat.transform.FindChild("Contact").gameObject, Body(maurice));
+        Assert.True(EngineHost.RunUntil(() => bat.transform.parent == maurice.transform, 3));
         EngineHost.RunSeconds(0.6f);
-        Assert.Equal(maurice.transform, bat.transform.parent);
         Assert.True(maurice.lifeGaugeManager.gauge_current < life);
         Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == ConstantDefs.DEAD_BAT + "(Clone)");
         EngineHost.RunSeconds(1.5f);
