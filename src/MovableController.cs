@@ -144,11 +144,13 @@ public class MovableController : Movable  {
 		}
 		Vector2 backupedVelocity = m_Velocity;
 		m_Compensation = Vector2.zero;
-		RaycastHit2D result = new RaycastHit2D();
+		RaycastHit2D result;
 		int[] raysDir = (m_Velocity.x > 0.0f ) ? m_RayOriginsIndexesToRight : m_RayOriginsIndexesToLeft;
 		
 		// The last four entries are the corner rays, which are built but never cast here.
 		for( int i = 0; i < raysDir.Length - 4; ++i ) {
+			// Each ray reports its own hit, or none.
+			result = new RaycastHit2D();
 			var origin = m_RayOrigins[raysDir[i]];
 			var dir = m_RayDirections[raysDir[i]];
 			var pos = (Vector2)transform.position + m_CollisionBoxCenter;

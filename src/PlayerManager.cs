@@ -522,8 +522,13 @@ public class PlayerManager : PlayerManagerGeneric
                     // A CPU fighter has its human control script replaced by the CPU version
                     // before any setup, so all of the following calls configure the component that
                     // stays.
+                    SingleUnityLayer[] strong = player_script.m_StrongCollisionLayers, oneWay = player_script.m_OneWayCollisionLayers;
                     DestroyImmediate(player.GetComponent<PlayerControlScript>());
                     player_script = player.gameObject.AddComponent<PlayerCPUControlScript>();
+                    // It keeps the prefab's collision layers.
+                    player_script.m_StrongCollisionLayers = strong;
+                    player_script.m_OneWayCollisionLayers = oneWay;
+                    player_script.ResetRays();
                     ((PlayerCPUControlScript)player_script).m_level = gameProperties.cpuLevels[i];
                 }
                 player_script.m_playerMode = gameProperties.playerModes[i];

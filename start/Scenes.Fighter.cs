@@ -84,6 +84,10 @@ public static partial class Scenes
     {
         GameObject root = EngineHost.CreatePrefab("Characters/" + a_name);
         root.tag = ConstantDefs.TAG_PLAYER;
+        // The body's box first: the launchers take the first box in the fighter as its body.
+        GameObject collider = Child(root, "Collider");
+        collider.tag = ConstantDefs.TAG_PLAYER;
+        collider.AddComponent<BoxCollider2D>().size = new Vector2(20, 40);
 
         GameObject body = Part(root, "Sprite", a_name, "Torso");
         GameObject head = Child(body, "Head");
@@ -132,9 +136,6 @@ public static partial class Scenes
         super.AddComponent<SuperGaugeView>();
         foreach (string sprite in new[] { "SuddenDeath", "Team", "SpriteMode", "Arrow", "Status" }) Child(hud, sprite, typeof(tk2dSprite));
 
-        GameObject collider = Child(root, "Collider");
-        collider.tag = ConstantDefs.TAG_PLAYER;
-        collider.AddComponent<BoxCollider2D>().size = new Vector2(20, 40);
         Child(root, "Blood", typeof(ParticleSystem));
         Child(root, "SuperParticle", typeof(ParticleSystem));
         Child(root, "BlockAnchor");

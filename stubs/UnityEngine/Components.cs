@@ -118,7 +118,11 @@ namespace UnityEngine
         static bool Touch(Bounds a, Bounds b) =>
             a.min.x <= b.max.x + Touching && b.min.x <= a.max.x + Touching && a.min.y <= b.max.y + Touching && b.min.y <= a.max.y + Touching;
 
-        /// <summary>The fixed step: bodies move, then contacts that begin, go on and end are reported.</summary>
+        /// <summary>
+        /// The fixed step: bodies move, then contacts that begin, go on and end are reported: a trigger
+        /// and a solid collider, or two solid ones of which one is on a non-kinematic body, touching,
+        /// at least one with a body, not of the same body.
+        /// </summary>
         internal static void Simulate(float dt)
         {
             List<Collider2D> live = Live();
@@ -135,7 +139,7 @@ namespace UnityEngine
                 {
                     Collider2D a = live[i], b = live[j];
                     Rigidbody2D ra = attached[a], rb = attached[b];
-                    if ((ra == null && rb == null) || ra == rb || !Touch(boxes[i], boxes[j]) || ignored.Contains(Pair(a, b))) continue;
+                    if ((ra == null && rb == null) || ra == rb || (a.isTrigger && b.isTrigger) || !Touch(boxes[i], boxes[j]) || ignored.Contains(Pair(a, b))) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (trigger || Dynamic(ra) || Dynamic(rb)) now[Pair(a, b)] = (a, b, trigger);
                 }

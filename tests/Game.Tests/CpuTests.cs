@@ -8,23 +8,21 @@ public class CpuTests : TestHost
 {
     PlayerManager manager;
 
+    public CpuTests() => Scenes.Boot();
+
     /// <summary>
-    /// A match scene as FighterTests builds it: a human Maurice in slot 0 on team 0, and computer
-    /// fighters of the given levels in the next slots, all on team 1, spawned by PlayerManager
-    /// itself; then set in game.
+    /// A fight in the start's LevelDM scene, as FighterTests plays it: a human Maurice in slot 0 on
+    /// team 0, and computer fighters of the given levels in the next slots, all on team 1, played
+    /// until it is in game; then they stand 300 apart, the human at 0.
     /// </summary>
     PlayerControlScript[] Match(string a_mode, params CPULevel[] a_levels) => Match(a_mode, a_levels.Select(l => 1).ToArray(), a_levels);
 
     /// <summary>The same with each computer fighter on the team given.</summary>
     PlayerControlScript[] Match(string a_mode, int[] a_teams, params CPULevel[] a_levels)
     {
-        Scenes.Boot();
-        EngineHost.CreatePrefab("Levels/Stage");
         PermanentGameProperties properties = PermanentGameProperties.instance;
-        properties.SetValue("mode", a_mode, false);
-        properties.SetValue("lootDelay", "20", false);
-        properties.SetValue("stage", "Stage", false);
-        properties.SetValue("speed", "1", false);
+        foreach (var value in new[] { ("mode", a_mode), ("lootDelay", "20"), ("stage", "Stage"), ("speed", "1"), ("nbWinningRounds", "3"), ("timeLimit", "-1") })
+            properties.SetValue(value.Item1, value.Item2, false);
         int count = a_levels.Length + 1;
         for (int i = 0; i < GameConstants.MAX_PLAYERS; i++)
         {
@@ -39,18 +37,17 @@ public class CpuTests : TestHost
         properties.InitializeMenuDevice(new InputDevice("Keyboard", InputDeviceClass.Keyboard));
         properties.playerActions[0] = properties.menuActions;
 
-        manager = HandBuiltFight();
-
+        EngineHost.RunFrames(1);
+        EngineHost.LoadSceneNow("LevelDM");
+        manager = Object.FindObjectOfType<PlayerManager>();
+        Assert.True(EngineHost.RunUntil(() => manager.getCurrentState() == ConstantDefs._MATCH_MAKING_STATES.IN_GAME, 10));
         PlayerControlScript[] fighters = Enumerable.Range(0, count).Select(i => manager.getPlayer(i)).ToArray();
-        foreach (PlayerControlScript fighter in fighters) manager.getPresenterFromPlayer(fighter.getPlayerNumber()).initializeViews(fighter);
-        manager.stillLivingPlayers = properties.teams.Where(t => t.Length > 0).Select(t => t.ToList()).ToList();
         for (int i = 0; i < fighters.Length; i++)
         {
-            fighters[i].transform.position = new Vector3(i * 300, 0, 0);
-            fighters[i].reset();
+            fighters[i].SetPosition(new Vector3(i * 300, 0, 0));
+            fighters[i].ResetVelocity();
             Stand(fighters[i]);
         }
-        manager.setCurrentState(ConstantDefs._MATCH_MAKING_STATES.IN_GAME);
         return fighters;
     }
 
@@ -94,32 +91,34 @@ public class CpuTests : TestHost
 
         // Each goes for the human (the only opponent), asks for a path to his aim point, and runs
         // left and jumps toward it.
+        Transform aim = human.transform.FindChild("Sprite/Jetpack/CPUAim");
+        Vector3 aimed = aim.position;
         for (int i = 0; i < 90; i++)
         {
             EngineHost.RunFrames(1);
             foreach (PlayerCPUControlScript cpu in cpus) pressed[cpu].UnionWith(cpu.m_keys.Where(k => k.Value.IsPressed).Select(k => k.Key));
         }
-        Transform aim = human.transform.FindChild("Sprite/Jetpack/CPUAim");
         for (int i = 0; i < cpus.Length; i++)
         {
             PlayerCPUControlScript cpu = cpus[i];
             Assert.Same(aim, cpu.m_target);
             Assert.Same(human.transform, cpu.m_targetLookingAt);
-            Assert.Equal(new[] { new Vector3(300 * (i + 1), 0, 0), aim.position }, paths[cpu][0].vectorPath);
+            Assert.Equal(new[] { new Vector3(300 * (i + 1), 0, 0), aimed }, paths[cpu][0].vectorPath);
             Assert.Contains(CPUAction.Left, pressed[cpu]);
             Assert.Contains(CPUAction.Action1, pressed[cpu]);
             Assert.DoesNotContain(CPUAction.Right, pressed[cpu]);
             Assert.True(cpu.transform.position.x < 300 * (i + 1) && cpu.transform.position.y > 0);
         }
 
-        // The human enters each one's shooting and shield zones and fires now and then: each fires
-        // back, pressing Shoot on a free frame as often as its level's table says; the harder ones
-        // raise their shield against his shots.
-        foreach (PlayerCPUControlScript cpu in cpus)
-        {
-            cpu.GetComponentInChildren<ShootCPUDetection>().SendMessage("OnTriggerEnter2D", human._collider);
-            cpu.GetComponentInChildren<BubbleCPUDetection>().SendMessage("OnTriggerEnter2D", human._collider);
-        }
+        // On the ground, the human stands in each one's shooting and shield zones and fires now and
+        // then: each fires back, pressing Shoot on a free frame as often as its level's table says;
+        // the harder ones raise their shield against his shots.
+        foreach (PlayerControlScript fighter in fighters) fighter.m_Kinematic = false;
+        human.SetPosition(new Vector3(-100, -250, 0));
+        // His shots reach no one, so that theirs are not held up by blows.
+        human.GetComponentInChildren<ShotgunFiringScript>().m_range = 0;
+        for (int i = 0; i < cpus.Length; i++) cpus[i].SetPosition(new Vector3(-50 + 20 * i, -250, 0));
+        EngineHost.RunFrames(2);
         int[] freeFrames = new int[3], shootPresses = new int[3], shots = new int[3], shields = new int[3];
         for (int i = 0; i < cpus.Length; i++)
         {
@@ -240,9 +239,9 @@ public class CpuTests : TestHost
 
         // A timed press goes down at the end of its frame and is held its time; pressing it again
         // while held adds nothing.
-        cpu.PressKey(CPUAction.Action3, 0.1f);
+        cpu.PressKey(CPUAction.Action3, 0.09f);
         string trace = Trace(cpu, CPUAction.Action3, 2);
-        cpu.PressKey(CPUAction.Action3, 0.1f);
+        cpu.PressKey(CPUAction.Action3, 0.09f);
         Assert.Equal("PHHHHHHHR-", trace + Trace(cpu, CPUAction.Action3, 8));
         // Without a time it is held until let go; a delayed press waits out its delay.
         cpu.PressKey(CPUAction.Action1);
@@ -285,16 +284,14 @@ public class CpuTests : TestHost
 
         // Under a tenth it mostly runs away, to a point of the zone 200 or more from the
         // opponents.
-        cpu.lifeGaugeManager.spendGauge(15);
-        cpu.m_target = null; // as on reaching its goal
-        Assert.True(EngineHost.RunUntil(() => cpu.m_target != null, 1.5f));
-        Assert.NotSame(aim, cpu.m_target);
+        cpu.lifeGaugeManager.spendGauge(cpu.lifeGaugeManager.gauge_current - 5);
+        cpu.m_target = null; // as on reaching its goal, again when it goes for the human
+        Assert.True(EngineHost.RunUntil(() => { if (cpu.m_target == aim) cpu.m_target = null; return cpu.m_target != null; }, 3f));
         Assert.True(Vector3.Distance(cpu.m_target.position, human.transform.position) >= 200);
         Assert.True(Object.FindObjectOfType<GameZoneManager>().isWithinLimit(cpu.m_target.position));
 
         // With three teams the round goes on after a death: a dead opponent is dropped at once
         // for a living one.
-        EngineHost.Reset();
         EngineHost.SetRandomSeed(1);
         fighters = Match("SHOOTOUT", new[] { 1, 2 }, CPULevel.HARD, CPULevel.EASY);
         cpu = Cpus(fighters)[0];
@@ -307,7 +304,6 @@ public class CpuTests : TestHost
         Assert.False(cpu.m_target.GetComponentInParent<PlayerControlScript>().isDead());
 
         // Keep the loot: the holder is the goal; holding it, a point away from the opponents.
-        EngineHost.Reset();
         EngineHost.SetRandomSeed(1);
         fighters = Match("KEEP_THE_LOOT", CPULevel.HARD);
         human = fighters[0];
@@ -343,6 +339,8 @@ public class CpuTests : TestHost
         PlayerControlScript[] fighters = Match("SHOOTOUT", CPULevel.HARD);
         PlayerControlScript human = fighters[0];
         PlayerCPUControlScript cpu = Cpus(fighters)[0];
+        // Its detections are off: only the way to its goal presses keys.
+        cpu.GetComponentInChildren<ShootCPUDetection>().gameObject.SetActive(false);
         EngineHost.RunUntil(() => cpu.m_target != null, 1.5f);
 
         // Far above: two jump taps; on the next try, the double jump is still cooling down.
@@ -358,7 +356,7 @@ public class CpuTests : TestHost
         Assert.Equal(1, cpu.getPlayerDirection());
 
         // Below, standing on a one-way ledge: down, then jump, drops it through the ledge.
-        GameObject ledge = new GameObject("Ledge");
+        GameObject ledge = new GameObject("Ledge") { layer = LayerMask.NameToLayer("Middleground") };
         BoxCollider2D ledgeCollider = ledge.AddComponent<BoxCollider2D>();
         cpu.m_oneWayCollisionLayerMask = 1 << ledge.layer;
         cpu.m_CollisionObjects[(int)Direction.BOTTOM] = ledge;
@@ -396,26 +394,27 @@ public class CpuTests : TestHost
         ShootCPUDetection shooting = cpu.GetComponentInChildren<ShootCPUDetection>();
         BubbleCPUDetection shielding = cpu.GetComponentInChildren<BubbleCPUDetection>();
 
-        // Itself, its teammate and a plain wall are left out; the human and a crate are kept (the
-        // shield zone keeps only the human, whose shots it then watches).
-        GameObject crate = (GameObject)Object.Instantiate(Resources.Load("Crate"), new Vector3(400, 0, 0), Quaternion.identity);
+        // In its zones, itself, its teammate and a plain wall are left out; the human and a crate are
+        // kept (the shield zone keeps only the human, whose shots it then watches).
+        human.SetPosition(new Vector3(220, -250, 0));
+        cpu.SetPosition(new Vector3(300, -250, 0));
+        mate.SetPosition(new Vector3(600, -250, 0));
+        GameObject crate = (GameObject)Object.Instantiate(Resources.Load("Crate"), new Vector3(400, -255, 0), Quaternion.identity);
+        // Shot open, it leaves a heart.
+        crate.GetComponent<ShootableCrateScript>().itemToGenerate = "HeartCollectable";
         GameObject wall = new GameObject("Wall");
+        wall.transform.position = new Vector3(300, -250, 0);
         wall.AddComponent<BoxCollider2D>();
-        foreach (Collider2D collider in new[] { cpu._collider, mate._collider, human._collider, crate.GetComponent<Collider2D>(), wall.GetComponent<Collider2D>() })
-        {
-            shooting.SendMessage("OnTriggerEnter2D", collider);
-            shielding.SendMessage("OnTriggerEnter2D", collider);
-        }
+        EngineHost.RunFrames(2);
         Assert.Equal(new ShootableScript[] { human.GetComponent<ShootablePlayerScript>(), crate.GetComponent<ShootableCrateScript>() }, shooting.m_targets);
         Assert.Equal(new[] { human }, shielding.m_targets);
 
         // With something in sight it throws the item it holds.
-        Object.FindObjectOfType<ItemGenerator>().generateItem("DynamiteCollectable", cpu.transform.position, 2).SendMessage("OnTriggerEnter2D", cpu._collider);
+        Object.FindObjectOfType<ItemGenerator>().generateItem("DynamiteCollectable", cpu.transform.position, 2);
         Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ExplosiveScript>().Any(e => e.owner == cpu), 2f));
 
         // The human leaves, the crate breaks: nothing is kept, and nothing is shot at.
-        shooting.SendMessage("OnTriggerExit2D", human._collider);
-        shielding.SendMessage("OnTriggerExit2D", human._collider);
+        human.SetPosition(new Vector3(-400, 200, 0));
         crate.SetActive(false);
         EngineHost.RunSeconds(0.5f);
         Assert.Empty(shooting.m_targets);

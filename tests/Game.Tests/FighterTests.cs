@@ -88,7 +88,7 @@ public class FighterTests : TestHost
         // Jump from the ground; in the air, once, a double jump; held, the jetpack lifts.
         EngineHost.PressKey(KeyCode.Space);
         EngineHost.RunFrames(2);
-        Assert.Equal(PhysicsConstants.MAX_Y_VELOCITY_ASC, maurice.m_Velocity.y);
+        Assert.Equal(PhysicsConstants.MAX_Y_VELOCITY_ASC - PhysicsConstants.GRAVITY * Time.fixedDeltaTime, maurice.m_Velocity.y, 1);
         EngineHost.RunUntil(() => maurice.m_Velocity.y < 0, 2f);
         EngineHost.PressKey(KeyCode.Space);
         EngineHost.RunFrames(2);
@@ -104,7 +104,7 @@ public class FighterTests : TestHost
         maurice.preventJumpingKey = true;
         EngineHost.PressKey(KeyCode.Space);
         EngineHost.RunFrames(2);
-        Assert.Equal(0f, maurice.m_Velocity.y);
+        Assert.Equal(0f, maurice.m_Velocity.y, 3);
         maurice.preventJumpingKey = false;
         maurice.preventJetpacking = true;
         Hold(KeyCode.Space, 0.5f);
@@ -118,7 +118,7 @@ public class FighterTests : TestHost
         maurice.preventControlHandling = true;
         Assert.True(Landed(maurice));
         Hold(KeyCode.RightArrow, 0.3f);
-        Assert.Equal(0f, maurice.m_Velocity.x);
+        Assert.Equal(0f, maurice.m_Velocity.x, 3);
         maurice.preventControlHandling = false;
 
         maurice.invertXAxis = true;
@@ -174,17 +174,18 @@ public class FighterTests : TestHost
         // perfectly and gives 25 SP; held on, it only breaks under the next blow.
         PermanentGameProperties.instance.playerActions[1].Load("Shield=Key:D");
         ShieldHandler cesarShield = cesar.GetComponent<ShieldHandler>();
+        float sp = cesar.superGaugeManager.gauge_current, life = cesar.lifeGaugeManager.gauge_current;
         Touch(maurice, cesar);
         EngineHost.SetKey(KeyCode.D, true);
         Press(KeyCode.A);
         Assert.True(cesarShield.isShielding);
         EngineHost.RunSeconds(0.6f);
         Assert.True(cesarShield.isShielding);
-        Assert.Equal(25f, cesar.superGaugeManager.gauge_current);
+        Assert.Equal(sp + 25f, cesar.superGaugeManager.gauge_current);
         Press(KeyCode.A);
         EngineHost.RunSeconds(0.3f);
         Assert.False(cesarShield.isShielding);
-        Assert.Equal(80f, cesar.lifeGaugeManager.gauge_current);
+        Assert.Equal(life, cesar.lifeGaugeManager.gauge_current);
         EngineHost.SetKey(KeyCode.D, false);
         EngineHost.RunSeconds(0.3f);
 
@@ -193,16 +194,16 @@ public class FighterTests : TestHost
         EngineHost.RunSeconds(0.2f);
         Assert.True(cesar.GetComponent<ShootablePlayerScript>().isShot());
         EngineHost.RunSeconds(0.5f);
-        Assert.Equal(60f, cesar.lifeGaugeManager.gauge_current);
+        Assert.Equal(life - 20f, cesar.lifeGaugeManager.gauge_current);
 
         // A heart he touches gives its 25 points back.
         GameObject heart = PoolManager.instance.InstantiatePooled("HeartCollectable", cesar.transform.position, Quaternion.identity);
         EngineHost.RunFrames(2);
-        Assert.Equal(85f, cesar.lifeGaugeManager.gauge_current);
+        Assert.Equal(life + 5f, cesar.lifeGaugeManager.gauge_current);
         Assert.False(heart.activeSelf);
 
         // At zero the fighter dies: dying, knocked out, then dead when the KO animation ends.
-        cesar.lifeGaugeManager.spendGauge(75);
+        cesar.lifeGaugeManager.spendGauge(life - 5f);
         EngineHost.RunSeconds(1f);
         Press(KeyCode.A);
         // The killing blow slows time down for a moment.
@@ -245,11 +246,11 @@ public class FighterTests : TestHost
         EngineHost.RunFrames(1);
         EngineHost.SetRandomSeed(5);
 
-        // Default: every group but the empty one; of the skills only those below the maximum; no
-        // forbidden or locked item.
+        // Past the match's first half, default: every group but the empty one; of the skills only
+        // those below the maximum; no forbidden or locked item.
+        manager.victoryCounts[0] = manager.victoryCounts[1] = 2;
         maurice.GetComponent<SkillsHandler>().powerUpToAmount(new[] { "Speed", "Damage", "Range", "Melee" }, new[] { 3f, 3f, 3f, 3f });
         List<string> drawn = Draw(generator, maurice, 300);
-        System.Console.WriteLine("DRAWN " + string.Join(",", drawn.Distinct()) + " life " + maurice.lifeGaugeManager.gauge_current);
         Assert.Equal(300, drawn.Count);
         Assert.Contains("HeartCollectable", drawn);
         Assert.Contains("DynamiteCollectable", drawn);
@@ -381,7 +382,6 @@ public class FighterTests : TestHost
         Assert.IsType<PlayerCPUControlScript>(fox);
         Assert.Single(fox.GetComponents<PlayerControlScript>());
         Assert.All(fox.GetComponentsInChildren<WeaponScript>(), w => Assert.Same(fox, w.origin));
-        EngineHost.RunSeconds(2f);
-        Assert.NotNull(((PlayerCPUControlScript)fox).m_target);
+        Assert.True(EngineHost.RunUntil(() => ((PlayerCPUControlScript)fox).m_target != null, 2f));
     }
 }

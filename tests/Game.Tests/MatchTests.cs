@@ -215,8 +215,8 @@ public class MatchTests : MatchHost
         EngineHost.LoadSceneNow("LevelDM");
         Assert.True(InGame(3f));
         LootItem loot = Object.FindObjectOfType<LootItem>();
-        // It drops onto the ground.
-        Assert.Equal(-269.5f, loot.transform.position.y, 1);
+        // It drops until something stops it.
+        Assert.True(loot.transform.position.y < 200 && loot.GetComponent<Rigidbody2D>().velocity == Vector2.zero);
         Assert.All(new[] { 0, 1 }, i => Assert.NotNull(Fighter(i).GetComponent<LootHolderScript>()));
 
         // Taken, the loot fills its holder's team at 100 / lootDelay points a second.

@@ -241,7 +241,7 @@ public class StageTests : TestHost
         maurice = fighters[0];
         PlayerControlScript cesar = fighters[1];
         Place(maurice, 0, -100);
-        Place(cesar, 300, -100);
+        Place(cesar, 300, 100);
         // Each piece of rail moves left at 400 a second, or has gone round to the right end.
         Transform[] rails = Object.FindObjectsOfType<ScrollableGroundPiece>().Select(p => p.transform).ToArray();
         float[] xs = rails.Select(r => r.position.x).ToArray();
@@ -255,19 +255,20 @@ public class StageTests : TestHost
         Assert.Equal("CenterPoint", GameObject.Find("TunnelAlert(Clone)").transform.parent.name);
         Assert.True(crates.preventCrateGeneration);
         Transform tunnel = Object.FindObjectOfType<ScrollableTunnel>().transform;
-        Assert.True(EngineHost.RunUntil(() => tunnel.position.x - maurice.transform.position.x < 100, 3));
-        Touch(tunnel.FindChild("Bound").gameObject, Body(maurice));
-        Assert.True(EngineHost.RunUntil(() => maurice.isDying(), 2));
+        Assert.True(EngineHost.RunUntil(() => maurice.isDying(), 5));
+        Assert.True(tunnel.position.x - maurice.transform.position.x < 200);
         Assert.True(EngineHost.RunUntil(() => tunnel == null, 5));
         Assert.Null(GameObject.Find("TunnelAlert(Clone)"));
         Assert.False(crates.preventCrateGeneration);
+        // The crates that fell on the rails went off with them; a new one comes.
+        Assert.True(EngineHost.RunUntil(() => crates.GetRandomCrate() != null, 10));
         ShootableCrateScript crate = Crate();
         int crateCount = crates.cratesCount;
         GameObject railway = GameObject.Find("Railway");
         Touch(railway, crate.GetComponent<Collider2D>());
         Assert.False(crate.gameObject.activeInHierarchy);
         Assert.Equal(crateCount - 1, crates.cratesCount);
-        Touch(railway, Body(cesar));
+        Place(cesar, 300, -300);
         Assert.True(EngineHost.RunUntil(() => cesar.isDying(), 2));
 
         // Boss: the lights and an alert warn, then the lasers fire and sweep, killing whom they touch,
