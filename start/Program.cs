@@ -2,7 +2,8 @@
 // loads the first scene (Splash, or the one named on the command line), runs the loop in real time,
 // prints what the game logs and each scene that loads, builds the scenes it knows as the editor's
 // scenes would hold them, reads typed key names (KeyCode names, one a line) from standard input as
-// key presses ("+Name"/"-Name" hold and release), and ends on the first scene it does not build, printing its name.
+// key presses ("+Name"/"-Name" hold and release), and ends on the first scene it does not build,
+// printing its name.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;

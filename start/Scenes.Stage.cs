@@ -93,10 +93,11 @@ public static partial class Scenes
             VictoryView(StageChild(spawn, "VictoryView", 0, 40));
         }
 
-        // The ground the fighters stand on, along the bottom of the game zone (960 x 540 from -480, -270).
+        // The ground the fighters stand on, along the bottom of the game zone (960 x 540 from -480, -270)
+        // and as far beyond its sides as the stage's bounds reach.
         GameObject ground = StageChild(a_root, "Ground", 0, -290);
         ground.layer = LayerMask.NameToLayer("Middleground");
-        ground.AddComponent<BoxCollider2D>().size = new Vector2(960, 40);
+        ground.AddComponent<BoxCollider2D>().size = new Vector2(2400, 40);
 
         for (int i = 0; i < 3; i++)
         {
