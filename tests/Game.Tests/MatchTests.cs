@@ -209,7 +209,8 @@ public class MatchTests : MatchHost
         Assert.True(InGame(3f));
         LootItem loot = Object.FindObjectOfType<LootItem>();
         Vector3 spawn = Object.FindObjectOfType<LootSpawn>().transform.position;
-        Assert.Equal(spawn, loot.transform.position);
+        // It drops from its spawn until something stops it.
+        Assert.True(loot.transform.position.y < spawn.y && loot.GetComponent<Rigidbody2D>().velocity == Vector2.zero);
         Assert.All(new[] { 0, 1 }, i => Assert.NotNull(Fighter(i).GetComponent<LootHolderScript>()));
 
         // Taken, the loot fills its holder's team at 100 / lootDelay points a second.
