@@ -103,7 +103,8 @@ public static partial class Scenes
         ground.layer = LayerMask.NameToLayer("Middleground");
         ground.AddComponent<BoxCollider2D>().size = new Vector2(2400, 40);
 
-        for (int i = 0; i < 3; i++)
+        // The tutorial's stage has its own crate (LocalCrateGenerator) and no anchors for random ones.
+        for (int i = 0; i < 3 && !a_tutorial; i++)
         {
             StageChild(a_root, "CrateAnchor" + i, -200 + 200 * i, -100).AddComponent<CrateAnchor>();
         }

@@ -36,6 +36,8 @@ public class CpuTests : TestHost
         for (int t = 0; t < GameConstants.MAX_PLAYERS; t++) properties.teams[t] = Enumerable.Range(0, count).Where(i => properties.playerTeams[i] == t).ToArray();
         properties.InitializeMenuDevice(new InputDevice("Keyboard", InputDeviceClass.Keyboard));
         properties.playerActions[0] = properties.menuActions;
+        // No shield, crates or supers: what the computer does comes from its level alone.
+        properties.m_CurrentGameMask = 0;
 
         EngineHost.RunFrames(1);
         EngineHost.LoadSceneNow("LevelDM");

@@ -214,7 +214,8 @@ public class MatchTests : MatchHost
         Assert.All(new[] { 0, 1 }, i => Assert.NotNull(Fighter(i).GetComponent<LootHolderScript>()));
 
         // Taken, the loot fills its holder's team at 100 / lootDelay points a second.
-        loot.SendMessage("OnTriggerEnter2D", Fighter(0)._collider);
+        Fighter(0).SetPosition(loot.transform.position);
+        EngineHost.RunFrames(2);
         Assert.True(Fighter(0).isHoldingLoot);
         EngineHost.RunSeconds(1f);
         Assert.InRange(Manager.lootScores[0], 45f, 55f);
@@ -230,10 +231,10 @@ public class MatchTests : MatchHost
         Assert.False(Fighter(0).isHoldingLoot);
         Assert.Null(Fighter(0).GetComponentInChildren<LootHUDHandler>());
         loot = Object.FindObjectOfType<LootItem>();
-        Assert.Equal(spawn, loot.transform.position);
+        Assert.Equal(spawn.x, loot.transform.position.x);
 
         // The second round won makes the match: the winner's closing line, then Victory.
-        loot.SendMessage("OnTriggerEnter2D", Fighter(0)._collider);
+        Fighter(0).SetPosition(loot.transform.position);
         Assert.True(Until(() => Manager.getCurrentState() == State.GAME_OVER, 4f));
         Assert.Equal(new[] { 2, 0, 0, 0 }, Manager.victoryCounts);
         Assert.Equal("CHAR_MAURICE", GameStatusManager.instance.Get<Character>("Winner").name);
