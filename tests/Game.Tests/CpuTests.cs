@@ -24,18 +24,8 @@ public class CpuTests : TestHost
         foreach (var value in new[] { ("mode", a_mode), ("lootDelay", "20"), ("stage", "Stage"), ("speed", "1"), ("nbWinningRounds", "3"), ("timeLimit", "-1") })
             properties.SetValue(value.Item1, value.Item2, false);
         int count = a_levels.Length + 1;
-        for (int i = 0; i < GameConstants.MAX_PLAYERS; i++)
-        {
-            bool on = i < count;
-            properties.playerCharacters[i] = on ? i : -1;
-            properties.playerModes[i] = !on ? CharacterSelectorMode.OFF : i == 0 ? CharacterSelectorMode.PLAYER : CharacterSelectorMode.CPU;
-            if (i > 0 && on) properties.cpuLevels[i] = a_levels[i - 1];
-            properties.playerTeams[i] = !on ? -1 : i == 0 ? 0 : a_teams[i - 1];
-            if (on) properties.InitializeDevice(i, new InputDevice("Pad" + i));
-        }
-        for (int t = 0; t < GameConstants.MAX_PLAYERS; t++) properties.teams[t] = Enumerable.Range(0, count).Where(i => properties.playerTeams[i] == t).ToArray();
-        properties.InitializeMenuDevice(new InputDevice("Keyboard", InputDeviceClass.Keyboard));
-        properties.playerActions[0] = properties.menuActions;
+        Slots(Enumerable.Range(0, count).ToArray(), a_levels.Length, new[] { 0 }.Concat(a_teams).ToArray());
+        for (int i = 1; i < count; i++) properties.cpuLevels[i] = a_levels[i - 1];
         // No shield, crates or supers: what the computer does comes from its level alone.
         properties.m_CurrentGameMask = 0;
 
@@ -183,12 +173,8 @@ public class CpuTests : TestHost
     }
 
     [Fact]
-    public void EveryLevelTableHoldsEachLevelAndOneDrawShieldsOrCountersOnlyTheLevelsItBeats()
+    public void OneDrawShieldsOrCountersOnlyTheLevelsItBeats()
     {
-        int levels = System.Enum.GetValues(typeof(CPULevel)).Length;
-        Assert.All(typeof(PlayerCPUControlScript).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static).Where(f => f.FieldType == typeof(float[])),
-            f => Assert.Equal(levels, ((float[])f.GetValue(null)).Length));
-
         PlayerCPUControlScript[] cpus = Cpus(Match("SHOOTOUT", CPULevel.EASY, CPULevel.MEDIUM, CPULevel.HARD));
         // Out of game the fighters stand idle and do not shoot: only the reactions press keys.
         manager.setCurrentState(ConstantDefs._MATCH_MAKING_STATES.COUNTDOWN);

@@ -22,18 +22,7 @@ public class FighterTests : TestHost
         PermanentGameProperties properties = PermanentGameProperties.instance;
         foreach (var value in new[] { ("mode", "SHOOTOUT"), ("stage", "Stage"), ("speed", "1"), ("nbWinningRounds", "3"), ("timeLimit", "-1") })
             properties.SetValue(value.Item1, value.Item2, false);
-        for (int i = 0; i < GameConstants.MAX_PLAYERS; i++)
-        {
-            bool on = i < a_characters.Length;
-            properties.playerCharacters[i] = on ? a_characters[i] : -1;
-            properties.playerModes[i] = !on ? CharacterSelectorMode.OFF : i < a_characters.Length - a_cpus ? CharacterSelectorMode.PLAYER : CharacterSelectorMode.CPU;
-            properties.playerTeams[i] = on ? i : -1;
-            properties.teams[i] = on ? new[] { i } : new int[0];
-            if (on) properties.InitializeDevice(i, new InputDevice("Pad" + i));
-        }
-        // Player 1 plays on the keyboard that drives the menus; the others on pads left alone.
-        properties.InitializeMenuDevice(new InputDevice("Keyboard", InputDeviceClass.Keyboard));
-        properties.playerActions[0] = properties.menuActions;
+        Slots(a_characters, a_cpus);
         properties.m_CurrentGameMask = 1 << ConstantDefs.FLAG_CANSHIELD;
 
         EngineHost.RunFrames(1);
@@ -317,18 +306,17 @@ public class FighterTests : TestHost
     }
 
     /// <summary>
-    /// Starts the power-down of that id for the picker as PlayerManager.launchPowerdown does once
-    /// its banner animation ends (the banner's clip event is not played by the stand-in), with a
-    /// seed whose first roll makes a 50% power-down pick the picker's opponents.
+    /// The power-down of that id picked by the picker: PlayerManager.launchPowerdown starts it when
+    /// its banner's clip ends. Each banner frame starts from a seed whose first eight draws are over
+    /// one half, so that the 50% roll, whichever draw of its frame it is, picks the opponents.
     /// </summary>
     void PowerDown(int a_id, PlayerControlScript a_picker)
     {
-        manager.currentPowerDown = (PowerDownGeneric)manager.gameObject.AddComponent(ConstantDefs.POWERDOWN_TYPES[a_id]);
-        EngineHost.RunFrames(1);
         int seed = 0;
-        do EngineHost.SetRandomSeed(++seed); while (Random.Range(0, 100) <= 49);
-        EngineHost.SetRandomSeed(seed);
-        manager.currentPowerDown.startPowerdown(a_picker);
+        do EngineHost.SetRandomSeed(++seed); while (Enumerable.Range(0, 8).Any(i => Random.value < 0.5f));
+        manager.launchPowerdown(a_picker, a_id);
+        EngineHost.RunFrames(2);
+        Assert.True(EngineHost.RunUntil(() => { EngineHost.SetRandomSeed(seed); return GameObject.Find("Powerdown") == null; }, 3f));
     }
 
     [Fact]

@@ -34,22 +34,12 @@ public abstract class MatchHost : TestHost
     /// first on the menu keyboard, the others on pads, the last a_cpus played by the computer),
     /// and the teams (by default one each).
     /// </summary>
-    protected void Rules(string a_mode, int a_rounds, int a_timeLimit, string a_timeout, int[] a_characters, int a_cpus = 0, int[][] a_teams = null)
+    protected void Rules(string a_mode, int a_rounds, int a_timeLimit, string a_timeout, int[] a_characters, int a_cpus = 0, int[] a_teams = null)
     {
         foreach (var value in new[] { ("mode", a_mode), ("stage", "Stage"), ("level", "0"), ("speed", "1"), ("nbWinningRounds", a_rounds.ToString()),
             ("timeLimit", a_timeLimit.ToString()), ("timeout", a_timeout), ("lootDelay", "2"), ("levelScene", "LevelDM"), ("Tips", "0"), ("FriendlyFire", "0") })
             P.SetValue(value.Item1, value.Item2);
-        a_teams = a_teams ?? a_characters.Select((c, i) => new[] { i }).ToArray();
-        for (int i = 0; i < 4; i++)
-        {
-            bool on = i < a_characters.Length;
-            P.playerCharacters[i] = on ? a_characters[i] : -1;
-            P.playerModes[i] = !on ? CharacterSelectorMode.OFF : i < a_characters.Length - a_cpus ? CharacterSelectorMode.PLAYER : CharacterSelectorMode.CPU;
-            P.teams[i] = i < a_teams.Length ? a_teams[i] : new int[0];
-            P.playerTeams[i] = Array.FindIndex(P.teams, t => t.Contains(i));
-            if (on && i > 0 && P.playerModes[i] == CharacterSelectorMode.PLAYER) P.InitializeDevice(i, new InputDevice("Pad" + i));
-        }
-        P.playerActions[0] = P.menuActions;
+        Slots(a_characters, a_cpus, a_teams);
     }
 
     /// <summary>
@@ -174,7 +164,7 @@ public class MatchTests : MatchHost
     {
         // Two against one. At the end of the time the pair's average life (75) loses to the single
         // fighter's (80), though their total is higher.
-        int[][] teams = { new[] { 0, 1 }, new[] { 2 } };
+        int[] teams = { 0, 0, 1 };
         Rules("TEAM_SHOOTOUT", 1, 2, "1", new[] { 0, 1, 2 }, 0, teams);
         EngineHost.LoadSceneNow("LevelDM");
         Assert.True(InGame(3f));

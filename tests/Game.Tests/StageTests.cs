@@ -18,17 +18,7 @@ public class StageTests : TestHost
         foreach (var value in new[] { ("mode", "SHOOTOUT"), ("stage", a_stage), ("speed", "1"), ("nbWinningRounds", "3"), ("timeLimit", "-1"), ("timeout", "1") })
             properties.SetValue(value.Item1, value.Item2);
         properties.m_CurrentGameMask = 1 << ConstantDefs.FLAG_HASCRATES;
-        properties.InitializeMenuDevice(new InputDevice("Keyboard", InputDeviceClass.Keyboard));
-        for (int i = 0; i < GameConstants.MAX_PLAYERS; i++)
-        {
-            bool on = i < a_characters.Length;
-            properties.playerCharacters[i] = on ? a_characters[i] : -1;
-            properties.playerModes[i] = on ? CharacterSelectorMode.PLAYER : CharacterSelectorMode.OFF;
-            properties.playerTeams[i] = on ? i : -1;
-            properties.teams[i] = on ? new[] { i } : new int[0];
-            if (on && i > 0) properties.InitializeDevice(i, new InputDevice("Pad" + i));
-        }
-        properties.playerActions[0] = properties.menuActions;
+        Slots(a_characters);
 
         // The boot services start first.
         EngineHost.RunFrames(1);

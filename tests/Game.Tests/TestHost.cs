@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -38,6 +39,27 @@ public abstract class TestHost : IDisposable
         foreach (InControl.InputDevice pad in pads) InControl.InputManager.DetachDevice(pad);
         EngineHost.Reset();
         if (Directory.Exists(dataFolder)) Directory.Delete(dataFolder, true);
+    }
+
+    /// <summary>
+    /// The fighters the selection screens leave for a fight: slot i plays a_characters[i], a human
+    /// (slot 0 on the start's keyboard, the others on pads) or, for the last a_cpus, the computer,
+    /// on team a_teams[i] (its own by default).
+    /// </summary>
+    protected static void Slots(int[] a_characters, int a_cpus = 0, int[] a_teams = null)
+    {
+        PermanentGameProperties p = PermanentGameProperties.instance;
+        for (int i = 0; i < GameConstants.MAX_PLAYERS; i++)
+        {
+            bool on = i < a_characters.Length;
+            p.playerCharacters[i] = on ? a_characters[i] : -1;
+            p.playerModes[i] = !on ? CharacterSelectorMode.OFF : i < a_characters.Length - a_cpus ? CharacterSelectorMode.PLAYER : CharacterSelectorMode.CPU;
+            p.playerTeams[i] = !on ? -1 : a_teams != null ? a_teams[i] : i;
+            if (on && i > 0 && p.playerModes[i] == CharacterSelectorMode.PLAYER) p.InitializeDevice(i, new InControl.InputDevice("Pad" + i));
+        }
+        for (int t = 0; t < GameConstants.MAX_PLAYERS; t++) p.teams[t] = Enumerable.Range(0, a_characters.Length).Where(i => p.playerTeams[i] == t).ToArray();
+        p.InitializeMenuDevice(Scenes.Keyboard);
+        p.playerActions[0] = p.menuActions;
     }
 
     /// <summary>Key presses as the start reads them: each one frame down, then a frame to act on it.</summary>
