@@ -130,12 +130,14 @@ public class CpuTests : TestHost
         for (int frame = 0; frame < 240; frame++)
         {
             if (frame % 36 == 0) EngineHost.PressKey(KeyCode.A);
-            bool[] free = cpus.Select(c => !c.m_keys[CPUAction.Action3].IsPressed).ToArray();
+            // Free: Shoot up, the fighter reactive and someone in its shooting zone, as its roll asks.
+            bool[] free = cpus.Select(c => !c.m_keys[CPUAction.Action3].IsPressed && c.GetComponent<ShootablePlayerScript>().isReactive()
+                && c.GetComponentInChildren<ShootCPUDetection>().m_targets.Count > 0).ToArray();
             EngineHost.RunFrames(1);
             for (int i = 0; i < cpus.Length; i++)
             {
                 if (free[i]) freeFrames[i]++;
-                if (cpus[i].m_keys[CPUAction.Action3].WasPressed) shootPresses[i]++;
+                if (free[i] && cpus[i].m_keys[CPUAction.Action3].WasPressed) shootPresses[i]++;
                 if (cpus[i].m_keys[CPUAction.Action2].WasPressed) shields[i]++;
             }
         }
