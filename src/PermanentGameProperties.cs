@@ -220,6 +220,8 @@ public class PermanentGameProperties : MonoBehaviour
     /// </summary>
     public static void LaunchDemo()
     {
+        // No chapter or arcade opponent left from an earlier mode or launch.
+        instance.InitializeAll();
         instance.m_demo = true;
 
         instance.SetFlag(ConstantDefs.FLAG_ONLYMELEE, false);

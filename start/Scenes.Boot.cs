@@ -47,7 +47,7 @@ public static partial class Scenes
         Child(scorie, "Weapon", typeof(BoxCollider2D), typeof(ShrinkingContactWeaponScript));
         GameObject rocket = Prefab("AutoRocket", typeof(Rigidbody2D), typeof(RocketAutoScript));
         Child(rocket, "Sprite", typeof(tk2dSprite));
-        Child(rocket, "Collider", typeof(BoxCollider2D));
+        Child(rocket, "Collider", typeof(BoxCollider2D), typeof(ShootableRocketScript));
     }
 
     static GameObject Prefab(string a_name, params Type[] a_components)

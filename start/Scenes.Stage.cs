@@ -101,6 +101,8 @@ public static partial class Scenes
         // and as far beyond its sides as the stage's bounds reach.
         GameObject ground = StageChild(a_root, "Ground", 0, -290);
         ground.layer = LayerMask.NameToLayer("Middleground");
+        // The level's geometry: mines stick to it, fire balls burst on it, drops keep out of it.
+        ground.tag = ConstantDefs.TAG_TILEMAP;
         ground.AddComponent<BoxCollider2D>().size = new Vector2(2400, 40);
 
         // The tutorial's stage has its own crate (LocalCrateGenerator) and no anchors for random ones.

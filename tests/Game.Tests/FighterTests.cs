@@ -20,7 +20,7 @@ public class FighterTests : TestHost
     {
         Scenes.Boot();
         PermanentGameProperties properties = PermanentGameProperties.instance;
-        foreach (var value in new[] { ("mode", "SHOOTOUT"), ("stage", "Stage"), ("speed", "1"), ("nbWinningRounds", "3"), ("timeLimit", "-1") })
+        foreach (var value in new[] { ("mode", "SHOOTOUT"), ("stage", "Stage"), ("speed", "1"), ("nbWinningRounds", "3"), ("timeLimit", "-1"), ("FriendlyFire", "0") })
             properties.SetValue(value.Item1, value.Item2, false);
         Slots(a_characters, a_cpus);
         properties.m_CurrentGameMask = 1 << ConstantDefs.FLAG_CANSHIELD;
@@ -292,15 +292,18 @@ public class FighterTests : TestHost
         Assert.Equal(3, dropped.count);
         Assert.Equal(maurice.transform.position, dropped.transform.position);
 
-        // A blast hurts what it touches, less far off, until its clip ends.
-        GaugeController life = manager.getPlayer(1).lifeGaugeManager;
-        Vector3 near = manager.getPlayer(1).transform.position + Vector3.right * 30;
-        ExplosiveWeaponScript blast = PoolManager.instance.InstantiatePooled("Explosion", near, Quaternion.identity).GetComponentInChildren<ExplosiveWeaponScript>();
-        blast.ProcessExplosion();
-        blast.SendMessage("OnTriggerEnter2D", manager.getPlayer(1)._collider);
-        EngineHost.RunSeconds(0.5f);
-        Assert.InRange(life.gauge_current, 60f, 99f);
-        blast.SendMessage("OnTriggerEnter2D", maurice._collider);
+        // A mine stuck on the ground goes off when an opponent steps in its zone: its blast hurts
+        // him, less far off, and no one once its clip has ended.
+        PlayerControlScript cesar = manager.getPlayer(1);
+        GameObject laid = PoolManager.instance.InstantiatePooled("Mine", cesar.transform.position + Vector3.right * 100, Quaternion.identity);
+        laid.GetComponent<MineScript>().SetOwner(maurice);
+        EngineHost.RunSeconds(1f);
+        Vector3 blast = laid.transform.position + Vector3.up * 20;
+        cesar.SetPosition(blast);
+        EngineHost.RunSeconds(1f);
+        Assert.False(laid.activeSelf);
+        Assert.InRange(cesar.lifeGaugeManager.gauge_current, 60f, 99f);
+        maurice.SetPosition(blast);
         EngineHost.RunSeconds(0.5f);
         Assert.Equal(30f, maurice.lifeGaugeManager.gauge_current);
     }
