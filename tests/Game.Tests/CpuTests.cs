@@ -24,7 +24,7 @@ public class CpuTests : TestHost
         foreach (var value in new[] { ("mode", a_mode), ("lootDelay", "20"), ("stage", "Stage"), ("speed", "1"), ("nbWinningRounds", "3"), ("timeLimit", "-1") })
             properties.SetValue(value.Item1, value.Item2, false);
         int count = a_levels.Length + 1;
-        Slots(Enumerable.Range(0, count).ToArray(), a_levels.Length, new[] { 0 }.Concat(a_teams).ToArray());
+        SetPlayers(Enumerable.Range(0, count).ToArray(), a_levels.Length, new[] { 0 }.Concat(a_teams).ToArray());
         for (int i = 1; i < count; i++) properties.cpuLevels[i] = a_levels[i - 1];
         // No shield, crates or supers: what the computer does comes from its level alone.
         properties.m_CurrentGameMask = 0;

@@ -22,7 +22,7 @@ public class FighterTests : TestHost
         PermanentGameProperties properties = PermanentGameProperties.instance;
         foreach (var value in new[] { ("mode", "SHOOTOUT"), ("stage", "Stage"), ("speed", "1"), ("nbWinningRounds", "3"), ("timeLimit", "-1"), ("FriendlyFire", "0") })
             properties.SetValue(value.Item1, value.Item2, false);
-        Slots(a_characters, a_cpus);
+        SetPlayers(a_characters, a_cpus);
         properties.m_CurrentGameMask = 1 << ConstantDefs.FLAG_CANSHIELD;
 
         EngineHost.RunFrames(1);

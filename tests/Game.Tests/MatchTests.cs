@@ -39,7 +39,7 @@ public abstract class MatchHost : TestHost
         foreach (var value in new[] { ("mode", a_mode), ("stage", "Stage"), ("level", "0"), ("speed", "1"), ("nbWinningRounds", a_rounds.ToString()),
             ("timeLimit", a_timeLimit.ToString()), ("timeout", a_timeout), ("lootDelay", "2"), ("levelScene", "LevelDM"), ("Tips", "0"), ("FriendlyFire", "0") })
             P.SetValue(value.Item1, value.Item2);
-        Slots(a_characters, a_cpus, a_teams);
+        SetPlayers(a_characters, a_cpus, a_teams);
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class StageTests : TestHost
         foreach (var value in new[] { ("mode", "SHOOTOUT"), ("stage", a_stage), ("speed", "1"), ("nbWinningRounds", "3"), ("timeLimit", "-1"), ("timeout", "1") })
             properties.SetValue(value.Item1, value.Item2);
         properties.m_CurrentGameMask = 1 << ConstantDefs.FLAG_HASCRATES;
-        Slots(a_characters);
+        SetPlayers(a_characters);
 
         // The boot services start first.
         EngineHost.RunFrames(1);

@@ -46,7 +46,7 @@ public abstract class TestHost : IDisposable
     /// (slot 0 on the start's keyboard, the others on pads) or, for the last a_cpus, the computer,
     /// on team a_teams[i] (its own by default).
     /// </summary>
-    protected static void Slots(int[] a_characters, int a_cpus = 0, int[] a_teams = null)
+    protected static void SetPlayers(int[] a_characters, int a_cpus = 0, int[] a_teams = null)
     {
         PermanentGameProperties p = PermanentGameProperties.instance;
         for (int i = 0; i < GameConstants.MAX_PLAYERS; i++)
