@@ -10,8 +10,8 @@ public class TutorialTests : TestHost
     static string En(string a_key) => LocalizationManager.instance.GetText(a_key);
 
     /// <summary>
-    /// The learner's progress: steps 1, 2 and 5 by touching the stage's event thrower of that step
-    /// (the contact Unity raises), 3, 4, 6, 7 and 8 as the tutorial's own counters set them.
+    /// The learner's progress: steps 1, 2 and 5 by going into the stage's event thrower of that step
+    /// (the physics raises the contact), 3, 4, 6, 7 and 8 as the tutorial's own counters set them.
     /// </summary>
     static void Reach(int a_step)
     {
@@ -20,8 +20,8 @@ public class TutorialTests : TestHost
         EngineHost.RunFrames(4);
     }
 
-    static void Touch(int a_step) => Object.FindObjectsOfType<EventThrower>().Single(t => t.numEvent == a_step)
-        .SendMessage("OnTriggerEnter2D", Object.FindObjectOfType<PlayerManagerTutorial>().getPlayer(0)._collider);
+    static void Touch(int a_step) => Object.FindObjectOfType<PlayerManagerTutorial>().getPlayer(0)
+        .SetPosition(Object.FindObjectsOfType<EventThrower>().Single(t => t.numEvent == a_step).transform.position);
 
     [Fact]
     public void EachStepShowsItsTextAndUnlocksTheNextMoveAndTheEndCompletesTheTutorialAndReturnsToTheMenu()
