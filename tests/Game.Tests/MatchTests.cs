@@ -26,7 +26,6 @@ public abstract class MatchHost : TestHost
     protected static MenuHandler View => MenuManager.instance.currentMenuView;
     protected static string Item => View.m_items[View.currentItem].m_menuOption.m_name;
     protected static string Sprite(string a_name) => GameObject.Find(a_name).GetComponent<tk2dSprite>().CurrentSpriteName;
-    protected static string Text(string a_name) => GameObject.Find(a_name).GetComponent<tk2dTextMesh>().text;
     protected static string Timer => Manager.timerView.GetComponent<tk2dTextMesh>().text;
 
     /// <summary>

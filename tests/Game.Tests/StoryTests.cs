@@ -10,9 +10,7 @@ public class StoryTests : TestHost
     static MenuHandler View => MenuManager.instance.currentMenuView;
     static string Item => View.m_items[View.currentItem].m_menuOption.m_name;
     static bool Showing(string a_menu) => MenuManager.instance.m_menus[a_menu].m_view == View;
-    static string Text(string a_name) => GameObject.Find(a_name).GetComponent<tk2dTextMesh>().text;
     static string Sprite(string a_name) => GameObject.Find(a_name).GetComponent<tk2dSprite>().CurrentSpriteName;
-    static string En(string a_key) => LocalizationManager.instance.GetText(a_key);
     static bool Active(string a_name) => GameObject.Find(a_name) != null;
 
     /// <summary>From the title to the menu, then its Story item (and Continue when a chapter is saved).</summary>

@@ -62,6 +62,9 @@ public abstract class TestHost : IDisposable
         p.playerActions[0] = p.menuActions;
     }
 
+    protected static string Text(string a_name) => GameObject.Find(a_name).GetComponent<tk2dTextMesh>().text;
+    protected static string En(string a_key) => LocalizationManager.instance.GetText(a_key);
+
     /// <summary>Key presses as the start reads them: each one frame down, then a frame to act on it.</summary>
     protected static void Press(KeyCode a_key, int a_times = 1)
     {

@@ -6,9 +6,6 @@ public class TutorialTests : TestHost
 {
     public TutorialTests() { Scenes.Boot(); EngineHost.SetRandomSeed(8); }
 
-    static string Text(string a_name) => GameObject.Find(a_name).GetComponent<tk2dTextMesh>().text;
-    static string En(string a_key) => LocalizationManager.instance.GetText(a_key);
-
     /// <summary>
     /// The learner's progress: steps 1, 2 and 5 by going into the stage's event thrower of that step
     /// (the physics raises the contact), 3, 4, 6, 7 and 8 as the tutorial's own counters set them.
