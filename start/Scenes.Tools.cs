@@ -14,6 +14,7 @@ public static partial class Scenes
     /// <summary>Applies the words after the scene name (a_args[0]); an unknown word is reported.</summary>
     public static void Tools(string[] a_args)
     {
+        tools.Clear();
         tools.UnionWith(a_args.Skip(1).Select(w => w.ToLowerInvariant()));
         foreach (string word in tools.Except(new[] { "cheats", "test", "auto" })) Console.WriteLine("[start] unknown setting: " + word);
         PermanentGameProperties.instance.m_CheatsAllowed = tools.Contains("cheats");

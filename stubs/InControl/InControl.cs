@@ -226,6 +226,16 @@ namespace InControl
             if (OnDeviceDetached != null) OnDeviceDetached(device);
         }
 
+        /// <summary>As a new process: no devices, no handlers, no action sets; the devices' controls forget their state.</summary>
+        internal static void Reset()
+        {
+            foreach (InputDevice d in devices) d.controls.Clear();
+            devices.Clear();
+            OnDeviceAttached = null;
+            OnDeviceDetached = null;
+            PlayerActionSet.live.Clear();
+        }
+
         public static void ClearInputState()
         {
             foreach (PlayerActionSet set in PlayerActionSet.live) set.ClearInputState();

@@ -218,6 +218,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            gravity = new Vector2(0f, -9.81f);
             ignored.Clear();
             contacts.Clear();
             gathered = (-1, -1, -1);

@@ -28,7 +28,6 @@ namespace UnityEngine
         /// <summary>Errors, exceptions and failed asserts logged since the last Reset.</summary>
         public static int ErrorCount { get; private set; }
         public static int WarningCount { get; private set; }
-        public static string ActiveScene => Engine.activeScene;
 
         /// <summary>Raised after a scene load destroyed the old scene's objects and set the active scene.</summary>
         public static event Action<string> SceneLoaded;
@@ -600,6 +599,7 @@ namespace UnityEngine
             RenderSettings.ambientLight = RenderSettings.DefaultAmbient;
             Physics.gravity = new Vector3(0f, -9.81f, 0f);
             Physics2D.Reset();
+            InControl.InputManager.Reset();
         }
     }
 

@@ -115,8 +115,6 @@ namespace tk2dDDLNS
     {
         public readonly List<ClipDef> Clips = new List<ClipDef>();
 
-        public ClipDef FindClip(string name) { return Clips.Find(c => c.Name == name); }
-
         /// <summary>Runtime clips for a tk2dSpriteAnimation; sprite ids are looked up in the collection given (else -1).</summary>
         public tk2dSpriteAnimationClip[] BuildClips(tk2dSpriteCollectionData sprites = null)
         {
@@ -141,12 +139,6 @@ namespace tk2dDDLNS
         }
     }
 
-    public class AttachPointDef
-    {
-        public string Name;
-        public float X, Y, Angle, Priority;
-    }
-
     public class TriggerDef
     {
         public string Name;
@@ -155,22 +147,12 @@ namespace tk2dDDLNS
         public float Leeway;
     }
 
-    /// <summary>A sprite (or wildcard pattern of sprites) of a sprite collection.</summary>
+    /// <summary>A sprite (or wildcard pattern of sprites) of a sprite collection; its anchor, collider and attach points are art settings.</summary>
     public class SpriteDef
     {
-        public string Pattern;
-        public string AnchorName;
-        public tk2dSpriteCollectionDefinition.ColliderType Collider;
-        public readonly List<AttachPointDef> AttachPoints = new List<AttachPointDef>();
-
-        public SpriteDef Anchor(string anchor) { AnchorName = anchor; return this; }
-        public SpriteDef ColliderType(tk2dSpriteCollectionDefinition.ColliderType type) { Collider = type; return this; }
-
-        public SpriteDef AttachPoint(string name, float px, float py, float angle = 0, float priority = 0)
-        {
-            AttachPoints.Add(new AttachPointDef { Name = name, X = px, Y = py, Angle = angle, Priority = priority });
-            return this;
-        }
+        public SpriteDef Anchor(string anchor) { return this; }
+        public SpriteDef ColliderType(tk2dSpriteCollectionDefinition.ColliderType type) { return this; }
+        public SpriteDef AttachPoint(string name, float px, float py, float angle = 0, float priority = 0) { return this; }
     }
 
     public class ClipDef
@@ -255,7 +237,7 @@ namespace tk2dDDLNS
         {
             List<SpriteCollection> cs = owner.Current.SpriteCollections;
             if (cs.Count == 0) throw new System.InvalidOperationException("Sprite.Add(\"" + pattern + "\") before SpriteCollection.Add");
-            SpriteDef s = new SpriteDef { Pattern = pattern };
+            SpriteDef s = new SpriteDef();
             cs[cs.Count - 1].Sprites.Add(s);
             return s;
         }

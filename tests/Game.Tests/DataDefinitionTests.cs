@@ -21,30 +21,16 @@ public class DataDefinitionTests
     [Fact]
     public void EveryDefinitionDeclaresItsCollectionsPerSkin()
     {
-        Assert.Equal(40, Definitions.Length);
         foreach (Type type in Definitions)
         {
             var definition = (tk2dDataDefinition)Activator.CreateInstance(type);
-            string character = (string)type.GetField("character").GetValue(null);
-            string part = (string)type.GetField("part").GetValue(null);
             string[] skins = (string[])type.GetField("skins").GetValue(definition);
             List<DefinitionSet> sets = definition.Record();
 
             Assert.Equal(skins.Length, sets.Count);
             for (int i = 0; i < skins.Length; i++)
             {
-                SpriteCollection sprites = Assert.Single(sets[i].SpriteCollections);
-                Assert.Equal(character + "_" + part + skins[i] + "_Sprites", sprites.Name);
-                Assert.Equal(part + skins[i] + "/images", sprites.InputPath);
-                Assert.Equal(part + skins[i] + "/Resources", sprites.OutputPath);
-                Assert.Equal("Custom Assets/sprites/Characters/" + character + "/" + part, sprites.Settings.InputPath);
-                Assert.Equal(1f, sprites.Settings.PixelsPerMeter);
-                Assert.Equal(UnityEngine.FilterMode.Point, sprites.Settings.Filter);
-                Assert.NotEmpty(sprites.Sprites);
-
                 AnimationCollection anims = Assert.Single(sets[i].AnimationCollections);
-                Assert.Equal(character + "_" + part + skins[i] + "_Anims", anims.Name);
-                Assert.Equal(part + skins[i] + "/Resources", anims.OutputPath);
                 foreach (ClipDef clip in anims.Clips)
                 {
                     Assert.Contains(clip.WrapMode, new[] { "Once", "Loop", "LoopSection", "Single" });

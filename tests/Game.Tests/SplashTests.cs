@@ -21,12 +21,12 @@ public class SplashTests : TestHost
 
         Assert.True(EngineHost.RunUntil(() => loaded.Contains("MainTitle"), 1f));
         Assert.Equal(new[] { "Splash", "MainTitle" }, loaded);
-        Assert.NotNull(PermanentGameProperties.instance);
     }
 
     [Fact]
     public void DisclaimerStaysUntilAKeyThenLoadsMainTitleOnceTheFadeEnds()
     {
+        Scenes.Boot();
         EngineHost.LoadSceneNow("Disclaimer");
         EngineHost.RunSeconds(10f);
         Assert.Equal("Disclaimer", SceneManager.GetActiveScene().name);

@@ -23,20 +23,16 @@ public abstract class TestHost : IDisposable
         EngineHost.SceneLoaded += name => { loaded.Add(name); Scenes.Build(name); };
     }
 
-    readonly List<InControl.InputDevice> pads = new List<InControl.InputDevice>();
-
-    /// <summary>A pad plugged in for this test, unplugged at its end: InControl's device list outlives the engine's reset.</summary>
-    protected InControl.InputDevice Plug(string a_name)
+    /// <summary>A pad plugged in for this test.</summary>
+    protected static InControl.InputDevice Plug(string a_name)
     {
         var pad = new InControl.InputDevice(a_name);
-        pads.Add(pad);
         InControl.InputManager.AttachDevice(pad);
         return pad;
     }
 
     public void Dispose()
     {
-        foreach (InControl.InputDevice pad in pads) InControl.InputManager.DetachDevice(pad);
         EngineHost.Reset();
         if (Directory.Exists(dataFolder)) Directory.Delete(dataFolder, true);
     }
