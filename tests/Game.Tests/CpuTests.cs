@@ -13,7 +13,8 @@ public class CpuTests : TestHost
     /// <summary>
     /// A fight in the start's LevelDM scene, as FighterTests plays it: a human Maurice in slot 0 on
     /// team 0, and computer fighters of the given levels in the next slots, all on team 1, played
-    /// until it is in game; then they stand 300 apart, the human at 0.
+    /// until it is in game; then they stand 300 apart on the stage's ground (its top at -270, so a
+    /// body 40 high stands at -250), the human at 0.
     /// </summary>
     PlayerControlScript[] Match(string a_mode, params CPULevel[] a_levels) => Match(a_mode, a_levels.Select(l => 1).ToArray(), a_levels);
 
@@ -36,18 +37,10 @@ public class CpuTests : TestHost
         PlayerControlScript[] fighters = Enumerable.Range(0, count).Select(i => manager.getPlayer(i)).ToArray();
         for (int i = 0; i < fighters.Length; i++)
         {
-            fighters[i].SetPosition(new Vector3(i * 300, 0, 0));
+            fighters[i].SetPosition(new Vector3(i * 300, -250, 0));
             fighters[i].ResetVelocity();
-            Stand(fighters[i]);
         }
         return fighters;
-    }
-
-    /// <summary>Stands the fighter on the ground the physics would report: kinematic, so the rays leave the contact alone.</summary>
-    static void Stand(PlayerControlScript a_fighter)
-    {
-        a_fighter.m_Kinematic = true;
-        a_fighter.m_CollisionFlags[(int)Direction.BOTTOM] = true;
     }
 
     static PlayerCPUControlScript[] Cpus(PlayerControlScript[] a_fighters) => a_fighters.Skip(1).Cast<PlayerCPUControlScript>().ToArray();
@@ -72,7 +65,9 @@ public class CpuTests : TestHost
         PlayerControlScript[] fighters = Match("SHOOTOUT", CPULevel.EASY, CPULevel.MEDIUM, CPULevel.HARD);
         PlayerControlScript human = fighters[0];
         PlayerCPUControlScript[] cpus = Cpus(fighters);
-        human.transform.position = new Vector3(0, 100, 0);
+        // The human hangs still 100 above the ground: kinematic, out of the rays and gravity.
+        human.m_Kinematic = true;
+        human.transform.position = new Vector3(0, -150, 0);
         var paths = cpus.ToDictionary(c => c, c => new List<Pathfinding.Path>());
         var pressed = cpus.ToDictionary(c => c, c => new HashSet<CPUAction>());
         foreach (PlayerCPUControlScript cpu in cpus)
@@ -95,17 +90,17 @@ public class CpuTests : TestHost
             PlayerCPUControlScript cpu = cpus[i];
             Assert.Same(aim, cpu.m_target);
             Assert.Same(human.transform, cpu.m_targetLookingAt);
-            Assert.Equal(new[] { new Vector3(300 * (i + 1), 0, 0), aimed }, paths[cpu][0].vectorPath);
+            Assert.Equal(new[] { new Vector3(300 * (i + 1), -250, 0), aimed }, paths[cpu][0].vectorPath);
             Assert.Contains(CPUAction.Left, pressed[cpu]);
             Assert.Contains(CPUAction.Action1, pressed[cpu]);
             Assert.DoesNotContain(CPUAction.Right, pressed[cpu]);
-            Assert.True(cpu.transform.position.x < 300 * (i + 1) && cpu.transform.position.y > 0);
+            Assert.True(cpu.transform.position.x < 300 * (i + 1) && cpu.transform.position.y > -250);
         }
 
         // On the ground, the human stands in each one's shooting and shield zones and fires now and
         // then: each fires back, pressing Shoot on a free frame as often as its level's table says;
         // the harder ones raise their shield against his shots.
-        foreach (PlayerControlScript fighter in fighters) fighter.m_Kinematic = false;
+        human.m_Kinematic = false;
         human.SetPosition(new Vector3(-100, -250, 0));
         // His shots reach no one, so that theirs are not held up by blows.
         human.GetComponentInChildren<ShotgunFiringScript>().m_range = 0;
@@ -155,7 +150,7 @@ public class CpuTests : TestHost
         EngineHost.SetRandomSeed(seed);
     }
 
-    /// <summary>The levels among a_cpus that press a_key within 0.7 s of each one's report, made on the same draw; then all keys are let go.</summary>
+    /// <summary>The levels among a_cpus that press a_key within 0.7 s (35 frames at 50 a second) of each one's report, made on the same draw; then all keys are let go.</summary>
     static string[] Reacting(PlayerCPUControlScript[] a_cpus, float a_lo, float a_hi, System.Action<PlayerCPUControlScript> a_report, CPUAction a_key)
     {
         var reacting = new HashSet<string>();
@@ -164,7 +159,7 @@ public class CpuTests : TestHost
             SeedDraw(a_lo, a_hi);
             a_report(cpu);
         }
-        for (int i = 0; i < 42; i++)
+        for (int i = 0; i < 35; i++)
         {
             EngineHost.RunFrames(1);
             reacting.UnionWith(a_cpus.Where(c => c.m_keys[a_key].WasPressed).Select(c => c.m_level.ToString()));
@@ -185,9 +180,15 @@ public class CpuTests : TestHost
         blast.AddComponent<BoxCollider2D>();
         blast.AddComponent<ExplosiveWeaponScript>();
 
-        // A blast entering the shield zone: the shield goes up when the draw reaches the level's
-        // BUBBLE_PROBABILITY (95, 70, 50).
-        System.Action<PlayerCPUControlScript> explode = c => c.GetComponentInChildren<BubbleCPUDetection>().SendMessage("OnTriggerEnter2D", blast.GetComponent<Collider2D>());
+        // A blast going off in the shield zone (200 wide around the fighter), which it enters on the
+        // next frame's fixed step (one a frame from here on, so that no other draw comes first): the
+        // shield goes up when the draw reaches the level's BUBBLE_PROBABILITY (95, 70, 50).
+        EngineHost.FrameTime = Time.fixedDeltaTime;
+        System.Action<PlayerCPUControlScript> explode = c =>
+        {
+            blast.transform.position = c.transform.position + new Vector3(50, 50, 0);
+            EngineHost.RunFrames(1);
+        };
         Assert.Equal(new[] { "EASY", "HARD", "MEDIUM" }, Reacting(cpus, 0.96f, 1f, explode, CPUAction.Action2));
         Assert.Equal(new[] { "HARD", "MEDIUM" }, Reacting(cpus, 0.75f, 0.94f, explode, CPUAction.Action2));
         Assert.Equal(new[] { "HARD" }, Reacting(cpus, 0.55f, 0.69f, explode, CPUAction.Action2));
@@ -329,28 +330,33 @@ public class CpuTests : TestHost
         PlayerControlScript[] fighters = Match("SHOOTOUT", CPULevel.HARD);
         PlayerControlScript human = fighters[0];
         PlayerCPUControlScript cpu = Cpus(fighters)[0];
-        // Its detections are off: only the way to its goal presses keys.
+        // Its detections are off: only the way to its goal presses keys. The human is only a point to
+        // aim at, kept where it is put (kinematic).
         cpu.GetComponentInChildren<ShootCPUDetection>().gameObject.SetActive(false);
+        human.m_Kinematic = true;
+        Vector3 ground = new Vector3(0, -250, 0);
         EngineHost.RunUntil(() => cpu.m_target != null, 1.5f);
 
         // Far above: two jump taps; on the next try, the double jump is still cooling down.
-        Aim(cpu, human, Vector3.zero, new Vector3(0, 400, 0));
+        Aim(cpu, human, ground, new Vector3(0, 150, 0));
         Assert.Equal(2, Presses(cpu, 0.4f).Count(a => a == CPUAction.Action1));
-        Aim(cpu, human, Vector3.zero, new Vector3(0, 400, 0));
+        Aim(cpu, human, ground, new Vector3(0, 150, 0));
         Assert.Empty(Presses(cpu, 0.5f));
 
         // Close behind and level: it only turns round to face.
         cpu.setPlayerDirection(-1);
-        Aim(cpu, human, Vector3.zero, new Vector3(10, 0, 0));
+        Aim(cpu, human, ground, new Vector3(10, -250, 0));
         Assert.Equal(new[] { CPUAction.Right }, Presses(cpu, 0.2f));
         Assert.Equal(1, cpu.getPlayerDirection());
 
-        // Below, standing on a one-way ledge: down, then jump, drops it through the ledge.
+        // Below, standing on a one-way ledge (its top 150 above the ground): down, then jump, drops it
+        // through the ledge, and it is still falling.
         GameObject ledge = new GameObject("Ledge") { layer = LayerMask.NameToLayer("Middleground") };
+        ledge.transform.position = new Vector3(0, -125, 0);
         BoxCollider2D ledgeCollider = ledge.AddComponent<BoxCollider2D>();
+        ledgeCollider.size = new Vector2(100, 10);
         cpu.m_oneWayCollisionLayerMask = 1 << ledge.layer;
-        cpu.m_CollisionObjects[(int)Direction.BOTTOM] = ledge;
-        Aim(cpu, human, Vector3.zero, new Vector3(0, -100, 0));
+        Aim(cpu, human, new Vector3(0, -100, 0), ground);
         List<CPUAction> presses = Presses(cpu, 0.5f);
         Assert.Equal(CPUAction.Down, presses[0]);
         Assert.Contains(CPUAction.Action1, presses);
@@ -358,7 +364,7 @@ public class CpuTests : TestHost
         cpu.m_oneWayCollisionLayerMask = 0;
 
         // In danger, running to a level goal: it taps jump to get away.
-        Aim(cpu, human, Vector3.zero, new Vector3(300, 0, 0));
+        Aim(cpu, human, ground, new Vector3(300, -250, 0));
         cpu.ShowArrow();
         presses = Presses(cpu, 0.5f);
         Assert.Equal(new[] { CPUAction.Right, CPUAction.Action1 }, presses.Distinct().OrderBy(a => a));
@@ -403,7 +409,9 @@ public class CpuTests : TestHost
         Object.FindObjectOfType<ItemGenerator>().generateItem("DynamiteCollectable", cpu.transform.position, 2);
         Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ExplosiveScript>().Any(e => e.owner == cpu), 2f));
 
-        // The human leaves, the crate breaks: nothing is kept, and nothing is shot at.
+        // The human leaves (up and away, where it hangs kinematic), the crate breaks: nothing is kept,
+        // and nothing is shot at.
+        human.m_Kinematic = true;
         human.SetPosition(new Vector3(-400, 200, 0));
         crate.SetActive(false);
         EngineHost.RunSeconds(0.5f);
@@ -411,7 +419,11 @@ public class CpuTests : TestHost
         Assert.Empty(shielding.m_targets);
         Assert.DoesNotContain(CPUAction.Action3, Presses(cpu, 1f));
 
-        // Bumped sideways by a teammate, nothing; by the human, a blow 0.15 s later.
+        // Out of game, not shooting: bumped sideways by a teammate, nothing; by the human, a blow 0.15 s
+        // later. Still set by hand, on a body the rays leave alone (kinematic): the start's fighters'
+        // side rays do not see one another (their bodies' layer is in none of their ray masks).
+        manager.setCurrentState(ConstantDefs._MATCH_MAKING_STATES.COUNTDOWN);
+        cpu.m_Kinematic = true;
         Touch(cpu, Direction.LEFT, mate._collider.gameObject);
         Assert.DoesNotContain(CPUAction.Action3, Presses(cpu, 0.4f));
         Touch(cpu, Direction.LEFT, null);
