@@ -523,11 +523,15 @@ public class PlayerManager : PlayerManagerGeneric
                     // before any setup, so all of the following calls configure the component that
                     // stays.
                     SingleUnityLayer[] strong = player_script.m_StrongCollisionLayers, oneWay = player_script.m_OneWayCollisionLayers;
+                    int extra = player_script.m_extraCollisionLayerMask;
+                    float margin = player_script.m_CollisionMargin;
                     DestroyImmediate(player.GetComponent<PlayerControlScript>());
                     player_script = player.gameObject.AddComponent<PlayerCPUControlScript>();
-                    // It keeps the prefab's collision layers.
+                    // It keeps the prefab's collision layers and rays.
                     player_script.m_StrongCollisionLayers = strong;
                     player_script.m_OneWayCollisionLayers = oneWay;
+                    player_script.m_extraCollisionLayerMask = extra;
+                    player_script.m_CollisionMargin = margin;
                     player_script.ResetRays();
                     ((PlayerCPUControlScript)player_script).m_level = gameProperties.cpuLevels[i];
                 }

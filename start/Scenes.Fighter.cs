@@ -196,6 +196,9 @@ public static partial class Scenes
         PlayerControlScript control = root.AddComponent<PlayerControlScript>();
         // The ground the level is laid on.
         control.m_StrongCollisionLayers = new[] { new SingleUnityLayer { m_LayerIndex = LayerMask.NameToLayer("Middleground") } };
+        // The rays also report what stands on the default layer, the other fighters' bodies among them; they start within the box's corners.
+        control.m_extraCollisionLayerMask = 1 << 0;
+        control.m_CollisionMargin = 2;
     }
 
     /// <summary>A body part: sprite and animator on the default skin's collection and library.</summary>

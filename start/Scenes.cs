@@ -24,11 +24,13 @@ public static partial class Scenes
     /// <summary>The persistent services of the boot scene; each keeps itself across loads.</summary>
     public static void Boot()
     {
-        // The project's settings: the user layers the game names, and the 2D gravity of its pixel world.
+        // The project's settings: the user layers the game names, and the 2D physics of its pixel world.
         EngineHost.NameLayer(8, "Middleground");
         EngineHost.NameLayer(9, "LaserObstacle");
         EngineHost.NameLayer(10, "Decals");
         Physics2D.gravity = new Vector2(0, -900);
+        // A ray leaves the collider it starts in: the fighters' rays start inside their own body.
+        Physics2D.queriesStartInColliders = false;
         // InControl's manager sets up its devices before the game's scripts wake.
         InputManager.AttachDevice(Keyboard);
         // m_mandatoryItems is a serialized list: empty, not null, as the editor holds it.

@@ -25,6 +25,8 @@ namespace UnityEngine
         const float Touching = 0.01f;
         /// <summary>The project's 2D gravity (Unity's default until the host sets it).</summary>
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+        /// <summary>Whether a ray that starts inside a collider hits it (Unity's default: true).</summary>
+        public static bool queriesStartInColliders { get; set; } = true;
 
         // Pairs by instance ids (a destroyed object equals null).
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
@@ -39,14 +41,15 @@ namespace UnityEngine
             return hits.Length > 0 ? hits[0] : default(RaycastHit2D);
         }
 
-        /// <summary>Every collider the ray crosses within distance, nearest first; one it starts in is hit at distance 0.</summary>
+        /// <summary>Every collider the ray crosses within distance, nearest first; one it starts in is hit at distance 0, if queriesStartInColliders.</summary>
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             Vector2 dir = direction.normalized;
             var hits = new List<RaycastHit2D>();
             foreach (Collider2D c in Live())
             {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !Cross(origin, dir, c.bounds, out float t, out Vector2 normal) || t > distance) continue;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !Cross(origin, dir, c.bounds, out float t, out Vector2 normal) || t > distance
+                    || (t == 0f && !queriesStartInColliders)) continue;
                 hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, normal = normal, distance = t });
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
@@ -219,6 +222,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             gravity = new Vector2(0f, -9.81f);
+            queriesStartInColliders = true;
             ignored.Clear();
             contacts.Clear();
             gathered = (-1, -1, -1);

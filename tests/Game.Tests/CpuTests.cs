@@ -371,14 +371,6 @@ public class CpuTests : TestHost
         Assert.True(presses.Count(a => a == CPUAction.Action1) >= 2);
     }
 
-    /// <summary>Puts a_other against a_cpu's a_side, or takes it away, as the side rays would report it.</summary>
-    static void Touch(PlayerCPUControlScript a_cpu, Direction a_side, GameObject a_other)
-    {
-        a_cpu.m_CollisionFlags[(int)a_side] = a_other != null;
-        a_cpu.m_CollisionObjects[(int)a_side] = a_other;
-        a_cpu.m_CollisionDistances[(int)a_side] = 0;
-    }
-
     [Fact]
     public void DetectionsKeepOnlyEnemiesAndCratesUntilTheyLeaveAndABumpedEnemyIsHit()
     {
@@ -420,14 +412,16 @@ public class CpuTests : TestHost
         Assert.DoesNotContain(CPUAction.Action3, Presses(cpu, 1f));
 
         // Out of game, not shooting: bumped sideways by a teammate, nothing; by the human, a blow 0.15 s
-        // later. Still set by hand, on a body the rays leave alone (kinematic): the start's fighters'
-        // side rays do not see one another (their bodies' layer is in none of their ray masks).
+        // later.
         manager.setCurrentState(ConstantDefs._MATCH_MAKING_STATES.COUNTDOWN);
-        cpu.m_Kinematic = true;
-        Touch(cpu, Direction.LEFT, mate._collider.gameObject);
+        cpu.ReleaseAllKeys();
+        foreach (PlayerControlScript fighter in fighters) fighter.ResetVelocity();
+        cpu.SetPosition(new Vector3(300, -250, 0));
+        mate.SetPosition(new Vector3(280, -250, 0));
         Assert.DoesNotContain(CPUAction.Action3, Presses(cpu, 0.4f));
-        Touch(cpu, Direction.LEFT, null);
-        Touch(cpu, Direction.RIGHT, human._collider.gameObject);
+        mate.SetPosition(new Vector3(600, -250, 0));
+        human.m_Kinematic = false;
+        human.SetPosition(new Vector3(320, -250, 0));
         Assert.DoesNotContain(CPUAction.Action3, Presses(cpu, 0.12f));
         Assert.Contains(CPUAction.Action3, Presses(cpu, 0.15f));
     }

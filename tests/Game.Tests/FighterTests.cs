@@ -118,15 +118,6 @@ public class FighterTests : TestHost
         Assert.Equal(-1, maurice.getPlayerDirection());
     }
 
-    /// <summary>Puts a_other against a_fighter's front, as the side rays would report it.</summary>
-    static void Touch(PlayerControlScript a_fighter, PlayerControlScript a_other)
-    {
-        a_fighter.m_Kinematic = true;
-        a_fighter.m_CollisionFlags[(int)Direction.BOTTOM] = true;
-        a_fighter.m_CollisionObjects[(int)Direction.RIGHT] = a_other._collider.gameObject;
-        a_fighter.m_CollisionDistances[(int)Direction.RIGHT] = 0;
-    }
-
     static void Press(KeyCode a_key)
     {
         EngineHost.PressKey(a_key);
@@ -165,7 +156,8 @@ public class FighterTests : TestHost
         PermanentGameProperties.instance.playerActions[1].Load("Shield=Key:D");
         ShieldHandler cesarShield = cesar.GetComponent<ShieldHandler>();
         float sp = cesar.superGaugeManager.gauge_current, life = cesar.lifeGaugeManager.gauge_current;
-        Touch(maurice, cesar);
+        maurice.SetPosition(cesar.transform.position + new Vector3(-20, 0, 0));
+        EngineHost.RunFrames(2);
         EngineHost.SetKey(KeyCode.D, true);
         Press(KeyCode.A);
         Assert.True(cesarShield.isShielding);
