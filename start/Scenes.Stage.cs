@@ -140,11 +140,13 @@ public static partial class Scenes
 
     static void Air(GameObject a_root)
     {
-        GameObject bound = StageChild(a_root, "FallBound", 0, -330);
+        // The ground ends at the game zone's sides; the fall below it is bounded, the danger just above the bound.
+        a_root.transform.FindChild("Ground").GetComponent<BoxCollider2D>().size = new Vector2(960, 40);
+        GameObject bound = StageChild(a_root, "FallBound", 0, -500);
         StageTrigger(bound, 2400, 60);
         bound.AddComponent<AutoDestroyingBound>();
 
-        GameObject danger = StageChild(a_root, "DangerZone", 0, -250);
+        GameObject danger = StageChild(a_root, "DangerZone", 0, -440);
         StageTrigger(danger, 2400, 60);
         danger.AddComponent<DangerZoneScript>();
 
@@ -265,7 +267,9 @@ public static partial class Scenes
         ground.spriteWidth = 200;
         ground.scrolling_speed = 400;
 
-        GameObject railway = StageChild(a_root, "Railway", 0, -300);
+        // The train the fighters stand on is the game zone's width; past its ends they fall onto the railway.
+        a_root.transform.FindChild("Ground").GetComponent<BoxCollider2D>().size = new Vector2(960, 40);
+        GameObject railway = StageChild(a_root, "Railway", 0, -400);
         StageTrigger(railway, 2400, 40);
         railway.AddComponent<TrainGroundDestroyingBound>();
 
@@ -352,7 +356,9 @@ public static partial class Scenes
         {
             GameObject laser = StageChild(a_root, "BossLaser" + i, -300 + 600 * i, 250);
             laser.AddComponent<tk2dTiledSprite>().dimensions = new Vector2(16, 0);
-            StageTrigger(laser, 16, 500);
+            // Along the beam, from the emitter down to the ground.
+            StageTrigger(laser, 16, 520);
+            laser.GetComponent<BoxCollider2D>().offset = new Vector2(0, -260);
             StageChild(laser, "LaserParticles");
             laser.AddComponent<ContactWeaponScript>().damage = 100;
             BossLaser boss = laser.AddComponent<BossLaser>();
@@ -376,6 +382,9 @@ public static partial class Scenes
         walker._animatedSprite = StageAnimator(zombie, StageClip("Rising", 10));
         walker._acceleration = 60;
         walker._maxSpeed = 40;
+        // It walks on the level's ground; the manager makes its zombies rise, a pod's walk at once.
+        walker.m_StrongCollisionLayers = new[] { new SingleUnityLayer { m_LayerIndex = LayerMask.NameToLayer("Middleground") } };
+        walker.rising = false;
         StageChild(zombie, "Collider").AddComponent<BoxCollider2D>().size = new Vector2(20, 40);
         StageChild(zombie, "CPUAim", 0, 20);
         zombie.AddComponent<Rigidbody2D>().isKinematic = true;

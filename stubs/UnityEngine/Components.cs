@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine built-in components and physics: they hold their values (a playing animation clip sends its events); Physics2D answers ray and circle queries from the scene's 2D box colliders and, each fixed step, moves non-kinematic bodies by velocity and gravity until they meet a solid collider and raises the trigger and collision-enter callbacks (no joints, friction or rotation).
+// Stand-in for Unity's UnityEngine built-in components and physics: they hold their values (a playing animation clip sends its events); Physics2D answers ray and circle queries from the scene's 2D box colliders and, each fixed step, moves non-kinematic bodies by velocity and gravity until they meet a solid collider and raises the trigger and collision-enter callbacks; a body stopped on a collider loses sideways speed to the default material's friction (no joints, bounce or rotation).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -23,6 +23,8 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = -5;
         const float Touching = 0.01f;
+        // The default material's friction, met by a body stopped on a collider below or above it.
+        const float Friction = 0.4f;
         /// <summary>The project's 2D gravity (Unity's default until the host sets it).</summary>
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
@@ -180,7 +182,9 @@ namespace UnityEngine
                 }
                 float moved = Sign(travel) * allowed;
                 body.transform.position += axis == 0 ? new Vector3(moved, 0f, 0f) : new Vector3(0f, moved, 0f);
-                if (stopped) body.velocity = axis == 0 ? new Vector2(0f, body.velocity.y) : new Vector2(body.velocity.x, 0f);
+                // The stop's impulse bounds the friction's: a landing takes much of the sideways speed, resting takes gravity's share each step.
+                float friction = Friction * Mathf.Abs(body.velocity.y);
+                if (stopped) body.velocity = axis == 0 ? new Vector2(0f, body.velocity.y) : new Vector2(body.velocity.x - Mathf.Clamp(body.velocity.x, -friction, friction), 0f);
             }
         }
 

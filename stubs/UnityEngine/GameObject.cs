@@ -79,6 +79,9 @@ namespace UnityEngine
         }
         public T GetComponentInChildren<T>()
         {
+            // The object itself is searched whatever its active state; inactive children are skipped.
+            T own = GetComponent<T>();
+            if (own != null) return own;
             var list = new List<T>();
             CollectInChildren(list, false, true);
             return list.Count > 0 ? list[0] : default(T);

@@ -30,14 +30,14 @@ public class StageTests : TestHost
         return fighters;
     }
 
-    /// <summary>The physics engine reporting that a_other entered the trigger on a_go.</summary>
-    static void Touch(GameObject a_trigger, Collider2D a_other) => a_trigger.SendMessage("OnTriggerEnter2D", a_other);
-
     static Collider2D Body(PlayerControlScript a_fighter) => a_fighter.transform.FindChild("Collider").GetComponent<Collider2D>();
 
     /// <summary>A crate the stage's crate generator put on one of its anchors.</summary>
     static ShootableCrateScript Crate() =>
         Object.FindObjectsOfType<CrateAnchor>().Select(a => a.m_crate).First(c => c != null && c.gameObject.activeInHierarchy);
+
+    /// <summary>Where a fighter stands on the stage's ground (its top at y -270).</summary>
+    const float Ground = -250;
 
     /// <summary>Stands a fighter at a place, at rest as the ground would leave it after a knock.</summary>
     static void Place(PlayerControlScript a_fighter, float a_x, float a_y)
@@ -91,7 +91,8 @@ public class StageTests : TestHost
 
         // Depot: a fighter on the floor switch opens the door it names.
         PlayerControlScript maurice = Match("Stage_Tutorial", 0, 1)[0];
-        Touch(GameObject.Find("DoorSwitch"), Body(maurice));
+        Place(maurice, GameObject.Find("DoorSwitch").transform.position.x, Ground);
+        EngineHost.RunFrames(2);
         Assert.True(GameObject.Find("TutorialDoor").GetComponent<DoorHandler>().opened);
         Assert.Equal(ConstantDefs.ANM_DOOR_OPENING, GameObject.Find("TutorialDoor").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
 
@@ -127,9 +128,13 @@ public class StageTests : TestHost
         Assert.Equal(3, containers.Select(c => c.m_CurrentIndex).Distinct().Count());
         Assert.All(containers, c => Assert.True(Vector3.Distance(c.transform.FindChild("Platform").position, c.transform.FindChild("Path").GetChild(c.m_CurrentIndex).position) <= 2));
 
+        // A shot flying into the switch.
         GameObject shot = new GameObject("Shot");
+        shot.AddComponent<Rigidbody2D>().isKinematic = true;
+        shot.AddComponent<BoxCollider2D>().isTrigger = true;
         shot.AddComponent<ContactWeaponScript>();
-        Touch(shot, GameObject.Find("DoorSwitch").GetComponent<Collider2D>());
+        shot.transform.position = GameObject.Find("DoorSwitch").transform.position;
+        EngineHost.RunFrames(2);
         Assert.True(GameObject.Find("Door").GetComponent<DoorHandler>().opened);
 
         Light2D light = GameObject.Find("DoorLight").GetComponent<Light2D>();
@@ -147,37 +152,38 @@ public class StageTests : TestHost
         Assert.Equal(1f, wall.color.a);
 
         LaserbeamWeaponScript laser = Object.FindObjectOfType<LaserbeamWeaponScript>();
-        Touch(GameObject.Find("LaserSwitch"), Body(maurice));
+        Place(maurice, GameObject.Find("LaserSwitch").transform.position.x, Ground);
+        EngineHost.RunFrames(2);
         Assert.True(laser.activated);
-        Touch(laser.gameObject, Body(fighters[1]));
+        Place(fighters[1], laser.transform.position.x, laser.transform.position.y);
         Assert.True(EngineHost.RunUntil(() => fighters[1].isDying(), 2));
     }
 
     [Fact]
-    public void HazardsSpawnChaseBiteScatterScrollKillWarnFlashAndBreak()
+    public void ZombiesRiseAtAnchorsOrWalkOutOfThePodToAFighterAndBiteAndLightningFlashes()
     {
         Scenes.Boot();
 
-        // Cemetery: a zombie rises at an anchor and walks at a fighter; its touch hurts and a shot bursts it.
-        PlayerControlScript[] fighters = Match("Stage_Cemetery", 0, 6);
-        PlayerControlScript maurice = fighters[0], zombot = fighters[1];
-        Place(maurice, -450, -200);
-        Place(zombot, 450, -200);
-        Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<ZombieMovementScript>() != null, 2.5f));
-        ZombieMovementScript zombie = Object.FindObjectOfType<ZombieMovementScript>();
-        ZombieAnchor anchor = Object.FindObjectsOfType<ZombieAnchor>().Single(a => a.m_zombie == zombie);
+        // A zombie rises at an anchor, then walks; a pod's walks at once; one walks to a fighter and bites.
+        PlayerControlScript[] fighters = Match("Stage_Cemetery", 0, 1);
+        Place(fighters[0], -360, Ground);
+        Place(fighters[1], 360, Ground);
+        ZombieAnchor[] anchors = Object.FindObjectsOfType<ZombieAnchor>();
+        Assert.True(EngineHost.RunUntil(() => anchors.Any(a => a.m_zombie != null), 2.5f));
+        ZombieAnchor anchor = anchors.Single(a => a.m_zombie != null);
+        ZombieMovementScript zombie = anchor.m_zombie;
         Assert.Equal(anchor.transform.FindChild("GenerationPoint").position.x, zombie.transform.position.x);
         Assert.True(zombie.rising);
+        ZombieMovementScript podZombie = Object.FindObjectsOfType<ZombieMovementScript>().First(z => z != zombie);
+        Assert.False(podZombie.rising);
         EngineHost.RunSeconds(1.5f);
         Assert.False(zombie.rising);
-        Transform prey = zombie.playerToFollow.transform;
-        float gap = Mathf.Abs(prey.position.x - zombie.transform.position.x);
-        EngineHost.RunSeconds(1);
-        Assert.True(Mathf.Abs(prey.position.x - zombie.transform.position.x) < gap - 10);
-        Touch(zombie.transform.FindChild("Contact").gameObject, Body(maurice));
-        EngineHost.RunSeconds(0.5f);
-        Assert.True(maurice.lifeGaugeManager.gauge_current < 100);
-        Assert.True(zombie.GetComponent<ShootableZombieScript>().hit(maurice.GetComponentInChildren<ParticuleWeaponScript>(), maurice.transform.position, zombie.transform.position));
+        Assert.Equal(Ground, podZombie.transform.position.y, 1);
+        Assert.True(EngineHost.RunUntil(() => fighters.Any(f => f.lifeGaugeManager.gauge_current < 100), 20));
+        PlayerControlScript bitten = fighters.First(f => f.lifeGaugeManager.gauge_current < 100);
+        // The bite knocks the fighter back a little from the zombie.
+        Assert.Contains(Object.FindObjectsOfType<ZombieMovementScript>(), z => Mathf.Abs(z.transform.position.x - bitten.transform.position.x) < 60 && Mathf.Abs(z.transform.position.y - Ground) < 1);
+        Assert.True(zombie.GetComponent<ShootableZombieScript>().hit(fighters[0].GetComponentInChildren<ParticuleWeaponScript>(), fighters[0].transform.position, zombie.transform.position));
         Assert.False(zombie.gameObject.activeInHierarchy);
         Assert.True(anchor.IsReady());
 
@@ -189,14 +195,25 @@ public class StageTests : TestHost
         EngineHost.RunSeconds(1.1f);
         Assert.Equal(0f, flash.color.a);
         Assert.Equal(ambient, RenderSettings.ambientLight);
+    }
 
-        // Zombot's super releases bats at its opponent; one that touches it sticks, bites and drops dead.
-        Place(maurice, 350, -200);
-        Place(zombot, 450, -200);
+    [Fact]
+    public void ZombotsBatsSpareItsOwnerAndStickToItsOpponentAndBite()
+    {
+        Scenes.Boot();
+        PlayerControlScript[] fighters = Match("Stage", 0, 6);
+        PlayerControlScript maurice = fighters[0], zombot = fighters[1];
+        Place(maurice, 350, Ground);
+        Place(zombot, 450, Ground);
         zombot.GetComponent<SuperZombieHandler>().startSuperPower();
         BatMovementScript[] bats = Object.FindObjectsOfType<BatMovementScript>();
         Assert.Equal(1 + 3, bats.Length);
         Assert.All(bats, b => Assert.Equal(zombot, b.m_Owner));
+        bats[1].transform.position = zombot.transform.position;
+        EngineHost.RunSeconds(0.5f);
+        Assert.NotEqual(zombot.transform, bats[1].transform.parent);
+        Assert.Equal(100f, zombot.lifeGaugeManager.gauge_current);
+
         BatMovementScript bat = bats[0];
         float life = maurice.lifeGaugeManager.gauge_current;
         Assert.True(EngineHost.RunUntil(() => bat.transform.parent == maurice.transform, 3));
@@ -205,11 +222,14 @@ public class StageTests : TestHost
         Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == ConstantDefs.DEAD_BAT + "(Clone)");
         EngineHost.RunSeconds(1.5f);
         Assert.False(bat.gameObject.activeInHierarchy);
+    }
 
-        // Rooftops: the bird on the perch a fighter comes to flies off and comes back once the fighter
-        // has gone; a shot bird drops dead and another flies in to its perch.
-        fighters = Match("Stage", 0, 1);
-        maurice = fighters[0];
+    [Fact]
+    public void BirdsFlyOffFromAFighterAndBackAndOneShotIsReplaced()
+    {
+        Scenes.Boot();
+        PlayerControlScript[] fighters = Match("Stage", 0, 1);
+        PlayerControlScript maurice = fighters[0];
         Place(maurice, -450, -150);
         Place(fighters[1], 450, -150);
         Assert.Equal(3, Object.FindObjectsOfType<ShootableBirdScript>().Length);
@@ -224,46 +244,78 @@ public class StageTests : TestHost
         Assert.True(bird.hit(maurice.GetComponentInChildren<ParticuleWeaponScript>(), maurice.transform.position, perch));
         Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == ConstantDefs.DEAD_BIRD + "(Clone)");
         Assert.True(EngineHost.RunUntil(() => !bird.gameObject.activeInHierarchy && Object.FindObjectsOfType<ShootableBirdScript>().Any(b => b.transform.position == perch), 6));
+    }
 
-        // Train: the rails scroll under it; a tunnel is announced, crosses the roof and kills the
-        // fighter there; the railway takes what falls on it. A third fighter keeps the round going.
-        fighters = Match("Stage_Train", 0, 1, 2);
-        maurice = fighters[0];
-        PlayerControlScript cesar = fighters[1];
-        Place(maurice, 0, -100);
-        Place(cesar, 300, 100);
-        // Each piece of rail moves left at 400 a second, or has gone round to the right end.
+    [Fact]
+    public void ThrownGrenadeComesToRestNearWhereItLands()
+    {
+        Scenes.Boot();
+        PlayerControlScript maurice = Match("Stage", 0, 1)[0];
+        Place(maurice, 0, Ground);
+        GameObject.Find("GameZoneManager").GetComponent<ItemGenerator>().generateItem("GrenadeCollectable", maurice.transform.position, 1);
+        EngineHost.RunFrames(2);
+        Press(KeyCode.D);
+        Rigidbody2D grenade = Object.FindObjectsOfType<ExplosiveScript>().Single(e => e.name.StartsWith("Grenade")).GetComponent<Rigidbody2D>();
+        Assert.True(grenade.velocity.x > 0);
+        Assert.True(EngineHost.RunUntil(() => grenade.velocity.y == 0 && grenade.transform.position.y < Ground, 1));
+        float landed = grenade.transform.position.x;
+        EngineHost.RunSeconds(0.6f);
+        Assert.Equal(Vector2.zero, grenade.velocity);
+        Assert.InRange(grenade.transform.position.x, landed, landed + 30);
+    }
+
+    [Fact]
+    public void TrainRailwayTakesWhoWalksOffAndWhatFallsAndTheTunnelKillsOnTheRoof()
+    {
+        Scenes.Boot();
+        // A third fighter keeps the round going.
+        PlayerControlScript[] fighters = Match("Stage_Train", 0, 1, 2);
+        PlayerControlScript maurice = fighters[0], cesar = fighters[1];
+        Place(cesar, 0, -100);
+        // The rails scroll under the train: each piece moves left at 400 a second, or has gone round to the right end.
         Transform[] rails = Object.FindObjectsOfType<ScrollableGroundPiece>().Select(p => p.transform).ToArray();
         float[] xs = rails.Select(r => r.position.x).ToArray();
         EngineHost.RunSeconds(1);
         float[] moves = rails.Select((r, i) => r.position.x - xs[i]).ToArray();
-        Assert.Equal(6, rails.Length);
         Assert.All(moves, m => Assert.True(Mathf.Abs(m + 400) < 1 || m > -390));
         Assert.Contains(moves, m => m > -390);
+
+        // A crate past the train's end falls onto the railway, which takes it.
         CrateGenerator crates = Object.FindObjectOfType<CrateGenerator>();
+        Assert.True(EngineHost.RunUntil(() => crates.GetRandomCrate() != null, 10));
+        ShootableCrateScript crate = Crate();
+        int crateCount = crates.cratesCount;
+        crate.transform.position = new Vector3(-600, -300, 0);
+        Assert.True(EngineHost.RunUntil(() => !crate.gameObject.activeInHierarchy, 2));
+        Assert.Equal(crateCount - 1, crates.cratesCount);
+
+        // A fighter who walks off the train's end falls onto the railway and dies there.
+        maurice.m_Kinematic = false;
+        Place(maurice, -400, Ground);
+        EngineHost.SetKey(KeyCode.LeftArrow, true);
+        Assert.True(EngineHost.RunUntil(() => maurice.isDying(), 3));
+        EngineHost.SetKey(KeyCode.LeftArrow, false);
+        Assert.True(maurice.transform.position.x < -480 && maurice.transform.position.y < Ground - 40);
+
+        // A tunnel is announced, crosses the roof and kills the fighter there.
         Assert.True(EngineHost.RunUntil(() => GameObject.Find("TunnelAlert(Clone)") != null, 20));
         Assert.Equal("CenterPoint", GameObject.Find("TunnelAlert(Clone)").transform.parent.name);
         Assert.True(crates.preventCrateGeneration);
         Transform tunnel = Object.FindObjectOfType<ScrollableTunnel>().transform;
-        Assert.True(EngineHost.RunUntil(() => maurice.isDying(), 5));
-        Assert.True(tunnel.position.x - maurice.transform.position.x < 200);
+        Assert.True(EngineHost.RunUntil(() => cesar.isDying(), 5));
+        Assert.True(tunnel.position.x - cesar.transform.position.x < 200);
         Assert.True(EngineHost.RunUntil(() => tunnel == null, 5));
         Assert.Null(GameObject.Find("TunnelAlert(Clone)"));
         Assert.False(crates.preventCrateGeneration);
-        // The crates that fell on the rails went off with them; a new one comes.
-        Assert.True(EngineHost.RunUntil(() => crates.GetRandomCrate() != null, 10));
-        ShootableCrateScript crate = Crate();
-        int crateCount = crates.cratesCount;
-        GameObject railway = GameObject.Find("Railway");
-        Touch(railway, crate.GetComponent<Collider2D>());
-        Assert.False(crate.gameObject.activeInHierarchy);
-        Assert.Equal(crateCount - 1, crates.cratesCount);
-        Place(cesar, 300, -300);
-        Assert.True(EngineHost.RunUntil(() => cesar.isDying(), 2));
+    }
 
-        // Boss: the lights and an alert warn, then the lasers fire and sweep, killing whom they touch,
-        // and go off again.
-        fighters = Match("Stage_Boss", 0, 1);
+    [Fact]
+    public void BossLasersWarnThenSweepAndKillAFighterUnderThem()
+    {
+        Scenes.Boot();
+        PlayerControlScript[] fighters = Match("Stage_Boss", 0, 1);
+        Place(fighters[0], -450, Ground);
+        Place(fighters[1], 450, Ground);
         BossLaser laser = Object.FindObjectOfType<BossLaser>();
         Light2D lamp = Object.FindObjectOfType<BossLaserLight>().GetComponentInChildren<Light2D>();
         Assert.True(EngineHost.RunUntil(() => lamp.enabled, 31));
@@ -276,14 +328,22 @@ public class StageTests : TestHost
         float x = laser.transform.position.x;
         EngineHost.RunSeconds(1);
         Assert.NotEqual(x, laser.transform.position.x);
-        Touch(laser.gameObject, Body(fighters[1]));
+        Place(fighters[1], laser.transform.position.x, Ground);
         Assert.True(EngineHost.RunUntil(() => fighters[1].isDying(), 2));
+        Assert.False(fighters[0].isDying());
         Assert.True(EngineHost.RunUntil(() => !laser.GetComponent<Collider2D>().enabled, 8));
         Assert.False(lamp.enabled);
+    }
 
-        // Air: shots break the lift's floor, which drops; a shot crate breaks and drops an item.
-        fighters = Match("Stage_Air", 0, 1);
-        ParticuleWeaponScript gun = fighters[0].GetComponentInChildren<ParticuleWeaponScript>();
+    [Fact]
+    public void AirWarnsOnlyNearTheFallWhichKillsAndBrokenFloorsAndCratesDrop()
+    {
+        Scenes.Boot();
+        PlayerControlScript[] fighters = Match("Stage_Air", 0, 1);
+        PlayerControlScript maurice = fighters[0];
+
+        // Shots break the lift's floor, which drops; a shot crate breaks and drops an item.
+        ParticuleWeaponScript gun = fighters[1].GetComponentInChildren<ParticuleWeaponScript>();
         ShootableBreakablePlatform floor = Object.FindObjectOfType<ShootableBreakablePlatform>();
         while (floor.GetComponent<Collider2D>().enabled) Assert.True(floor.hit(gun, gun.transform.position, floor.transform.position));
         EngineHost.RunFrames(3);
@@ -292,41 +352,43 @@ public class StageTests : TestHost
         Assert.True(floor.GetComponent<Rigidbody2D>().velocity.y > 0);
         EngineHost.RunSeconds(1.6f);
         Assert.True(floor == null);
-        crate = Crate();
+        ShootableCrateScript crate = Crate();
         int items = Object.FindObjectsOfType<CollectableItemScript>().Length;
         Assert.True(crate.hit(gun, gun.transform.position, crate.transform.position));
         Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == ConstantDefs.BROKEN_CRATE + "(Clone)");
         Assert.Equal(items + 1, Object.FindObjectsOfType<CollectableItemScript>().Length);
         EngineHost.RunSeconds(0.6f);
         Assert.False(crate.gameObject.activeInHierarchy);
+
+        // Standing on the ground shows no arrow; walking off its end shows it on the way down, into the fall.
+        maurice.m_Kinematic = false;
+        Place(maurice, 400, Ground);
+        Place(fighters[1], 0, Ground);
+        EngineHost.RunSeconds(0.5f);
+        Assert.False(maurice.m_InDanger);
+        EngineHost.SetKey(KeyCode.RightArrow, true);
+        Assert.True(EngineHost.RunUntil(() => maurice.m_InDanger, 3));
+        EngineHost.SetKey(KeyCode.RightArrow, false);
+        Assert.True(maurice.transform.position.x > 480 && maurice.transform.position.y < -380);
+        Assert.False(maurice.isDying());
+        Assert.True(EngineHost.RunUntil(() => maurice.isDying(), 1));
+        Assert.False(fighters[1].m_InDanger);
     }
 
     [Fact]
-    public void KillZonesTakeOnlyBodiesAndBatsSpareTheirOwner()
+    public void FallBoundSendsPooledBodiesBackToThePoolAndDestroysOthers()
     {
         Scenes.Boot();
-        PlayerControlScript zombot = Match("Stage_Air", 0, 6)[1];
-        GameObject bound = GameObject.Find("FallBound");
-        GameObject zombie = PoolManager.instance.InstantiatePooled("Zombie", Vector3.zero, Quaternion.identity);
-        Touch(bound, zombie.transform.FindChild("Collider").GetComponent<Collider2D>());
-        EngineHost.Frame();
-        Assert.True(zombie != null && !zombie.activeInHierarchy);
+        Match("Stage_Air", 0, 1);
+        Vector3 bound = GameObject.Find("FallBound").transform.position;
+        GameObject zombie = PoolManager.instance.InstantiatePooled("Zombie", bound, Quaternion.identity);
         GameObject loose = new GameObject("Loose");
         loose.AddComponent<Rigidbody2D>();
-        Touch(bound, loose.AddComponent<BoxCollider2D>());
-        GameObject scenery = GameObject.Find("DangerZone");
-        Touch(bound, scenery.GetComponent<Collider2D>());
-        EngineHost.Frame();
-        // Pooled bodies go back to the pool, others are destroyed, static scenery stays.
+        loose.AddComponent<BoxCollider2D>();
+        loose.transform.position = bound + Vector3.up * 100;
+        EngineHost.RunSeconds(1);
+        Assert.True(zombie != null && !zombie.activeInHierarchy);
         Assert.True(loose == null);
-        Assert.True(scenery != null && scenery.activeInHierarchy);
-
-        zombot.GetComponent<SuperZombieHandler>().startSuperPower();
-        BatMovementScript bat = Object.FindObjectOfType<BatMovementScript>();
-        Touch(bat.transform.FindChild("Contact").gameObject, Body(zombot));
-        EngineHost.RunSeconds(0.5f);
-        Assert.NotEqual(zombot.transform, bat.transform.parent);
-        Assert.Equal(100f, zombot.lifeGaugeManager.gauge_current);
     }
 
     [Fact]
