@@ -77,14 +77,17 @@ namespace UnityEngine
             foreach (Component c in components) if (!c.destroyed && c is T t) list.Add(t);
             return list.ToArray();
         }
+        /// <summary>Depth first: the object itself whatever its active state, then the children not deactivated themselves.</summary>
         public T GetComponentInChildren<T>()
         {
-            // The object itself is searched whatever its active state; inactive children are skipped.
             T own = GetComponent<T>();
             if (own != null) return own;
-            var list = new List<T>();
-            CollectInChildren(list, false, true);
-            return list.Count > 0 ? list[0] : default(T);
+            foreach (Transform child in tr.children.ToArray())
+            {
+                T found = child.gameObject.activeSelf ? child.gameObject.GetComponentInChildren<T>() : default(T);
+                if (found != null) return found;
+            }
+            return default(T);
         }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
