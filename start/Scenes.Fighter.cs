@@ -128,6 +128,8 @@ public static partial class Scenes
         // The body's box first: the launchers take the first box in the fighter as its body.
         GameObject collider = Child(root, "Collider");
         collider.tag = ConstantDefs.TAG_PLAYER;
+        // A user layer of the fighters' bodies alone, that the others' rays report.
+        collider.layer = 11;
         collider.AddComponent<BoxCollider2D>().size = new Vector2(20, 40);
 
         GameObject body = Part(root, "Sprite", a_name, "Torso");
@@ -196,8 +198,8 @@ public static partial class Scenes
         PlayerControlScript control = root.AddComponent<PlayerControlScript>();
         // The ground the level is laid on.
         control.m_StrongCollisionLayers = new[] { new SingleUnityLayer { m_LayerIndex = LayerMask.NameToLayer("Middleground") } };
-        // The rays also report what stands on the default layer, the other fighters' bodies among them; they start within the box's corners.
-        control.m_extraCollisionLayerMask = 1 << 0;
+        // The rays also report the other fighters' bodies; they start within the box's corners.
+        control.m_extraCollisionLayerMask = 1 << collider.layer;
         control.m_CollisionMargin = 2;
     }
 

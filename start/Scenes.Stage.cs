@@ -492,6 +492,8 @@ public static partial class Scenes
     {
         GameObject go = StageChild(a_parent, a_name);
         GameObject platform = StageChild(go, "Platform");
+        // Level geometry, that the fighters stand on.
+        platform.layer = LayerMask.NameToLayer("Middleground");
         platform.AddComponent<tk2dSprite>();
         platform.AddComponent<BoxCollider2D>().size = new Vector2(80, 16);
         platform.AddComponent<MovablePlatform>();

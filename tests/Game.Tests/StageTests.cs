@@ -107,13 +107,13 @@ public class StageTests : TestHost
         }
         Assert.Empty(stops);
         Place(maurice, lift.position.x, lift.position.y + 30);
-        // What its bottom rays would report on landing.
-        maurice.m_CollisionObjects[(int)Direction.BOTTOM] = lift.gameObject;
-        maurice.OnEnterCollision(lift.gameObject, Direction.BOTTOM);
+        maurice.m_Kinematic = false;
+        EngineHost.RunFrames(2);
         Vector3 from = lift.position;
         EngineHost.RunSeconds(1);
         Assert.True(Vector3.Distance(from, lift.position) > 50);
-        Assert.Equal(lift.position + Vector3.up * 30, maurice.transform.position);
+        // Standing on its floor: 8 above its centre, the body 20 above its feet.
+        Assert.Equal(lift.position + Vector3.up * 28, maurice.transform.position);
 
         // Lab: the containers move from cell to cell; a shot at the door switch opens the door; the
         // light over the room's door opens the room while a fighter is there and closes it after; the
