@@ -50,5 +50,7 @@ public class DoorHandler : MonoBehaviour, IActivable
 	private void switchState()
 	{
 		switchingState = false;
+		// Once open the door lets fighters through; once closed it stops them again.
+		GetComponent<Collider2D>().enabled = !opened;
 	}
 }

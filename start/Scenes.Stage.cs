@@ -292,10 +292,12 @@ public static partial class Scenes
 
     static void Tutorial(GameObject a_root)
     {
-        GameObject door = StageChild(a_root, "TutorialDoor", 200, -200);
+        // The door between the depot and the opponent's side, from the ground up: a wall to the fighters (Middleground).
+        GameObject door = StageChild(a_root, "TutorialDoor", -190, 730);
+        door.layer = LayerMask.NameToLayer("Middleground");
         door.AddComponent<tk2dSprite>();
         door.AddComponent<tk2dSpriteAnimator>();
-        door.AddComponent<BoxCollider2D>().size = new Vector2(20, 80);
+        door.AddComponent<BoxCollider2D>().size = new Vector2(20, 2000);
         door.AddComponent<DoorHandler>();
         GameObject floorSwitch = StageChild(a_root, "DoorSwitch", 0, -240);
         floorSwitch.AddComponent<tk2dSpriteAnimator>();
@@ -304,7 +306,7 @@ public static partial class Scenes
         // The depot's crate of dynamite, back 6 s after it is broken.
         StageChild(a_root, "LocalCrateGenerator", -100, -200).AddComponent<LocalCrateGenerator>().itemToGenerate = "DynamiteCollectable";
         // The goals the learner is sent to, whose contact moves the tutorial on: aside, up in the air, past the door.
-        foreach (var (step, x, y) in new[] { (1, 420f, -200f), (2, 300f, 100f), (5, 100f, -200f) })
+        foreach (var (step, x, y) in new[] { (1, 420f, -200f), (2, 300f, 100f), (5, -230f, -200f) })
         {
             GameObject goal = StageChild(a_root, "EventThrower" + step, x, y);
             StageTrigger(goal, 60, 60);

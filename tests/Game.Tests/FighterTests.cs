@@ -308,6 +308,36 @@ public class FighterTests : TestHost
         Assert.Equal(30f, maurice.lifeGaugeManager.gauge_current);
     }
 
+    [Fact]
+    public void InPracticeAMineOfTheComputerGoesOffUnderTheFighterWhoStepsOnIt()
+    {
+        // The rules the menu's Practice item sets, a fighter on the keyboard and the computer.
+        Scenes.Boot();
+        Menu main = new XMLParser(false).XML_parseFile<Menu>("menus", "m_").Single(m => m.m_name == "Main");
+        foreach (MenuSetter setter in main.m_options.Single(o => o.m_name == "Practice").m_setters)
+            PermanentGameProperties.instance.SetValue(setter.m_key, setter.m_value, false);
+        SetPlayers(new[] { 0, 1 }, 1);
+        EngineHost.RunFrames(1);
+        EngineHost.LoadSceneNow("LevelPractice");
+        manager = Object.FindObjectOfType<PlayerManager>();
+        Assert.True(EngineHost.RunUntil(() => manager.getCurrentState() == ConstantDefs._MATCH_MAKING_STATES.IN_GAME, 10));
+        PlayerControlScript maurice = manager.getPlayer(0), cpu = manager.getPlayer(1);
+        maurice.SetPosition(new Vector3(-300, -250, 0));
+        cpu.SetPosition(new Vector3(300, -250, 0));
+        EngineHost.RunFrames(2);
+
+        GameObject laid = PoolManager.instance.InstantiatePooled("Mine", maurice.transform.position + Vector3.right * 100, Quaternion.identity);
+        laid.GetComponent<MineScript>().SetOwner(cpu);
+        EngineHost.RunSeconds(1f);
+        // Practice gives the life back at once: the hurt shows as the gauge falling short of full.
+        bool hurt = false;
+        maurice.lifeGaugeManager.onGaugeNotFull += () => hurt = true;
+        maurice.SetPosition(laid.transform.position + Vector3.up * 20);
+        EngineHost.RunSeconds(1f);
+        Assert.False(laid.activeSelf);
+        Assert.True(hurt);
+    }
+
     /// <summary>
     /// The power-down of that id picked by the picker: PlayerManager.launchPowerdown starts it when
     /// its banner's clip ends. Each banner frame starts from a seed whose first eight draws are over

@@ -20,6 +20,16 @@ public class TutorialTests : TestHost
     static void Touch(int a_step) => Object.FindObjectOfType<PlayerManagerTutorial>().getPlayer(0)
         .SetPosition(Object.FindObjectsOfType<EventThrower>().Single(t => t.numEvent == a_step).transform.position);
 
+    /// <summary>The learner raises the shield as the opponent's next shot starts, and lowers it after.</summary>
+    static void Block(PlayerControlScript a_opponent)
+    {
+        Assert.True(EngineHost.RunUntil(() => !a_opponent.readyToFire, 3f));
+        EngineHost.SetKey(KeyCode.S, true);
+        EngineHost.RunSeconds(0.2f);
+        EngineHost.SetKey(KeyCode.S, false);
+        Assert.True(EngineHost.RunUntil(() => a_opponent.readyToFire, 3f));
+    }
+
     [Fact]
     public void EachStepShowsItsTextAndUnlocksTheNextMoveAndTheEndCompletesTheTutorialAndReturnsToTheMenu()
     {
@@ -65,13 +75,15 @@ public class TutorialTests : TestHost
         Reach(5);
         Assert.Equal(("SHIELD (0/2)", En("TUTORIAL_SHIELD")), (Text("TutorialTitleTm"), Text("TutorialTm")));
         Assert.False(learner.GetComponent<ShieldHandler>().preventShielding);
-        bool fired = false;
-        for (int i = 0; i < 180 && !fired; i++) { EngineHost.RunFrames(1); fired = !opponent.readyToFire; }
-        Assert.True(fired);
-        Reach(6);
+        // Two blocks, the shield raised as each shot comes, stop the shots and open the super shot.
+        for (int i = 0; i < 2; i++) Block(opponent);
         Assert.Equal("SUPER SHOT (0/3)", Text("TutorialTitleTm"));
+        EngineHost.RunSeconds(3f);
+        Assert.True(opponent.readyToFire);
+        // The opponent fires again for the counters, which need an incoming shot.
         Reach(7);
         Assert.Equal("SUPER COUNTER (0/2)", Text("TutorialTitleTm"));
+        Assert.True(EngineHost.RunUntil(() => !opponent.readyToFire, 3f));
         Reach(8);
         Assert.Equal("SUPER ATTACK", Text("TutorialTitleTm"));
         // The countdown releases the opponent; the win (a finishing blow) is the last step.
