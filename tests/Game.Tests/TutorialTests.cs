@@ -71,8 +71,17 @@ public class TutorialTests : TestHost
         Assert.Equal("SWITCH", Text("TutorialTitleTm"));
         Assert.True(learner.GetComponent<ShieldHandler>().preventShielding);
 
-        // The opponent starts firing at the learner, who may now shield.
-        Reach(5);
+        // The door stops the learner on the way from the depot to the goal beyond it until the
+        // switch opens it; then the opponent starts firing at the learner, who may now shield.
+        learner.SetPosition(new Vector3(-140, -250, 0));
+        EngineHost.SetKey(KeyCode.LeftArrow, true);
+        EngineHost.RunSeconds(1f);
+        Assert.True(learner.transform.position.x > GameObject.Find("TutorialDoor").transform.position.x);
+        learner.SetPosition(GameObject.Find("DoorSwitch").transform.position);
+        EngineHost.RunSeconds(1.5f);
+        Assert.True(EngineHost.RunUntil(() => GameStatusManager.instance.Get<int>("TutorialStep") == 5, 2f));
+        EngineHost.SetKey(KeyCode.LeftArrow, false);
+        EngineHost.RunFrames(4);
         Assert.Equal(("SHIELD (0/2)", En("TUTORIAL_SHIELD")), (Text("TutorialTitleTm"), Text("TutorialTm")));
         Assert.False(learner.GetComponent<ShieldHandler>().preventShielding);
         // Two blocks, the shield raised as each shot comes, stop the shots and open the super shot.
