@@ -292,7 +292,7 @@ public static partial class Scenes
 
     static void Tutorial(GameObject a_root)
     {
-        // The door between the depot and the opponent's side, from the ground up: a wall to the fighters (Middleground).
+        // The door between the depot and the opponent's side: from the ground up, higher than a jetpack flies, a wall to the fighters (Middleground).
         GameObject door = StageChild(a_root, "TutorialDoor", -190, 730);
         door.layer = LayerMask.NameToLayer("Middleground");
         door.AddComponent<tk2dSprite>();

@@ -7,12 +7,12 @@ public class TutorialTests : TestHost
     public TutorialTests() { Scenes.Boot(); EngineHost.SetRandomSeed(8); }
 
     /// <summary>
-    /// The learner's progress: steps 1, 2 and 5 by going into the stage's event thrower of that step
-    /// (the physics raises the contact), 3, 4, 6, 7 and 8 as the tutorial's own counters set them.
+    /// The learner's progress: steps 1 and 2 by going into the stage's event thrower of that step
+    /// (the physics raises the contact), 3, 4, 7 and 8 as the tutorial's own counters set them.
     /// </summary>
     static void Reach(int a_step)
     {
-        if (a_step == 1 || a_step == 2 || a_step == 5) Touch(a_step);
+        if (a_step == 1 || a_step == 2) Touch(a_step);
         else GameStatusManager.instance.Set("TutorialStep", a_step);
         EngineHost.RunFrames(4);
     }
