@@ -7,18 +7,28 @@ public class TutorialTests : TestHost
     public TutorialTests() { Scenes.Boot(); EngineHost.SetRandomSeed(8); }
 
     /// <summary>
-    /// The learner's progress: steps 1, 2 and 5 by going into the stage's event thrower of that step
-    /// (the physics raises the contact), 3, 4, 6, 7 and 8 as the tutorial's own counters set them.
+    /// The learner's progress: steps 1 and 2 by going into the stage's event thrower of that step
+    /// (the physics raises the contact), 3, 4, 7 and 8 as the tutorial's own counters set them.
     /// </summary>
     static void Reach(int a_step)
     {
-        if (a_step == 1 || a_step == 2 || a_step == 5) Touch(a_step);
+        if (a_step == 1 || a_step == 2) Touch(a_step);
         else GameStatusManager.instance.Set("TutorialStep", a_step);
         EngineHost.RunFrames(4);
     }
 
     static void Touch(int a_step) => Object.FindObjectOfType<PlayerManagerTutorial>().getPlayer(0)
         .SetPosition(Object.FindObjectsOfType<EventThrower>().Single(t => t.numEvent == a_step).transform.position);
+
+    /// <summary>The learner raises the shield as the opponent's next shot starts, and lowers it after.</summary>
+    static void Block(PlayerControlScript a_opponent)
+    {
+        Assert.True(EngineHost.RunUntil(() => !a_opponent.readyToFire, 3f));
+        EngineHost.SetKey(KeyCode.S, true);
+        EngineHost.RunSeconds(0.2f);
+        EngineHost.SetKey(KeyCode.S, false);
+        Assert.True(EngineHost.RunUntil(() => a_opponent.readyToFire, 3f));
+    }
 
     [Fact]
     public void EachStepShowsItsTextAndUnlocksTheNextMoveAndTheEndCompletesTheTutorialAndReturnsToTheMenu()
@@ -61,17 +71,28 @@ public class TutorialTests : TestHost
         Assert.Equal("SWITCH", Text("TutorialTitleTm"));
         Assert.True(learner.GetComponent<ShieldHandler>().preventShielding);
 
-        // The opponent starts firing at the learner, who may now shield.
-        Reach(5);
+        // The door stops the learner on the way from the depot to the goal beyond it until the
+        // switch opens it; then the opponent starts firing at the learner, who may now shield.
+        learner.SetPosition(new Vector3(-140, -250, 0));
+        EngineHost.SetKey(KeyCode.LeftArrow, true);
+        EngineHost.RunSeconds(1f);
+        Assert.True(learner.transform.position.x > GameObject.Find("TutorialDoor").transform.position.x);
+        learner.SetPosition(GameObject.Find("DoorSwitch").transform.position);
+        EngineHost.RunSeconds(1.5f);
+        Assert.True(EngineHost.RunUntil(() => GameStatusManager.instance.Get<int>("TutorialStep") == 5, 2f));
+        EngineHost.SetKey(KeyCode.LeftArrow, false);
+        EngineHost.RunFrames(4);
         Assert.Equal(("SHIELD (0/2)", En("TUTORIAL_SHIELD")), (Text("TutorialTitleTm"), Text("TutorialTm")));
         Assert.False(learner.GetComponent<ShieldHandler>().preventShielding);
-        bool fired = false;
-        for (int i = 0; i < 180 && !fired; i++) { EngineHost.RunFrames(1); fired = !opponent.readyToFire; }
-        Assert.True(fired);
-        Reach(6);
+        // Two blocks, the shield raised as each shot comes, stop the shots and open the super shot.
+        for (int i = 0; i < 2; i++) Block(opponent);
         Assert.Equal("SUPER SHOT (0/3)", Text("TutorialTitleTm"));
+        EngineHost.RunSeconds(3f);
+        Assert.True(opponent.readyToFire);
+        // The opponent fires again for the counters, which need an incoming shot.
         Reach(7);
         Assert.Equal("SUPER COUNTER (0/2)", Text("TutorialTitleTm"));
+        Assert.True(EngineHost.RunUntil(() => !opponent.readyToFire, 3f));
         Reach(8);
         Assert.Equal("SUPER ATTACK", Text("TutorialTitleTm"));
         // The countdown releases the opponent; the win (a finishing blow) is the last step.
