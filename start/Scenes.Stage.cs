@@ -220,6 +220,7 @@ public static partial class Scenes
 
         // A shot at the switch opens the door beside it.
         GameObject labDoor = StageChild(a_root, "Door", -400, -200);
+        labDoor.layer = LayerMask.NameToLayer("Middleground");
         labDoor.AddComponent<tk2dSprite>();
         labDoor.AddComponent<tk2dSpriteAnimator>();
         labDoor.AddComponent<BoxCollider2D>().size = new Vector2(20, 80);
@@ -259,8 +260,8 @@ public static partial class Scenes
 
     static void Train(GameObject a_root)
     {
-        // The rails scroll under the train; tunnels and scenery pass by.
-        GameObject rails = StageChild(a_root, "Rails", 480, -260);
+        // The rails scroll below the train's floor, over the railway; tunnels and scenery pass by.
+        GameObject rails = StageChild(a_root, "Rails", 480, -340);
         InfiniteGroundHandler ground = rails.AddComponent<InfiniteGroundHandler>();
         ground.prefabName = "TrainGround";
         ground.numSprites = 6;

@@ -128,6 +128,13 @@ public class StageTests : TestHost
         Assert.Equal(3, containers.Select(c => c.m_CurrentIndex).Distinct().Count());
         Assert.All(containers, c => Assert.True(Vector3.Distance(c.transform.FindChild("Platform").position, c.transform.FindChild("Path").GetChild(c.m_CurrentIndex).position) <= 2));
 
+        // The closed door stops a fighter walking into it; the shot at its switch opens it, and he walks through.
+        maurice.m_Kinematic = false;
+        Place(maurice, -340, Ground);
+        EngineHost.SetKey(KeyCode.LeftArrow, true);
+        EngineHost.RunSeconds(1);
+        Assert.InRange(maurice.transform.position.x, -390, -370);
+
         // A shot flying into the switch.
         GameObject shot = new GameObject("Shot");
         shot.AddComponent<Rigidbody2D>().isKinematic = true;
@@ -136,6 +143,9 @@ public class StageTests : TestHost
         shot.transform.position = GameObject.Find("DoorSwitch").transform.position;
         EngineHost.RunFrames(2);
         Assert.True(GameObject.Find("Door").GetComponent<DoorHandler>().opened);
+        Assert.True(EngineHost.RunUntil(() => maurice.transform.position.x < -420, 2));
+        EngineHost.SetKey(KeyCode.LeftArrow, false);
+        maurice.m_Kinematic = true;
 
         Light2D light = GameObject.Find("DoorLight").GetComponent<Light2D>();
         GameObject body = Body(maurice).gameObject;
@@ -280,10 +290,13 @@ public class StageTests : TestHost
         Assert.All(moves, m => Assert.True(Mathf.Abs(m + 400) < 1 || m > -390));
         Assert.Contains(moves, m => m > -390);
 
-        // A crate past the train's end falls onto the railway, which takes it.
+        // A crate dropped at the round's start lies on the train's floor; one past the train's end falls onto the rails, which take it.
         CrateGenerator crates = Object.FindObjectOfType<CrateGenerator>();
         Assert.True(EngineHost.RunUntil(() => crates.GetRandomCrate() != null, 10));
         ShootableCrateScript crate = Crate();
+        EngineHost.RunSeconds(2);
+        Assert.True(crate.gameObject.activeInHierarchy);
+        Assert.Equal(-255, crate.transform.position.y, 1);
         int crateCount = crates.cratesCount;
         crate.transform.position = new Vector3(-600, -300, 0);
         Assert.True(EngineHost.RunUntil(() => !crate.gameObject.activeInHierarchy, 2));
