@@ -14,6 +14,7 @@ public class AchievementView : MonoBehaviour
     private tk2dTextMesh m_title;
     private tk2dTextMesh m_description;
     private tk2dTextMesh m_unlocks;
+    private string m_unlocksTemplate;
 
     private LocalizedText m_progressText;
     private tk2dClippedSprite m_progress;
@@ -40,6 +41,7 @@ public class AchievementView : MonoBehaviour
         m_title = transform.FindChild("Title").GetComponent<tk2dTextMesh>();
         m_description = transform.FindChild("Description").GetComponent<tk2dTextMesh>();
         m_unlocks = transform.FindChild("Unlocks").GetComponent<tk2dTextMesh>();
+        m_unlocksTemplate = m_unlocks.text;
 
         m_icon = transform.FindChild("Icon").GetComponent<tk2dSprite>();
     }
@@ -150,9 +152,9 @@ public class AchievementView : MonoBehaviour
 			// Drops the trailing ", " left by the loop above.
 			text = text.Substring(0, text.Length - 2);
 			
-			// This replaces "%" in the text the mesh already holds. After the first call no "%" is
-			// left, so a reused card keeps its first list.
-			m_unlocks.text = m_unlocks.text.Replace("%", text);
+			// This replaces "%" in the text the mesh held at Awake, so a reused card gets its
+			// current list.
+			m_unlocks.text = m_unlocksTemplate.Replace("%", text);
 			m_unlocks.Commit();
 		}
 		else
