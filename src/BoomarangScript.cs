@@ -39,6 +39,11 @@ public class BoomarangScript : ContactWeaponScript,IPooledObject {
 		if (m_back) {
 			// The owner is gone, so there is nobody to return to; the weapon is pooled away.
 			if (origin == null || origin.isDead()) {
+				foreach (CollectableItemScript c in m_items) {
+					c.transform.parent = null;
+					c.GetComponent<Rigidbody2D> ().isKinematic = false;
+					c.m_processed = false;
+				}
 				PoolManager.instance.DestroyPooled (gameObject);
 				return;
 			}
@@ -50,7 +55,8 @@ public class BoomarangScript : ContactWeaponScript,IPooledObject {
 	void goBack(){
 		m_direction = - m_direction;
 		// Re-enables collision with the owner so the returning weapon can be caught.
-		Physics2D.IgnoreCollision(GetComponentInChildren<Collider2D>(),origin.GetComponentInChildren<BoxCollider2D>(),false);
+		if (origin != null)
+			Physics2D.IgnoreCollision(GetComponentInChildren<Collider2D>(),origin.GetComponentInChildren<BoxCollider2D>(),false);
 		m_backSpeed = m_body.velocity.magnitude;
 		m_back = true;
 	}
