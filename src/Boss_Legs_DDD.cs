@@ -58,9 +58,9 @@ public class Boss_Legs_DDD : tk2dDataDefinition {
         // Animation: Dead_left_fromground - wrapmode LoopSection, fps 8
         Clip.Add("Dead_left_fromground", "LoopSection", 8).LoopStart(3);
             Frame.Add("_legs_dead_left_from_ground_0");
-            // This pattern has no wildcard; what Range does with a fixed name is decided by the
-            // tk2d definition layer, not by this file.
-            Frame.Add("_legs_dead_left_air_0").Range(0, 2);
+            // The from-ground frame shifts the air frames to indices 1 to 3, so LoopStart(3) loops
+            // on the last one.
+            Frame.Add("_legs_dead_left_air_*").Range(0, 2);
 
         // Animation: Dead_left_toground - wrapmode LoopSection, fps 8
         Clip.Add("Dead_left_toground", "LoopSection", 8).LoopStart(1);
