@@ -59,7 +59,7 @@ public class CameraScrollingScript : MonoBehaviour {
 	{
 		SpawningZoneHandler[] handlers = FindObjectsOfType<SpawningZoneHandler> ();
 		float x = 0, y = 0;
-		for (int i=1;i<handlers.Length;i++)
+		for (int i=0;i<handlers.Length;i++)
 		{
 			x+= handlers[i].transform.position.x;
 			y+= handlers[i].transform.position.y;
@@ -151,7 +151,7 @@ public class CameraScrollingScript : MonoBehaviour {
 	{
 		objectToFollow = aObjectToFollow;
 
-		// A null or empty array leaves the previous transforms in place.
+		// A null or empty array clears the transforms.
 		if (objectToFollow != null && objectToFollow.Length>0)
 		{
 			transformToFollow = new Transform[objectToFollow.Length];
@@ -162,6 +162,10 @@ public class CameraScrollingScript : MonoBehaviour {
 				if (objectToFollow[i]!=null)
 				transformToFollow[i] = ((MonoBehaviour)objectToFollow[i]).gameObject.transform;
 			}
+		}
+		else
+		{
+			transformToFollow = null;
 		}
 	}
 
@@ -299,24 +303,35 @@ public class CameraScrollingScript : MonoBehaviour {
 
 	public void appendFollowable(IFollowable newFollowable)
 	{
+		// While a forced focus is active, the saved list receives the new followable.
+		IFollowable[] baseObjects = isForcedFocus ? saved_objectToFollow : objectToFollow;
+		Transform[] baseTransforms = isForcedFocus ? saved_transformToFollow : transformToFollow;
 		// Does nothing while the list is null or empty.
-		if (objectToFollow != null && objectToFollow.Length>0)
+		if (baseObjects != null && baseObjects.Length>0)
 		{
-			IFollowable[] newObjectToFollow = new IFollowable[objectToFollow.Length+1];
-			Transform[] newTransformToFollow = new Transform[objectToFollow.Length+1];
+			IFollowable[] newObjectToFollow = new IFollowable[baseObjects.Length+1];
+			Transform[] newTransformToFollow = new Transform[baseObjects.Length+1];
 
-			for (int i=0;i<objectToFollow.Length;i++)
+			for (int i=0;i<baseObjects.Length;i++)
 			{
-				newObjectToFollow[i] = objectToFollow[i];
-				newTransformToFollow[i] = transformToFollow[i];
+				newObjectToFollow[i] = baseObjects[i];
+				newTransformToFollow[i] = baseTransforms[i];
 
 			}
-			int last = objectToFollow.Length;
+			int last = baseObjects.Length;
 			newObjectToFollow[last] = newFollowable;
 			newTransformToFollow[last] = ((MonoBehaviour)newFollowable).gameObject.transform;
 
-			objectToFollow = newObjectToFollow;
-			transformToFollow = newTransformToFollow;
+			if (isForcedFocus)
+			{
+				saved_objectToFollow = newObjectToFollow;
+				saved_transformToFollow = newTransformToFollow;
+			}
+			else
+			{
+				objectToFollow = newObjectToFollow;
+				transformToFollow = newTransformToFollow;
+			}
 		}
 	}	
 
@@ -326,7 +341,8 @@ public class CameraScrollingScript : MonoBehaviour {
 	/// </summary>
 	public void removeFollowable(IFollowable newFollowable)
 	{
-		if (newFollowable != null && System.Array.IndexOf(objectToFollow, newFollowable) != -1)
+		IFollowable[] followables = isForcedFocus ? saved_objectToFollow : objectToFollow;
+		if (newFollowable != null && followables != null && System.Array.IndexOf(followables, newFollowable) != -1)
 		{
 			StartCoroutine(removeFollowableCoroutine(newFollowable));
 		}
@@ -340,7 +356,7 @@ public class CameraScrollingScript : MonoBehaviour {
 		}
 
 
-		if (objectToFollow != null && objectToFollow.Length>0)
+		if (objectToFollow != null && objectToFollow.Length>0 && System.Array.IndexOf(objectToFollow, newFollowable) != -1)
 		{
 			IFollowable[] newObjectToFollow = new IFollowable[objectToFollow.Length-1];
 			Transform[] newTransformToFollow = new Transform[objectToFollow.Length-1];
