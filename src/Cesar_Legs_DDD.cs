@@ -70,10 +70,8 @@ public class Cesar_Legs_DDD : tk2dDataDefinition
 				.Range(0,2);
 		
 		Clip.Add("Dead_left_fromground","LoopSection",8).LoopStart(3);
-		// Unlike the other parts, this adds a literal air_0 rather than a wildcard before
-		// Range(0,2). This file's Dead_right_fromground uses the wildcard.
 		Frame.Add("_legs_dead_left_from_ground_0")
-			.Add("_legs_dead_left_air_0")		
+			.Add("_legs_dead_left_air_*")		
 				.Range(0,2);
 		
 		Clip.Add("Dead_left_toground","LoopSection",8).LoopStart(1);
