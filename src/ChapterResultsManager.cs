@@ -89,11 +89,11 @@ public class ChapterResultsManager : MonoBehaviour {
 					// maxStars starts at -1, so a tie can only happen after a leader is set.
 					IngameStatsHandler finalStats = GameObject.Find("IngameStatsHandler"+ finalWinner).GetComponent<IngameStatsHandler>();
 					if( (stats.roundsWon > finalStats.roundsWon) ||
-					    (stats.kills_global > finalStats.kills_global)  ||
-					    (stats.combos_global > finalStats.combos_global) ||
-					    (stats.block_global > finalStats.block_global) ||
-					    (stats.counter_global > finalStats.counter_global) ||
-					    (stats.jetpack_global > finalStats.jetpack_global)
+					    (stats.roundsWon == finalStats.roundsWon && ((stats.kills_global > finalStats.kills_global) ||
+					    (stats.kills_global == finalStats.kills_global && ((stats.combos_global > finalStats.combos_global) ||
+					    (stats.combos_global == finalStats.combos_global && ((stats.block_global > finalStats.block_global) ||
+					    (stats.block_global == finalStats.block_global && ((stats.counter_global > finalStats.counter_global) ||
+					    (stats.counter_global == finalStats.counter_global && (stats.jetpack_global > finalStats.jetpack_global))))))))))
 					    ){
 						finalWinner= i;
 						maxStars = stats.totalStars;
