@@ -442,6 +442,7 @@ public class CharacterSelectorHandler : MonoBehaviour
         // Any mode change cancels a running random pick, which would otherwise select after the
         // mode was left.
         StopCoroutine("cr_RandomSelect");
+        m_randomLocked = false;
 
         switch (a_newValue)
         {
