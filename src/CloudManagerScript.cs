@@ -57,7 +57,7 @@ public class CloudManagerScript : MonoBehaviour {
 		// instead of being destroyed.
 		for(int i = m_clouds.Count - 1; i >= 0; i--) {
 			CloudMovementScript cloud = m_clouds[i];
-			cloud.transform.localPosition += Vector3.left * cloud.speed * Time.deltaTime;
+			cloud.transform.localPosition += Vector3.left * Mathf.Abs(cloud.speed) * Time.deltaTime;
 
 			if(cloud.transform.localPosition.x < 0) {
 				int level = Random.Range(0, levels); 
