@@ -91,10 +91,10 @@ public class ComboHandler : MonoBehaviour
             if(!superHandler.IsSuperLevel2InCourse())
                 realGauge = playerControlScript.superGaugeManager.reloadGauge(totalPointGained);
 
-            if(realGauge == 25f)
+            if(realGauge > 0f)
             {
                 GameObject drop = PoolManager.instance.InstantiatePooled("LifeDrop", transform.FindChild("HUD").position, Quaternion.identity, null);
-                drop.GetComponent<AnimatedTextScript>().Play( (realGauge < 25f || playerControlScript.superGaugeManager.isFull()) ? "FULL SP" : "+"+realGauge, ConstantDefs.COLOR_SUPER_POPUP );
+                drop.GetComponent<AnimatedTextScript>().Play( playerControlScript.superGaugeManager.isFull() ? "FULL SP" : "+"+realGauge, ConstantDefs.COLOR_SUPER_POPUP );
             }
         }
 
