@@ -52,6 +52,7 @@ public class ContainersManager : MonoBehaviour
 	private void moveCrates()
 	{
 		List<int> dest = new List<int>();
+		List<int> origins = new List<int>();
 
 		foreach(MovingPlatform MP in FindObjectsOfType<MovingPlatform>())
 		{
@@ -94,16 +95,17 @@ public class ContainersManager : MonoBehaviour
 					dest.Add(destIndex);
 
 					m_Occupied[destIndex] = true;
+					origins.Add(MP.m_CurrentIndex);
 					MP.MoveToNext(destIndex - MP.m_CurrentIndex);
 				}
 			}
 		}
 		
-		// The platforms' current cells are freed afterwards, so only the chosen destinations stay
-		// marked occupied.
-		foreach(MovingPlatform MP in FindObjectsOfType<MovingPlatform>())
+		// The cells left by the platforms that moved this round are freed afterwards, so their
+		// chosen destinations stay marked occupied.
+		foreach(int origin in origins)
 		{
-			m_Occupied[MP.m_CurrentIndex] = false;
+			m_Occupied[origin] = false;
 		}
 
 		// The coroutine is started by name so that it can be stopped by name; this restarts it,
