@@ -6,6 +6,10 @@ using UnityEngine;
 /// </summary>
 public class CustomGameMenuHandler : MenuHandler {
 	
+	private bool m_populatingSubMenu = false;
+	private int m_populateIndex = 0;
+	private int m_populateSubHandlers = 0;
+	
 	public override void selectItem ()
 	{
 		// On the item grid row, confirm toggles the highlighted item (or all of them) instead of
@@ -45,10 +49,15 @@ public class CustomGameMenuHandler : MenuHandler {
 		// Sub handlers are on top
 		int index = 0;
 		int nbSubHandlers = 0;
+		bool isSubMenu = m_populatingSubMenu;
+		if (isSubMenu) {
+			index = m_populateIndex;
+			nbSubHandlers = m_populateSubHandlers;
+		}
 		
 		// Items already placed under this object come first in m_items; generated options are
 		// inserted before them from index 0 in menu order.
-		CustomMenuItem[] childMenuItemScripts = GetComponentsInChildren<CustomMenuItem>();
+		CustomMenuItem[] childMenuItemScripts = isSubMenu ? null : GetComponentsInChildren<CustomMenuItem>();
 		if (childMenuItemScripts != null) {
 			nbSubHandlers = childMenuItemScripts.Length;
 			foreach(CustomMenuItem cms in childMenuItemScripts) {
@@ -64,7 +73,12 @@ public class CustomGameMenuHandler : MenuHandler {
 		foreach(MenuOption op in a_menu.m_options) {
 			if (op.m_type == MenuOptionType.Ref) {
 				// Sub menu hold by Ref
+				m_populateIndex = index;
+				m_populateSubHandlers = nbSubHandlers;
+				m_populatingSubMenu = true;
 				populateOptions(MenuManager.instance.m_menus[op.m_value]);
+				m_populatingSubMenu = isSubMenu;
+				index = m_populateIndex;
 			}
 			else {
 				// Offset counts only items created so far, minus the pre-placed ones, so each new
@@ -109,5 +123,6 @@ public class CustomGameMenuHandler : MenuHandler {
 				m_items.Insert(index++, cmi);
 			}
 		}
+		m_populateIndex = index;
 	}
 }
