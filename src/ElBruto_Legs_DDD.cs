@@ -62,9 +62,9 @@ public class ElBruto_Legs_DDD : tk2dDataDefinition
         this.Clip.Add("Dead_left_air", "LoopSection", 8f).LoopStart(2);
         this.Frame.Add("_legs_dead_left_air_*").Range(0, 2);
         this.Clip.Add("Dead_left_fromground", "LoopSection", 8f).LoopStart(3);
-        // Here the left from-ground clip names only air frame 0 before Range, while the right one
-        // uses the wildcard. With LoopStart 3 the clip still needs four frames to reach its loop.
-        this.Frame.Add("_legs_dead_left_from_ground_0").Add("_legs_dead_left_air_0").Range(0, 2);
+        // Like the right one, the left from-ground clip uses the air wildcard before Range.
+        // With LoopStart 3 the clip still needs four frames to reach its loop.
+        this.Frame.Add("_legs_dead_left_from_ground_0").Add("_legs_dead_left_air_*").Range(0, 2);
         this.Clip.Add("Dead_left_toground", "LoopSection", 8f).LoopStart(1);
         this.Frame.Add("_legs_dead_left_to_ground_*").Range(0, 1);
         this.Clip.Add("Dead_right_air", "LoopSection", 8f).LoopStart(2);
