@@ -78,7 +78,7 @@ public class EvilTwin_Legs_DDD : tk2dDataDefinition
       .LoopStart(3);
     Frame
       .Add("_legs_dead_left_from_ground_0")
-      .Add("_legs_dead_left_air_0")
+      .Add("_legs_dead_left_air_*")
       .Range(0, 2);
     
     Clip.Add("Dead_left_toground", "LoopSection", 8)
