@@ -59,6 +59,7 @@ public class ExplosiveWeaponScript : ParticuleWeaponScript
         m_active = false;        
         m_anim.Stop();
         m_anim.Rewind();
+        extraAttenuationFactor = 1.0f;
     }
 
     public void ProcessExplosion()
