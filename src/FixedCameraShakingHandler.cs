@@ -38,7 +38,8 @@ public class FixedCameraShakingHandler : MonoBehaviour {
 	
 	public void shake()
 	{
-		originShakingPosition = m_camera.position;
+		if (!shaking)
+			originShakingPosition = m_camera.position;
 		shake_intensity = defaultShakeIntensity;
 		shakeDecay = defaultShakeDecay;
 		shaking = true;
