@@ -57,10 +57,10 @@ public class GoodTwin_Legs_DDD : tk2dDataDefinition
 		Clip.Add("Dead_left_air", "LoopSection", 8).LoopStart(2);
 		Frame.Add("_legs_dead_left_air_*").Range(0,  2);
 		Clip.Add("Dead_left_fromground", "LoopSection", 8).LoopStart(3);
-		// Unlike the right-hand clip, this range is applied to "_legs_dead_left_air_0" rather than
-		// a wildcard name.
+		// As in the right-hand clip, this range is applied to the "_legs_dead_left_air_*"
+		// wildcard name.
 		Frame.Add("_legs_dead_left_from_ground_0").
-						Add("_legs_dead_left_air_0").Range(0,  2);
+						Add("_legs_dead_left_air_*").Range(0,  2);
 		Clip.Add("Dead_left_toground", "LoopSection", 8).LoopStart(1);
 		Frame.Add("_legs_dead_left_to_ground_*").Range(0,  1);
 		
