@@ -370,13 +370,26 @@ public class ItemGenerator : MonoBehaviour {
         {
             if (itg.name=="powerdowns")
             {
+                long total = 0;
+                foreach (ItemDef it in itg.items)
+                {
+                    total += it.weight;
+                }
+                while (total > int.MaxValue / 4)
+                {
+                    total = 0;
+                    foreach (ItemDef it in itg.items)
+                    {
+                        it.weight = it.weight > 1 ? Mathf.Max(1, it.weight / 4) : it.weight;
+                        total += it.weight;
+                    }
+                }
                 foreach (ItemDef it in itg.items)
                 {
                     if (it.name != a_Name)
                     {
-                        // Each other powerdown's weight is multiplied by 4 every time this runs,
-                        // so weights grow without limit and can overflow an int after about 15
-                        // calls.
+                        // Each other powerdown's weight is multiplied by 4 every time this runs.
+                        // The group is scaled down first when needed so the sum stays within an int.
                         it.weight *= 4;
                     }
                 }
