@@ -23,6 +23,9 @@ public class ItemView : MonoBehaviour
                 textMesh.text = "" + ((CountableItemObject)itemObject).actualCount;
                 textMesh.Commit();
             }
+            else {
+                textMesh.gameObject.SetActive(false);
+            }
         }
         else
         {
