@@ -170,12 +170,15 @@ public class LevelSelectManager : MonoBehaviour {
 			levelNameTm.gameObject.SetActive(false);
 			soundManager.play(15);
 			m_Processing = true;
+			bool moved = false;
 
 			if (a_direction == 1) {
 				// The item at the last anchor wraps to anchor 0 instantly, without a tween.
-				GameObject lastItem = m_anchorsChildren [m_anchors.Length - 1] [0];
+				GameObject lastItem = m_anchorsChildren [m_anchors.Length - 1].Count > 0 ? m_anchorsChildren [m_anchors.Length - 1] [0] : null;
 				for (int i = m_anchors.Length - 2; i >= 0; i--) {
 					int nextAnchor = i + 1;
+					if (m_anchorsChildren [i].Count == 0) continue;
+					moved = true;
 					// The moving item is in no list during its tween and joins its new anchor only
 					// on completion.
 					GameObject item = m_anchorsChildren [i] [m_anchorsChildren [i].Count - 1];
@@ -190,16 +193,20 @@ public class LevelSelectManager : MonoBehaviour {
 					m_anchorsChildren [i].Remove (item);
 				}
 
-				SetTransformAtAnchor (lastItem.transform, 0);
-				m_anchorsChildren [m_anchorsChildren.Length - 1].Remove (lastItem);
-				// Inserted at the front, so it moves after any image already at that anchor.
-				m_anchorsChildren [0].Insert (0, lastItem);
+				if (lastItem != null) {
+					SetTransformAtAnchor (lastItem.transform, 0);
+					m_anchorsChildren [m_anchorsChildren.Length - 1].Remove (lastItem);
+					// Inserted at the front, so it moves after any image already at that anchor.
+					m_anchorsChildren [0].Insert (0, lastItem);
+				}
 
 
 			} else {
-				GameObject firstItem = m_anchorsChildren [0] [0];
+				GameObject firstItem = m_anchorsChildren [0].Count > 0 ? m_anchorsChildren [0] [0] : null;
 				for (int i = 1; i < m_anchors.Length; i++) {
 					int nextAnchor = i - 1;
+					if (m_anchorsChildren [i].Count == 0) continue;
+					moved = true;
 
 					GameObject item = m_anchorsChildren [i] [m_anchorsChildren [i].Count - 1];
 					LeanTween.move (item, m_anchors [nextAnchor].position, a_transitionTime).setEase (LeanTweenType.easeOutQuad);
@@ -214,10 +221,17 @@ public class LevelSelectManager : MonoBehaviour {
 
 				}
 
-				SetTransformAtAnchor (firstItem.transform, m_anchors.Length - 1);
-				m_anchorsChildren [0].Remove (firstItem);
-				m_anchorsChildren [m_anchors.Length - 1].Insert (0, firstItem);
+				if (firstItem != null) {
+					SetTransformAtAnchor (firstItem.transform, m_anchors.Length - 1);
+					m_anchorsChildren [0].Remove (firstItem);
+					m_anchorsChildren [m_anchors.Length - 1].Insert (0, firstItem);
+				}
 
+			}
+
+			if (!moved) {
+				levelNameTm.gameObject.SetActive(true);
+				m_Processing = false;
 			}
 
 			// Wraps around both ends. With 4 worlds, currentWorld 0 and direction 1 give (0 - 1 +
