@@ -86,11 +86,11 @@ public class Maurice_Legs_DDD : tk2dDataDefinition {
 			"LoopSection",		// wrap mode (Enum)
 			8 ).		// fps
 				LoopStart(3);				// The frame where the loop begins
-		// Only air frame 0 is added here, so the clip has fewer frames than LoopStart(3) assumes
-		// when compared with the right-facing version, which adds the whole air range.
+		// The whole air range is added here, as in the right-facing version, so LoopStart(3)
+		// lands on the last air frame.
 		Frame.Add(
 			"_legs_dead_left_from_ground_0").			
-			Add("_legs_dead_left_air_0" ).	// sprite *
+			Add("_legs_dead_left_air_*" ).	// sprite *
 				Range(0, 2);
 				
 		Clip.Add( 
