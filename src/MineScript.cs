@@ -109,6 +109,14 @@ public class MineScript : ExplosiveScript
     {
         base.OnPoolDeactivate();
 
+        if (m_support != null)
+        {
+            ShootableBreakableScript shootableBreakable = m_support.GetComponent<ShootableBreakableScript>();
+            if (shootableBreakable != null) shootableBreakable.OnDestroying -= explodeAndDestroy;
+            ShootableBreakableMultiSpritesScript shootableBreakableMultiSprites = m_support.GetComponent<ShootableBreakableMultiSpritesScript>();
+            if (shootableBreakableMultiSprites != null) shootableBreakableMultiSprites.OnDestroying -= explodeAndDestroy;
+        }
+
         spriteAnimator.Play("Mine_ready");
         // Puts the mine back under its first parent so it is not left under, or destroyed with,
         // the old support.
