@@ -60,8 +60,8 @@ public static class NEUtils
 					}
 				}
 	
-				// A depth of 0 here means no closing bracket was found.
-				if (depth == 0)
+				// A depth of 0 or more here means no closing bracket was found.
+				if (depth >= 0)
 					break;
 			}
 		} while(start != -1);
