@@ -37,6 +37,6 @@ public class PixelPerfect : MonoBehaviour {
 		float valueInPixels = (m_Factor) * unityUnits;
         valueInPixels = Mathf.Round(valueInPixels);
 		float result = valueInPixels / ( m_Factor);
-        return Mathf.RoundToInt(result);
+        return result;
     }
 }
