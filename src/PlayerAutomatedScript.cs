@@ -320,8 +320,8 @@ public class PlayerAutomatedScript : MonoBehaviour {
 	void OnCollisionEnter(Collision collision) {
 		//Check colliding objects
 		if(collision.gameObject.CompareTag("Breakable")){ //If colliding with terrain
-            // For the Y axis, check if it's the ground (1) or the ceiling (-1).
-            if(Mathf.RoundToInt(Vector3.Dot(collision.contacts[0].normal, Vector3.up))!=0){
+            // For the Y axis, only the ground (1) counts; the ceiling (-1) does not.
+            if(Mathf.RoundToInt(Vector3.Dot(collision.contacts[0].normal, Vector3.up))==1){
 				jumping = false;
 				againstWall = 0;
 				onground = true;
