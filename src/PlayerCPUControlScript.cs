@@ -776,6 +776,7 @@ public class PlayerCPUControlScript : PlayerControlScript {
         // Select a random player
         PlayerControlScript player = (playerManager as PlayerManager).GetRandomOpponent(playerNumber);
         m_target = (player == null) ? null : player.transform;
+        m_targetLookingAt = m_target;
         recalculatePath();
     }
 
