@@ -137,10 +137,22 @@ public class PlayerManager : PlayerManagerGeneric
         if (stillLivingPlayers[killedTeam].Count == 0)
         {
             stillLivingPlayers.RemoveAt(killedTeam);
+            if (currentState == ConstantDefs._MATCH_MAKING_STATES.TIMEOUT && winnerPlayer != -1)
+            {
+                if (winnerPlayer == killedTeam)
+                {
+                    drawGame = true;
+                    winnerPlayer = -1;
+                }
+                else if (winnerPlayer > killedTeam)
+                {
+                    winnerPlayer--;
+                }
+            }
             killedTeam = -1;
         }
         // During a timeout the winner has already been chosen by timeOutLife, so kills no longer
-        // change the result.
+        // pick a new winner.
         if (currentState != ConstantDefs._MATCH_MAKING_STATES.TIMEOUT)
         {
             // In story mode the round ends as soon as the main player dies, even if several teams
@@ -1163,6 +1175,13 @@ public class PlayerManager : PlayerManagerGeneric
             yield return 0;
         }
 
+        if (currentPowerDown != null)
+        {
+            endPowerDown();
+            animationQueue.ReleaseToken();
+            yield break;
+        }
+
         m_powerdownAnim.transform.localEulerAngles = getRandomRotation();
         // The power-down is added as a component on this object; endPowerDown removes it.
         currentPowerDown = (PowerDownGeneric)gameObject.AddComponent(ConstantDefs.POWERDOWN_TYPES[powerDownId]);
@@ -1878,12 +1897,20 @@ public class PlayerManager : PlayerManagerGeneric
 	}
 
     /// <summary>
-    /// Ends the round in favour of the given number. It is stored where a surviving-team index is
-    /// expected.
+    /// Ends the round in favour of the surviving team of the given player number.
     /// </summary>
     public void addLoot(int numPlayer)
     {
-        winnerPlayer = numPlayer;
+        winnerPlayer = -1;
+        for (int i = 0; i < stillLivingPlayers.Count; i++)
+        {
+            if (PermanentGameProperties.instance.playerTeams[stillLivingPlayers[i][0]] == PermanentGameProperties.instance.playerTeams[numPlayer])
+            {
+                winnerPlayer = i;
+                break;
+            }
+        }
+        winnerTeammate = 0;
         // As a time-out names them, for the closing line.
         GameStatusManager.instance.Set("Winner", CharacterCollection.instance.characters[PermanentGameProperties.instance.playerCharacters[stillLivingPlayers[winnerPlayer][0]]]);
         GameStatusManager.instance.Set("Loser", CharacterCollection.instance.characters[PermanentGameProperties.instance.playerCharacters[stillLivingPlayers[stillLivingPlayers.Count - 1 - winnerPlayer][0]]]);
