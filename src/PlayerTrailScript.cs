@@ -7,6 +7,7 @@ using UnityEngine;
 public class PlayerTrailScript : MonoBehaviour, IPooledObject 
 {
         tk2dSprite[] sprites;
+        Vector3[] spriteStartPositions;
         public float fadeTime = 0.1f;
         public float deltaZ = 0.2f;
         public float startAlpha = 0.7f;
@@ -16,6 +17,11 @@ public class PlayerTrailScript : MonoBehaviour, IPooledObject
         void Awake () 
         {
             sprites = GetComponentsInChildren<tk2dSprite>();
+            spriteStartPositions = new Vector3[sprites.Length];
+            for(int i = 0; i < sprites.Length; i++)
+            {
+                spriteStartPositions[i] = sprites[i].transform.localPosition;
+            }
         }
 
         /// <summary>
@@ -82,5 +88,9 @@ public class PlayerTrailScript : MonoBehaviour, IPooledObject
         
         public virtual void OnPoolDeactivate()
         {
+            for(int i = 0; i < sprites.Length; i++)
+            {
+                sprites[i].transform.localPosition = spriteStartPositions[i];
+            }
         }
 }
