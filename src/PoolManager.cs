@@ -150,9 +150,15 @@ public class PoolManager : MonoBehaviour {
 	}
 	
 	public void DestroyPooled(GameObject a_pooledObject, float a_delay, System.Action a_Action = null){
-		// With a delay of zero or less nothing happens.
+		// With a delay of zero or less the object is released at once.
 		if(a_delay > 0){
 			StartCoroutine(cr_destroyedPooledDelay(a_pooledObject, a_delay, a_Action));
+		} else {
+			DestroyPooled(a_pooledObject);
+			
+			if(a_Action != null){
+				a_Action();
+			}
 		}
 	}
 	
