@@ -46,7 +46,7 @@ public class RocketAutoScript : ExplosiveScript, IFollowable
     override protected void OnCollisionEnter2D(Collision2D collision)
     {        
         // The caller's collider is passed to the explosion as the one to ignore.
-        explodeThenDestroy(0.8f, m_Caller._collider);
+        explodeThenDestroy(0.8f, m_Caller != null ? m_Caller._collider : null);
     }
 
 	protected override void proceedExplosion(Collider2D a_IgnoredCollider = null)
