@@ -61,7 +61,7 @@ public class ScorieGenerationScript : MonoBehaviour, IPooledObject
         }
     }
 
-    void OnCollisionEnter(Collision collision)
+    void OnCollisionEnter2D(Collision2D collision)
     {
         if (activated)
         {
@@ -71,7 +71,7 @@ public class ScorieGenerationScript : MonoBehaviour, IPooledObject
             {
                 Vector3 dir = collision.transform.root.position - transform.position;
                 dir = dir.normalized;
-                s.hit(GetComponent<WeaponScript>(), transform.position,collision.contacts[0].point);
+                s.hit(GetComponentInChildren<WeaponScript>(), transform.position,collision.contacts[0].point);
                activated = false;
             }
         }
