@@ -117,7 +117,6 @@ public class SoundManager : MonoBehaviour {
                 // and max 0.2, it lands in 0.9..1.2.
                 audioSources[num].pitch = initial_pitches[num] + (Random.Range(-a_percentMin*initial_pitches[num], a_percentMax*initial_pitches[num]));
                 audioSources[num].Play();
-                audioSources[num].pitch = initial_pitches[num];
 
             }
 		}
