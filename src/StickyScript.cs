@@ -11,6 +11,7 @@ public class StickyScript : ExplosiveScript
     private PlayerControlScript m_support;
     private Transform m_defaultParent;
     private bool m_stucked = false;
+    private bool m_parentSaved = false;
 
     public override void Awake() 
     {
@@ -35,7 +36,10 @@ public class StickyScript : ExplosiveScript
 			GetComponent<Collider2D>().isTrigger = true;
 
             // The pool parent is kept so OnPoolDeactivate can restore it.
-            m_defaultParent = transform.parent;
+            if (!m_parentSaved) {
+                m_defaultParent = transform.parent;
+                m_parentSaved = true;
+            }
             transform.parent = collision.gameObject.transform;
 
 			trail.enabled = false;
@@ -87,6 +91,7 @@ public class StickyScript : ExplosiveScript
 		spriteAnimator.SetFrame(0);
 
         m_support = null;
+        m_parentSaved = false;
 
         // The collision with the owner is restored after 1 s, once the bomb has left the thrower.
         Invoke("reactivateCollisionWithPlayer", 1);
