@@ -41,6 +41,9 @@ public class SwitchHandler : ShootableScript {
 
 	void OnTriggerExit2D(Collider2D collider) {
 		if(collider.transform.CompareTag("Player") == true || collider.transform.CompareTag("Crate") == true) {
+			if(collider.transform.CompareTag("Crate") == true){
+				collider.transform.GetComponent <ShootableCrateScript>().onDestroyCrate -= crateDestroyed;
+			}
 			unPush ();
 		}
 	}
