@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
+using System.Globalization;
 
 
 /// <summary>
@@ -123,9 +124,9 @@ public class XMLParser
         if (type != null)
         {
 
-            // String has no parameterless constructor, so it cannot go through Activator. The test
-            // is a substring match, so any type whose full name contains "String" takes this path.
-            if (type.FullName.Contains("String"))
+            // String has no parameterless constructor, so it cannot go through Activator, and
+            // takes this path instead.
+            if (type == typeof(string))
             {
                 obj = Convert.ChangeType(string.Empty, type);
             }
@@ -231,15 +232,23 @@ public class XMLParser
 
                                 Type collectionType;
                                 // The item type comes from the list node's class attribute, else
-                                // from its first non-comment child. A list with no class attribute
-                                // and no children makes ElementAt(0) throw.
+                                // from its first non-comment child. With neither, it comes from the
+                                // field's element type.
                                 if (node.Attributes["class"] != null && node.Attributes["class"].Value.Trim() != string.Empty)
                                 {
                                     collectionType = Type.GetType(node.Attributes["class"].Value.Trim());
                                 }
                                 else
                                 {
-                                collectionType = getClassTypeFromNode(node.ChildNodes.Cast<XmlNode>().Where(n => n.NodeType != XmlNodeType.Comment).ElementAt(0));
+                                    XmlNode firstItem = node.ChildNodes.Cast<XmlNode>().Where(n => n.NodeType != XmlNodeType.Comment).FirstOrDefault();
+                                    if (firstItem != null)
+                                    {
+                                        collectionType = getClassTypeFromNode(firstItem);
+                                    }
+                                    else
+                                    {
+                                        collectionType = childFieldInfo.FieldType.IsArray ? childFieldInfo.FieldType.GetElementType() : childFieldInfo.FieldType.GetGenericArguments().FirstOrDefault();
+                                    }
                                 }
 
                                 addVerboseLine(LOG_PREFIX + a_logPrefix + "+ Collection class field ('" + childFieldInfo.FieldType.Name + "')");
@@ -258,7 +267,16 @@ public class XMLParser
                                         list.Add(this.XML_readNode(listChild, a_logPrefix + LOG_PREFIX, collectionType));
                                     }
 
-                                    childFieldInfo.SetValue(obj, list);
+                                    if (childFieldInfo.FieldType.IsArray)
+                                    {
+                                        Array array = Array.CreateInstance(childFieldInfo.FieldType.GetElementType(), list.Count);
+                                        list.CopyTo(array, 0);
+                                        childFieldInfo.SetValue(obj, array);
+                                    }
+                                    else
+                                    {
+                                        childFieldInfo.SetValue(obj, list);
+                                    }
                                 }
                                 else
                                 {
@@ -330,8 +348,8 @@ public class XMLParser
         return null;
     }
     /// <summary>
-    /// Returns null for any unsupported type, which callers read as "not a scalar". Number and date
-    /// parsing follow the current culture.
+    /// Returns null for any unsupported type, which callers read as "not a scalar". Decimal, floating
+    /// point and date parsing use the invariant culture.
     /// </summary>
     private object getTypedValue(Type a_type, string a_value)
     {
@@ -362,19 +380,19 @@ public class XMLParser
         }
         if (a_type == typeof(decimal))
         {
-            return Convert.ToDecimal(a_value);
+            return Convert.ToDecimal(a_value, CultureInfo.InvariantCulture);
         }
         if (a_type == typeof(double))
         {
-            return Convert.ToDouble(a_value);
+            return Convert.ToDouble(a_value, CultureInfo.InvariantCulture);
         }
         if (a_type == typeof(DateTime))
         {
-            return Convert.ToDateTime(a_value);
+            return Convert.ToDateTime(a_value, CultureInfo.InvariantCulture);
         }
         if (a_type == typeof(float))
         {
-            return Convert.ToSingle(a_value);
+            return Convert.ToSingle(a_value, CultureInfo.InvariantCulture);
         }
         if (a_type.IsEnum)
         {
