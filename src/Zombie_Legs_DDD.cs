@@ -60,10 +60,8 @@ public class Zombie_Legs_DDD : tk2dDataDefinition
 		Frame.Add("_legs_dead_left_air_*").Range(0, 2);
 
 		Clip.Add("Dead_left_fromground", "LoopSection", 8).LoopStart(3);
-		// Unlike the other parts, a fixed _0 name is given before Range; the air frames still have
-		// to cover indices 0 to 2.
 		Frame.Add("_legs_dead_left_from_ground_0")	
-			.Add("_legs_dead_left_air_0").Range(0, 2);
+			.Add("_legs_dead_left_air_*").Range(0, 2);
 			
 		Clip.Add("Dead_left_toground", "LoopSection", 8).LoopStart(1);
 		Frame.Add("_legs_dead_left_to_ground_*").Range(0, 1);	
