@@ -29,6 +29,7 @@ public class tk2dAnimationAdapter : MonoBehaviour {
 		if(textMesh != null){
 			color = textMesh.color;
 			color2 = textMesh.color2;
+			scale = textMesh.scale;
 		}
     }
 
