@@ -36,6 +36,8 @@ public class DataDefinitionTests
                     Assert.Contains(clip.WrapMode, new[] { "Once", "Loop", "LoopSection", "Single" });
                     Assert.True(clip.Fps > 0, type.Name + " " + clip.Name);
                     Assert.NotEmpty(clip.Frames);
+                    // A looping section begins on one of the clip's frames.
+                    Assert.True(clip.WrapMode != "LoopSection" || clip.LoopStartFrame < clip.Frames.Count, type.Name + " " + clip.Name);
                     foreach (FrameEntry frame in clip.Frames.Where(f => f.TriggerName != null))
                         Assert.Equal(TriggerEvents[frame.TriggerName], frame.Trigger.EventInt);
                 }

@@ -230,6 +230,15 @@ public class MatchTests : MatchHost
         Assert.Equal("CHAR_CESAR", GameStatusManager.instance.Get<Character>("Loser").name);
         Outro();
         Assert.True(Until(() => loaded.Contains("Victory"), 10f));
+
+        // With the first fighter in the second team, that team wins by his loot.
+        Rules("KEEP_THE_LOOT", 1, 60, "1", new[] { 0, 1 }, 0, new[] { 1, 0 });
+        EngineHost.LoadSceneNow("LevelDM");
+        Assert.True(InGame(3f));
+        Fighter(0).SetPosition(Object.FindObjectOfType<LootItem>().transform.position);
+        Assert.True(Until(() => Manager.getCurrentState() == State.GAME_OVER, 4f));
+        Assert.Equal(new[] { 0, 1, 0, 0 }, Manager.victoryCounts);
+        Assert.Equal("CHAR_MAURICE", GameStatusManager.instance.Get<Character>("Winner").name);
     }
 
     [Fact]
