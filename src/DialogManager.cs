@@ -301,20 +301,20 @@ public class DialogManager : MonoBehaviour
 		Line line = dialogs[currentDialog].lines[currentDialogStep];
 		// Clears every portrait first, so faces left over from the previous line are hidden. The box
 		// may still be hidden here, so inactive faces are included.
-		tk2dSprite[] componentsInChildren = dialogObject.FindChild("Faces").GetComponentsInChildren<tk2dSprite>(true);
-		foreach (tk2dSprite obj in componentsInChildren)
+		tk2dSprite[] faces = dialogObject.FindChild("Faces").GetComponentsInChildren<tk2dSprite>(true);
+		foreach (tk2dSprite face in faces)
 		{
-			obj.color = Color.clear;
+			face.color = Color.clear;
 		}
-		for (int num = 0; num < line.face.Length; num++)
+		for (int slot = 0; slot < line.face.Length; slot++)
 		{
 			// The first face goes in the highest-numbered slot. The others count down toward slot
 			// 0 and are drawn dimmer and at 0.65 scale.
-			tk2dSprite component = dialogObject.FindChild("Faces/Face" + (line.isLeft ? "Left" : "Right") + (line.face.Length - num - 1)).GetComponent<tk2dSprite>();
-			component.SetSprite(line.face[num]);
-			component.color = ((num == 0) ? Color.white : new Color(0.8f, 0.8f, 0.8f, 1f));
-			component.scale = 2f * ((num == 0) ? Vector3.one : (Vector3.one * 0.65f));
-			component.FlipX = !line.isLeft;
+			tk2dSprite faceSprite = dialogObject.FindChild("Faces/Face" + (line.isLeft ? "Left" : "Right") + (line.face.Length - slot - 1)).GetComponent<tk2dSprite>();
+			faceSprite.SetSprite(line.face[slot]);
+			faceSprite.color = ((slot == 0) ? Color.white : new Color(0.8f, 0.8f, 0.8f, 1f));
+			faceSprite.scale = 2f * ((slot == 0) ? Vector3.one : (Vector3.one * 0.65f));
+			faceSprite.FlipX = !line.isLeft;
 		}
 		currentDevice = ((line.device == null) ? defaultDevice : line.device);
 		StartCoroutine("cr_displayText");
@@ -326,53 +326,53 @@ public class DialogManager : MonoBehaviour
 		XmlDocument xmlDocument = new XmlDocument();
 		xmlDocument.LoadXml(textAsset.text);
 		XmlNode xmlNode = xmlDocument.SelectSingleNode("/dialogs");
-		XmlNodeList xmlNodeList = xmlNode.SelectNodes("dialog");
-		dialogs = new Dialog[xmlNodeList.Count];
-		int num = 0;
-		foreach (XmlNode item in xmlNodeList)
+		XmlNodeList dialogNodes = xmlNode.SelectNodes("dialog");
+		dialogs = new Dialog[dialogNodes.Count];
+		int dialogIndex = 0;
+		foreach (XmlNode dialogNode in dialogNodes)
 		{
-			int a_id = XMLHelpers.ReadIntAttribute(item, "id");
-			int a_id2 = XMLHelpers.ReadIntAttribute(item, "onExitEvent");
-			XmlNodeList xmlNodeList2 = item.SelectNodes("line");
+			int id = XMLHelpers.ReadIntAttribute(dialogNode, "id");
+			int onExitEvent = XMLHelpers.ReadIntAttribute(dialogNode, "onExitEvent");
+			XmlNodeList lineNodes = dialogNode.SelectNodes("line");
 			Dialog dialog = new Dialog();
-			dialog.id = a_id;
-			dialog.onExitEvent = a_id2;
-			dialog.lines = new Line[xmlNodeList2.Count];
-			int num2 = 0;
-			foreach (XmlNode item2 in xmlNodeList2)
+			dialog.id = id;
+			dialog.onExitEvent = onExitEvent;
+			dialog.lines = new Line[lineNodes.Count];
+			int lineIndex = 0;
+			foreach (XmlNode lineNode in lineNodes)
 			{
-				int a_id3 = XMLHelpers.ReadIntAttribute(item2, "id");
-				string value = item2.Attributes["position"].Value;
-				string value2 = item2.Attributes["face"].Value;
+				int lineId = XMLHelpers.ReadIntAttribute(lineNode, "id");
+				string position = lineNode.Attributes["position"].Value;
+				string face = lineNode.Attributes["face"].Value;
 				// A missing eventId attribute becomes -1, which nextDialogStep treats as no event.
-				int eventId = ((item2.Attributes["eventId"] == null) ? (-1) : XMLHelpers.ReadIntAttribute(item2, "eventId"));
-				XmlNodeList xmlNodeList3 = item2.SelectNodes("option");
+				int eventId = ((lineNode.Attributes["eventId"] == null) ? (-1) : XMLHelpers.ReadIntAttribute(lineNode, "eventId"));
+				XmlNodeList optionNodes = lineNode.SelectNodes("option");
 				string[] text;
 				// Option children become the line's text entries, trimmed. Without them, the whole
 				// inner text is the single entry.
-				if (xmlNodeList3 != null && xmlNodeList3.Count != 0)
+				if (optionNodes != null && optionNodes.Count != 0)
 				{
-					text = new string[xmlNodeList3.Count];
-					int num3 = 0;
-					foreach (XmlNode item3 in xmlNodeList3)
+					text = new string[optionNodes.Count];
+					int optionIndex = 0;
+					foreach (XmlNode optionNode in optionNodes)
 					{
-						text[num3] = item3.InnerText.Trim();
-						num3++;
+						text[optionIndex] = optionNode.InnerText.Trim();
+						optionIndex++;
 					}
 				}
 				else
 				{
-					text = new string[1] { item2.InnerText };
+					text = new string[1] { lineNode.InnerText };
 				}
 				Line line = new Line();
-				line.id = a_id3;
-				line.isLeft = value == "left";
-				line.face = new string[1] { value2 };
+				line.id = lineId;
+				line.isLeft = position == "left";
+				line.face = new string[1] { face };
 				line.text = text;
 				line.eventId = eventId;
-				dialog.lines[num2++] = line;
+				dialog.lines[lineIndex++] = line;
 			}
-			dialogs[num++] = dialog;
+			dialogs[dialogIndex++] = dialog;
 		}
 	}
 
@@ -393,34 +393,34 @@ public class DialogManager : MonoBehaviour
 	public void DisplayLine(Character a_npc, string a_state, Character[] a_team, string a_line, string[] a_choices, ActionSet a_device, bool a_isRight, bool a_linkedPlayer, bool a_end = false)
 	{
 		// The box is shown only below, so inactive faces are included.
-		tk2dSprite[] componentsInChildren = dialogObject.FindChild("Faces").GetComponentsInChildren<tk2dSprite>(true);
-		foreach (tk2dSprite obj in componentsInChildren)
+		tk2dSprite[] faces = dialogObject.FindChild("Faces").GetComponentsInChildren<tk2dSprite>(true);
+		foreach (tk2dSprite face in faces)
 		{
-			obj.color = Color.clear;
+			face.color = Color.clear;
 		}
 		PlayerManager playerManager = Object.FindObjectOfType<PlayerManager>();
-		int num = ((playerManager == null) ? (-1) : playerManager.GetPlayerNumFromCharac(a_npc));
+		int playerNum = ((playerManager == null) ? (-1) : playerManager.GetPlayerNumFromCharac(a_npc));
 		if (a_linkedPlayer)
 		{
-			if (num != -1 && a_state != "ko")
+			if (playerNum != -1 && a_state != "ko")
 			{
 				// A linked player's portrait faces the way its spawn zone faces. A closing line
 				// (a_end) always goes on the left.
-				a_isRight = !a_end && (a_isRight || playerManager.GetSpawningZoneFromPlayer(num).faceLeft);
-				playerManager.presentCharacter(num);
+				a_isRight = !a_end && (a_isRight || playerManager.GetSpawningZoneFromPlayer(playerNum).faceLeft);
+				playerManager.presentCharacter(playerNum);
 			}
-			a_device = playerManager.getPlayer(num).m_Actions;
+			a_device = playerManager.getPlayer(playerNum).m_Actions;
 		}
 		// The speaker plus any team members. Slot numbering matches updateDialog.
-		int num2 = 1 + ((a_team == null) ? 0 : a_team.Length);
-		for (int num3 = 0; num3 < num2; num3++)
+		int faceCount = 1 + ((a_team == null) ? 0 : a_team.Length);
+		for (int slot = 0; slot < faceCount; slot++)
 		{
-			Character character = ((num3 == 0) ? a_npc : a_team[num3 - 1]);
-			tk2dSprite component = dialogObject.FindChild("Faces/Face" + (!a_isRight ? "Left" : "Right") + (num2 - num3 - 1)).GetComponent<tk2dSprite>();
-			component.SetSprite("dialoghead_" + character.id + "_" + (string.IsNullOrEmpty(a_state) ? character.m_state.ToString() : a_state));
-			component.color = ((num3 == 0) ? Color.white : new Color(0.8f, 0.8f, 0.8f, 1f));
-			component.scale = 2f * ((num3 == 0) ? Vector3.one : (Vector3.one * 0.65f));
-			component.FlipX = a_isRight;
+			Character character = ((slot == 0) ? a_npc : a_team[slot - 1]);
+			tk2dSprite faceSprite = dialogObject.FindChild("Faces/Face" + (!a_isRight ? "Left" : "Right") + (faceCount - slot - 1)).GetComponent<tk2dSprite>();
+			faceSprite.SetSprite("dialoghead_" + character.id + "_" + (string.IsNullOrEmpty(a_state) ? character.m_state.ToString() : a_state));
+			faceSprite.color = ((slot == 0) ? Color.white : new Color(0.8f, 0.8f, 0.8f, 1f));
+			faceSprite.scale = 2f * ((slot == 0) ? Vector3.one : (Vector3.one * 0.65f));
+			faceSprite.FlipX = a_isRight;
 		}
 		m_name.UpdateParameters(LocalizationManager.instance.GetText(a_npc.name));
 		m_choices = a_choices;
@@ -436,15 +436,15 @@ public class DialogManager : MonoBehaviour
 		{
 			textMesh.OnStop -= displayChoices;
 		}
-		for (int num4 = 0; num4 < 4; num4++)
+		for (int i = 0; i < 4; i++)
 		{
-			options[num4].UpdateText(string.Empty);
+			options[i].UpdateText(string.Empty);
 		}
 		dialogObject.gameObject.SetActive(true);
 		textMesh.LaunchEffect(a_line, 0);
 		currentDevice = ((a_device == null) ? defaultDevice : a_device);
 		// Only CPU-controlled speakers can trigger the automatic advance in stopWriting.
-		m_CurrentCharacterIsNPC = playerManager != null && num != -1 && playerManager.getPlayer(num).m_playerMode == CharacterSelectorMode.CPU;
+		m_CurrentCharacterIsNPC = playerManager != null && playerNum != -1 && playerManager.getPlayer(playerNum).m_playerMode == CharacterSelectorMode.CPU;
 		activated = true;
 	}
 
@@ -477,15 +477,15 @@ public class DialogManager : MonoBehaviour
 	{
 		if (m_choices != null)
 		{
-			for (int num = 0; num < 4; num++)
+			for (int i = 0; i < 4; i++)
 			{
-				if (num < m_choices.Length)
+				if (i < m_choices.Length)
 				{
-					options[num].UpdateText(m_choices[num]);
+					options[i].UpdateText(m_choices[i]);
 				}
 				else
 				{
-					options[num].UpdateText(string.Empty);
+					options[i].UpdateText(string.Empty);
 				}
 			}
 			updateChoice(0);
