@@ -38,8 +38,8 @@ public class ItemView : MonoBehaviour
 	{
         // Takes the first text mesh and sprite found among the children. Both start hidden until
         // updateView runs.
-        textMesh = GetComponentInChildren<tk2dTextMesh>() as tk2dTextMesh;
-        itemSprite = GetComponentInChildren<tk2dSprite>() as tk2dSprite;
+        textMesh = GetComponentInChildren<tk2dTextMesh>();
+        itemSprite = GetComponentInChildren<tk2dSprite>();
         textMesh.gameObject.SetActive(false);
         itemSprite.gameObject.SetActive(false);
 	}

@@ -1518,18 +1518,18 @@ public class PlayerManager : PlayerManagerGeneric
             List<float> scores = new List<float>();
             for (int i = 0; i < stillLivingPlayers.Count; i++)
             {
-                float tOTAL = 0;
+                float teamLife = 0;
                 for (int j = 0; j < stillLivingPlayers[i].Count; j++)
                 {
-                    tOTAL += playerScripts[stillLivingPlayers[i][j]].lifeGaugeManager.gauge_current;
+                    teamLife += playerScripts[stillLivingPlayers[i][j]].lifeGaugeManager.gauge_current;
                     playerScripts[stillLivingPlayers[i][j]].ResetVelocity();
                 }
-                tOTAL /= stillLivingPlayers[i].Count;
-                scores.Add(tOTAL);
-                if (tOTAL > bestScore)
+                teamLife /= stillLivingPlayers[i].Count;
+                scores.Add(teamLife);
+                if (teamLife > bestScore)
                 {
                     bestTeam = i;
-                    bestScore = tOTAL;
+                    bestScore = teamLife;
                 }
             }
 

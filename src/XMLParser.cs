@@ -119,7 +119,7 @@ public class XMLParser
         {
             type = a_type;
         }
-        bool flag = this.onlyContainsCDATA(a_node);
+        bool onlyCData = this.onlyContainsCDATA(a_node);
 
         if (type != null)
         {
@@ -157,7 +157,7 @@ public class XMLParser
                 }
             }
             // A node holding only text is a value, not an object with fields.
-            if (flag)
+            if (onlyCData)
             {
 
                 this.addVerboseLine(LOG_PREFIX + a_logPrefix + "+ WARNING - ONLY TEXT NODE '" + name + "'");
@@ -327,10 +327,8 @@ public class XMLParser
     }
     private FieldInfo findMatchingFieldInfo(FieldInfo[] a_fields, string a_name, bool a_usePrefix)
     {
-        FieldInfo[] array = a_fields;
-        for (int i = 0; i < array.Length; i++)
+        foreach (FieldInfo fieldInfo in a_fields)
         {
-            FieldInfo fieldInfo = array[i];
             // The name must equal prefix plus name exactly, and the match is case-sensitive.
             if (fieldInfo.Name == ((!a_usePrefix) ? string.Empty : this.m_prefix) + a_name)
             {
