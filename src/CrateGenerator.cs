@@ -48,8 +48,8 @@ public class CrateGenerator : MonoBehaviour
 			Vector3 position = crateAnchor.transform.position;
 			// The apparition effect sits at z -2.1, slightly in front of the crate at z -2.
 			position.z = -2.1f;
-			GameObject gameObject = PoolManager.instance.InstantiatePooled("Apparition", position, Quaternion.identity, null);
-			gameObject.GetComponent<tk2dSpriteAnimator>().PlayFromFrame(0);
+			GameObject apparition = PoolManager.instance.InstantiatePooled("Apparition", position, Quaternion.identity, null);
+			apparition.GetComponent<tk2dSpriteAnimator>().PlayFromFrame(0);
 			position.z = -2f;
 			crateAnchor.m_crate = PoolManager.instance.InstantiatePooled("Crate", position, Quaternion.identity, null).GetComponent<ShootableCrateScript>();
 			cratesCount++;

@@ -23,18 +23,18 @@ public class DoublejumpHandler : MonoBehaviour
 		// has the same height however the player was falling.
 		float y = 475f;
 		spriteHandler.PlayAnimation("Burst");
-		Transform transform = base.transform.FindChild("Sprite/Jetpack/Sprite/Light");
-		PoolManager.instance.InstantiatePooled("Pop", transform.position + Vector3.back * 0.02f, Quaternion.identity, null);
+		Transform light = transform.FindChild("Sprite/Jetpack/Sprite/Light");
+		PoolManager.instance.InstantiatePooled("Pop", light.position + Vector3.back * 0.02f, Quaternion.identity, null);
 		SoundManager.instance.play(61);
-		Transform transform2 = PoolManager.instance.InstantiatePooled("Burst", transform.position + Vector3.back * 0.02f, Quaternion.identity, transform).transform;
+		Transform burst = PoolManager.instance.InstantiatePooled("Burst", light.position + Vector3.back * 0.02f, Quaternion.identity, light).transform;
 		// A fully transparent player sprite means the player is hidden, so the burst is hidden
 		// too.
-		if (base.transform.FindChild("Sprite").GetComponent<tk2dSprite>().color.a == 0f)
+		if (transform.FindChild("Sprite").GetComponent<tk2dSprite>().color.a == 0f)
 		{
-			transform2.GetComponent<tk2dSprite>().color = Color.clear;
+			burst.GetComponent<tk2dSprite>().color = Color.clear;
 		}
 		playerScript.jetpackSmoke.Emit(40);
-		transform.FindChild("Point light").GetComponent<FlashScript>().flash();
+		light.FindChild("Point light").GetComponent<FlashScript>().flash();
 		playerScript.m_Velocity.y = y;
 		StartCoroutine(cr_trail());
 		if (playerScript.IsMainPlayer())
@@ -45,7 +45,7 @@ public class DoublejumpHandler : MonoBehaviour
 
 	private IEnumerator cr_trail()
 	{
-		base.GetComponent<PlayerSpriteHandler>().showTrail();
+		GetComponent<PlayerSpriteHandler>().showTrail();
 		float startTime = Time.time;
 		// The trail lasts at most 0.25 s, scaled by timeScale, and ends early once the player
 		// stops rising.
@@ -56,7 +56,7 @@ public class DoublejumpHandler : MonoBehaviour
 		// The trail stays on while the level 2 super is running, since that effect also uses it.
 		if (!superHandler.isSuperLevel2Processing())
 		{
-			base.GetComponent<PlayerSpriteHandler>().hideTrail();
+			GetComponent<PlayerSpriteHandler>().hideTrail();
 		}
 	}
 }

@@ -25,7 +25,7 @@ public class EventThrower : MonoBehaviour
 		set
 		{
 			m_activated = value;
-			if ((bool)m_sprite)
+			if (m_sprite)
 			{
 				m_sprite.SetActive(m_activated);
 			}
@@ -35,7 +35,7 @@ public class EventThrower : MonoBehaviour
 	private void Awake()
 	{
 		// The Sprite child is optional. Without it, Activated only stores the flag.
-		m_sprite = ((!(base.transform.FindChild("Sprite") != null)) ? null : base.transform.FindChild("Sprite").gameObject);
+		m_sprite = transform.FindChild("Sprite") == null ? null : transform.FindChild("Sprite").gameObject;
 		cinematicManager = Object.FindObjectOfType<CinematicManager>();
 	}
 

@@ -75,21 +75,21 @@ public class ExplosionScript : MonoBehaviour
 		{
 			Physics2D.IgnoreCollision(a_IgnoredCollider, m_Collider2D);
 		}
-		if ((bool)fireParticle)
+		if (fireParticle)
 		{
 			fireParticle.Emit(20);
 		}
-		if ((bool)flashScript)
+		if (flashScript)
 		{
 			flashScript.flash();
 		}
 		for (int i = 0; i < nbScories; i++)
 		{
-			GameObject gameObject = PoolManager.instance.InstantiatePooled("Scorie", base.gameObject.transform.position, Quaternion.identity, null);
+			GameObject scorie = PoolManager.instance.InstantiatePooled("Scorie", transform.position, Quaternion.identity, null);
 			// Scories have no origin, so their damage is not credited to any player.
-			gameObject.GetComponentInChildren<ShrinkingContactWeaponScript>().origin = null;
+			scorie.GetComponentInChildren<ShrinkingContactWeaponScript>().origin = null;
 		}
-		if ((bool)smokeParticle)
+		if (smokeParticle)
 		{
 			smokeParticle.Emit(nbSmokeParticles);
 		}
@@ -99,13 +99,13 @@ public class ExplosionScript : MonoBehaviour
 		m_weapon.ProcessExplosion();
 		// Returns to the pool after lifeTime. The callback undoes the ignored collision so the
 		// pooled instance starts clean.
-		PoolManager.instance.DestroyPooled(base.gameObject, lifeTime, delegate
+		PoolManager.instance.DestroyPooled(gameObject, lifeTime, delegate
 		{
 			if (a_IgnoredCollider != null)
 			{
 				Physics2D.IgnoreCollision(a_IgnoredCollider, m_Collider2D, false);
 			}
 		});
-		sceneManager.VibrateAll(ConstantDefs.VIB_EXPLOSION_INTENSITY, ConstantDefs.VIB_EXPLOSION_TIME, base.transform);
+		sceneManager.VibrateAll(ConstantDefs.VIB_EXPLOSION_INTENSITY, ConstantDefs.VIB_EXPLOSION_TIME, transform);
 	}
 }

@@ -28,7 +28,7 @@ public class ExplosiveScript : MonoBehaviour, IPooledObject
 
 	public virtual void Awake()
 	{
-		m_sprites = base.transform.GetComponentsInChildren<tk2dSprite>();
+		m_sprites = transform.GetComponentsInChildren<tk2dSprite>();
 		m_spritesColor = new Color[m_sprites.Length];
 		for (int i = 0; i < m_sprites.Length; i++)
 		{
@@ -44,11 +44,11 @@ public class ExplosiveScript : MonoBehaviour, IPooledObject
 			return;
 		}
 		m_exploded = true;
-		Vector3 position = base.gameObject.transform.position;
+		Vector3 position = transform.position;
 		// Explosions are placed at z -2.4, in front of crates at -2.
 		position.z = -2.4f;
-		GameObject gameObject = PoolManager.instance.InstantiatePooled("Explosion", position, Quaternion.identity, null);
-		ExplosionScript component = gameObject.GetComponent<ExplosionScript>();
+		GameObject explosion = PoolManager.instance.InstantiatePooled("Explosion", position, Quaternion.identity, null);
+		ExplosionScript component = explosion.GetComponent<ExplosionScript>();
 		component.SetSubtype(m_subtype);
 		component.setNbScories(nbScories);
 		component.setOrigin(owner);
@@ -58,7 +58,7 @@ public class ExplosiveScript : MonoBehaviour, IPooledObject
 	public void explodeAndDestroy()
 	{
 		proceedExplosion();
-		PoolManager.instance.DestroyPooled(base.gameObject);
+		PoolManager.instance.DestroyPooled(gameObject);
 	}
 
 	public void explodeAndDestroy(float time)
@@ -69,7 +69,7 @@ public class ExplosiveScript : MonoBehaviour, IPooledObject
 	public void explodeThenDestroy(float time, Collider2D a_IgnoredCollider = null)
 	{
 		proceedExplosion(a_IgnoredCollider);
-		PoolManager.instance.DestroyPooled(base.gameObject, time);
+		PoolManager.instance.DestroyPooled(gameObject, time);
 	}
 
 	/// <summary>

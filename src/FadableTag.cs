@@ -36,7 +36,7 @@ public class FadableTag : MonoBehaviour, IPooledObject
 			sprite.color = color;
 			yield return 0;
 		}
-		PoolManager.instance.DestroyPooled(base.gameObject);
+		PoolManager.instance.DestroyPooled(gameObject);
 	}
 
 	public virtual void OnPoolActivate()

@@ -42,18 +42,18 @@ public class PowerDownMineField : PowerDownGeneric
 		// default is 1 or 2.
 		int nbMines = Random.Range (1, nbMinesPerGeneration + 1);
 		for (int i = 0; i < nbMines; i++) {
-			Transform transform = PoolManager.instance.InstantiatePooled ("Mine", point, Quaternion.identity).transform;
-			Rigidbody2D rb = transform.GetComponent<Rigidbody2D>();
+			Transform mine = PoolManager.instance.InstantiatePooled ("Mine", point, Quaternion.identity).transform;
+			Rigidbody2D rb = mine.GetComponent<Rigidbody2D>();
 			
 			// Mines spread within 90 degrees of a random base angle.
 			Quaternion rot = Quaternion.AngleAxis(masterRot + Random.Range (0f, 90f), Vector3.forward);
 			// Speed is (15..19) * 20, that is 300 to 380 units per second.
 			rb.velocity = rot * Vector3.up * (Random.Range(0f, 4f) + 15f) * 20f;
 			
-			Vector3 targetRot = transform.eulerAngles;
+			Vector3 targetRot = mine.eulerAngles;
 			// Vector3.Angle is unsigned, so the sprite tilt ignores which side the mine goes.
 			targetRot.z += Vector3.Angle(Vector3.up, rb.velocity);
-			transform.eulerAngles = targetRot;
+			mine.eulerAngles = targetRot;
 		}
 	}
 }

@@ -67,7 +67,7 @@ public class ScorieGenerationScript : MonoBehaviour, IPooledObject
         {
             // activated lets one piece hit only once per spawn.
             ShootableScript s = collision.gameObject.transform.root.gameObject.GetComponentInChildren<ShootableScript>();
-            if ((bool)s)
+            if (s)
             {
                 Vector3 dir = collision.transform.root.position - transform.position;
                 dir = dir.normalized;
