@@ -24,9 +24,11 @@ public class NarrativeTests : TestHost
         GameStatusManager.instance.Set("lastFight", "LOSE");
         Assert.Equal("'LOSE' == 'WIN'", NEUtils.Interpret(new NEContext(), "[Game.lastFight] == 'WIN'", true));
         // A tag left open, with another bracket inside it, leaves the text as it is.
-        var open = System.Threading.Tasks.Task.Run(() => NEUtils.Interpret(new NEContext(), "[Game.lastFight [x"));
-        Assert.True(open.Wait(5000));
-        Assert.Equal("[Game.lastFight [x", open.Result);
+        string open = null;
+        var interpret = new System.Threading.Thread(() => open = NEUtils.Interpret(new NEContext(), "[Game.lastFight [x")) { IsBackground = true };
+        interpret.Start();
+        Assert.True(interpret.Join(5000));
+        Assert.Equal("[Game.lastFight [x", open);
         // Of a chapter's two fight outros, only the lost fight's one is eligible.
         List<NEScene> fightOut = ById("Chapter_1_Fight_Out");
         Assert.False(fightOut[0].ResetAndCheckEligible());
