@@ -233,16 +233,17 @@ public class CharacterSelectManager : MonoBehaviour
                     characterSelectors[m_currentEditedSelector].Editable = false;
 
                     // Find next available selector
+                    int leftSelector = m_currentEditedSelector;
                     if (leftSTickBackOff)
                     {
                         // Steps left with wrap-around: adding maxPlayerToPlay before the modulo
                         // keeps the index from going negative, so with 4 slots index 0 goes to 3.
                         // Slots held by a player on another device are skipped. If every slot is
-                        // held that way, this loop never ends.
+                        // held that way, the cursor comes back to the slot it left.
                         do
                         {
                             m_currentEditedSelector = (m_currentEditedSelector - 1 + maxPlayerToPlay) % maxPlayerToPlay;
-                        } while (characterSelectors[m_currentEditedSelector].Mode == CharacterSelectorMode.PLAYER && characterSelectors[m_currentEditedSelector].inputDeviceSaved != PermanentGameProperties.instance.menuActions);
+                        } while (m_currentEditedSelector != leftSelector && characterSelectors[m_currentEditedSelector].Mode == CharacterSelectorMode.PLAYER && characterSelectors[m_currentEditedSelector].inputDeviceSaved != PermanentGameProperties.instance.menuActions);
                     }
                     else if (rightSTickBackOff)
                     {
@@ -251,11 +252,11 @@ public class CharacterSelectManager : MonoBehaviour
                         do
                         {
                             m_currentEditedSelector = (m_currentEditedSelector + 1) % maxPlayerToPlay;
-                        } while (characterSelectors[m_currentEditedSelector].Mode == CharacterSelectorMode.PLAYER && characterSelectors[m_currentEditedSelector].inputDeviceSaved != PermanentGameProperties.instance.menuActions);
+                        } while (m_currentEditedSelector != leftSelector && characterSelectors[m_currentEditedSelector].Mode == CharacterSelectorMode.PLAYER && characterSelectors[m_currentEditedSelector].inputDeviceSaved != PermanentGameProperties.instance.menuActions);
                     }
 
-                    // Restore controls to this selector
-                    characterSelectors[m_currentEditedSelector].inputDevice = PermanentGameProperties.instance.menuActions;
+                    // Restore controls to this selector (a player's slot gets its own device back)
+                    characterSelectors[m_currentEditedSelector].inputDevice = characterSelectors[m_currentEditedSelector].Mode == CharacterSelectorMode.PLAYER ? characterSelectors[m_currentEditedSelector].inputDeviceSaved : PermanentGameProperties.instance.menuActions;
                     // A CPU slot stays activated while edited, so the menu device keeps browsing
                     // its fighters; other slots are deactivated while the cursor sits on them.
                     characterSelectors[m_currentEditedSelector].activated = (characterSelectors[m_currentEditedSelector].Mode == CharacterSelectorMode.CPU ? true : false);

@@ -65,6 +65,23 @@ public class SelectTests : MatchHost
     }
 
     [Fact]
+    public void WithEverySlotHeldByAPadTheKeyboardCursorStaysOnItsSlot()
+    {
+        P.SetValue("mode", "SHOOTOUT");
+        EngineHost.LoadSceneNow("CharacterSelect");
+        EngineHost.RunFrames(3);
+        InputDevice[] pads = Enumerable.Range(0, 4).Select(i => Plug("Pad" + i)).ToArray();
+        foreach (InputDevice pad in pads) Pad(pad, InputControlType.Action1);
+        Assert.All(Slots, s => Assert.Equal(CharacterSelectorMode.PLAYER, s.Mode));
+
+        // The cursor sits on the last joined slot; a step aside finds no other and leaves its pad on it.
+        var step = new System.Threading.Thread(() => { Press(KeyCode.UpArrow); Press(KeyCode.LeftArrow); }) { IsBackground = true };
+        step.Start();
+        Assert.True(step.Join(5000));
+        Assert.Same(pads[3], Slots[3].inputDevice.Device);
+    }
+
+    [Fact]
     public void TeamAndLevelSelectMovePlayersAcrossTeamsAndStoreTheChosenLevel()
     {
         // Back from a match by the victory menu's level select: the keyboard's Maurice against
