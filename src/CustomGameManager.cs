@@ -112,8 +112,8 @@ public class CustomGameManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Cloud values, when present, overwrite the local PlayerPrefs first, so the cloud copy wins
-	/// over unsaved local edits.
+	/// Cloud values, when at least as new as the local copy, overwrite the local PlayerPrefs
+	/// first; the local copy is then dated now, so later local edits are not overwritten again.
 	/// </summary>
 	void LoadCustomGame() {
 		CustomEnumMenuItem[] enums = GameObject.FindObjectsOfType<CustomEnumMenuItem>();
@@ -136,6 +136,7 @@ public class CustomGameManager : MonoBehaviour {
 				}
 				index++;
 			}
+			PlayerPrefs.SetString("SRS_customs_save.dat" + SteamHandler.CLOUD_DATETIME_FIELD, DateTime.Now.ToString(SteamHandler.CLOUD_DATETIME_FORMAT));
 			PlayerPrefs.Save();
 		}
 		

@@ -282,6 +282,10 @@ public class MenuTests : TestHost
         Press(KeyCode.Return);
         Assert.True(EngineHost.RunUntil(() => loaded.Contains("CharacterSelect"), 1f));
 
+        // A day later, on a fresh install.
+        string cloud = Path.Combine(dataFolder, "SteamCloud", "SRS_customs_save.dat");
+        string saved = File.ReadAllText(cloud);
+        File.WriteAllText(cloud, saved.Replace(saved.Split('|')[0].Split(',')[1], System.DateTime.Now.AddDays(-1).ToString(SteamHandler.CLOUD_DATETIME_FORMAT)));
         File.Delete(Path.Combine(dataFolder, "PlayerPrefs.txt"));
         EngineHost.Reset();
         EngineHost.DataFolder = dataFolder;
@@ -293,5 +297,8 @@ public class MenuTests : TestHost
         Choose("Custom");
         Press(KeyCode.RightShift, 2);
         Assert.Equal("3", ((CustomEnumMenuItem)View.m_items[0]).getCurrentValue());
+        // Once restored, the local copy is the newer one: a reset keeps the defaults.
+        Press(KeyCode.A);
+        Assert.Equal("2", ((CustomEnumMenuItem)View.m_items[0]).getCurrentValue());
     }
 }
