@@ -95,7 +95,9 @@ public class ShootableCrateScript : ShootableScript,IPooledObject
 
 	public void OnPoolActivate()
 	{
-		// Only destructible crates get their alpha, collider and destroyed flag reset on reuse.
+		// Every crate can break again on reuse; only destructible crates get their alpha and
+		// collider back.
+		destructed = false;
 		if (destructible)
 		{
 			tk2dSprite mySprite = gameObject.GetComponent<tk2dSprite>();
@@ -103,7 +105,6 @@ public class ShootableCrateScript : ShootableScript,IPooledObject
 			color.a = 1;
 			mySprite.color = color;
 			gameObject.GetComponent<BoxCollider2D>().enabled = true;
-			destructed = false;
 		}
 	}
 
